@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum BuffType
+{
+	None = 0,
+	Burning,
+	Frozen,
+	Sleep
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum EnchantType
+{
+	None,
+	Fire,
+    Ice,
+    Arcana,
+}

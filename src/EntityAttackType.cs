@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum EntityAttackType
+{
+	None,
+	Normal,
+	Projectile,
+	Rage
+}

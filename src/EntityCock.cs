@@ -1,0 +1,42 @@
+using BehaviorTree;
+using UnityEngine;
+
+/// <summary>
+/// the entity logic for Cock
+/// </summary>
+public class EntityCock : EntityLiving
+{
+    protected override void AddExtraBevTreeNode()
+    {
+        // add panic node
+        BevNode panicNode = new AnimalBehavior_Panic(bevRoot);
+        bevRoot.AddChildNode(panicNode);
+
+        BevNodeLoopSelector loopSelector = new BevNodeLoopSelector(bevRoot,3, true);
+        bevRoot.AddChildNode(loopSelector);
+
+        // add chase node
+        BevNode escalateNode = new AnimalBehavior_Escape(loopSelector);
+        loopSelector.AddChildNode(escalateNode);     
+
+        // add normal behavior
+        BevNodeWeightedRandomSelector weightedRandomNode = new BevNodeWeightedRandomSelector(bevRoot);
+        bevRoot.AddChildNode(weightedRandomNode);
+        BevNode wanderNode = new AnimalBehavior_Wander(weightedRandomNode, new Vector2(3.0f, 6.0f));
+        weightedRandomNode.AddChildNode(wanderNode, 9.0f);
+
+        // idle
+        BevNode idleNode = new AnimalBehavior_Idle(weightedRandomNode, new Vector2(2.0f, 4.0f), AnimalBehavior_Idle.IdleAnimationType.Idle);
+        weightedRandomNode.AddChildNode(idleNode, 3.0f);
+
+        // idle eat
+        BevNode eatNode = new AnimalBehavior_Idle(weightedRandomNode, new Vector2(2.2f, 2.5f), AnimalBehavior_Idle.IdleAnimationType.Eat);
+        weightedRandomNode.AddChildNode(eatNode, 1.0f);
+    }
+
+    protected override void SpawnFavorParticle()
+    {
+        SimpleEffectPool simpleEffectPool = MonoInstance<SimpleEffectPool>.instance;
+        simpleEffectPool.CreateSimple(SimpleEffectType.Love, particleSpawnPos);
+    }
+}

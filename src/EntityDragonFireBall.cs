@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// Magic-Fire Entity logic in dragon fight level
+/// </summary>
+public class EntityDragonFireBall : EntityMagic
+{
+    public EntityDragonFireBall()
+    {
+
+    }
+
+    public override void MoveEntity(float x, float y, float z)
+    {
+        base.MoveEntity(x, y, z);
+    }
+
+    private void OnExplode()
+    {
+        //get damage if player around
+        if ((World.instance.obleTro_Man.pos - pos).sqrMagnitude < (4) * (4))
+        {
+            World.instance.obleTro_Man.OnDamage(DamageType.Entity, damage/2);
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using BehaviorTree;
+using UnityEngine;
+
+/// <summary>
+/// the entityo logic for Duck
+/// </summary>
+public class EntityDuck : EntityLiving
+{
+    protected override void AddExtraBevTreeNode()
+    {
+        // add panic node
+        BevNode panicNode = new AnimalBehavior_Panic(bevRoot);
+        bevRoot.AddChildNode(panicNode);
+
+        BevNodeLoopSelector loopSelector = new BevNodeLoopSelector(bevRoot,3, true);
+        bevRoot.AddChildNode(loopSelector);
+
+        // add chase node
+        BevNode escalateNode = new AnimalBehavior_Escape(loopSelector);
+        loopSelector.AddChildNode(escalateNode);
+
+        // add normal behavior
+        BevNodeWeightedRandomSelector weightedRandomNode = new BevNodeWeightedRandomSelector(bevRoot);
+        bevRoot.AddChildNode(weightedRandomNode);
+        BevNode wanderNode = new AnimalBehavior_Wander(weightedRandomNode, new Vector2(3.0f, 6.0f));
+        weightedRandomNode.AddChildNode(wanderNode, 2.0f);
+
+        BevNode idleNode = new AnimalBehavior_Idle(weightedRandomNode, new Vector2(2.0f, 4.0f), AnimalBehavior_Idle.IdleAnimationType.Idle);
+        weightedRandomNode.AddChildNode(idleNode, 1.0f); 
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum EntityLivingType
+{
+	Animal = 0,
+	Monster
+}

@@ -1,0 +1,37 @@
+using UnityEngine;
+using BehaviorTree;
+
+public class EntitySnowMan : EntityLiving
+{
+    protected override void AddExtraBevTreeNode()
+    {
+        //怒不可揭
+        BevNode node = new AnimalBehavior_RageAttack(bevRoot, MonoInstance<World>.instance.obleTro_Man, new Vector3(2, 6, 2), hitTime, attackDuration, cooltime);
+        bevRoot.AddChildNode(node);
+
+        //恐惧
+        BevNode fearNode = new AnimalBehavior_Panic(bevRoot);
+        bevRoot.AddChildNode(fearNode);
+
+        //逃避阳光 雪人是畏惧阳光的。不过它比较健壮，会和阳光缠斗
+        bevRoot.AddChildNode(new AnimalBehavior_EscapeForSunLight(bevRoot));
+
+        //攻击玩家
+        BevNode attackTarget = new AnimalBehavior_AttackTarget(bevRoot, MonoInstance<World>.instance.obleTro_Man, Vector3.zero, hitTime, attackDuration, cooltime);
+        bevRoot.AddChildNode(attackTarget);
+        //攻击CD
+        BevNode cooldown = new AnimalBehavior_CoolDown(bevRoot);
+        bevRoot.AddChildNode(cooldown);
+        //移动到目标
+        BevNode moveTo = new AnimalBehavior_MoveToTarget(bevRoot, null);
+        bevRoot.AddChildNode(moveTo);
+
+        //基本行走和待机
+        BevNodeWeightedRandomSelector wanderOrIdle = new BevNodeWeightedRandomSelector(bevRoot);
+        bevRoot.AddChildNode(wanderOrIdle);
+        BevNode wander = new AnimalBehavior_Wander(wanderOrIdle, new Vector2(3f, 6f));
+        wanderOrIdle.AddChildNode(wander, 2f);
+        BevNode idle = new AnimalBehavior_Idle(wanderOrIdle, new Vector2(2f, 4f), AnimalBehavior_Idle.IdleAnimationType.Idle);
+        wanderOrIdle.AddChildNode(idle, 1f);
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum FlyType
+{
+	Fly = 0,
+	Glide
+}

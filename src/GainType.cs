@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum GainType
+{
+	None,
+	Heal,
+	Defence,
+	Hypnosis
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum Gender
+{
+	UNKNOW,
+	MALE,
+	FEMALE
+}

@@ -1,0 +1,104 @@
+using UnityEngine;
+
+public class HoldToolWeaponState : HandState
+{
+    protected ItemToolProperty toolProperty;
+
+    public HoldToolWeaponState()
+    {
+    }
+
+    public override float GetAdditionDamage()
+    {
+        if (toolProperty.toolType == ToolType.Sword)
+        {
+            return toolProperty.damage + player.skillMgr_SM.EnchantDamage;
+        }
+        else
+        {
+            return toolProperty.damage;
+        }
+    }
+    public override ItemToolProperty GetToolProperty()
+    {
+        return toolProperty;
+    }
+
+    public override void OnInputClick(Vector2 touchPos)
+    {
+        handHolder.OnHit();
+        PhysicsHelper.RayHitInfo hitInfo;
+        Ray ray = Camera.mainCamera.ScreenPointToRay(touchPos);
+        if (PhysicsHelper.RayCast(ray, out hitInfo, rayCastDistance, rayCastEntityDistance))
+        {
+            if (hitInfo.blockEntityUnion.IsBlock())
+            {
+                if (!Block.blocks[hitInfo.blockEntityUnion.id].OnHit(hitInfo.hitAABB))
+                {
+                    if (toolProperty.toolType == ToolType.Hoe)
+                    {
+                        if (hitInfo.blockEntityUnion.id == 22 || hitInfo.blockEntityUnion.id == 1)
+                        {
+                            MonoInstance<World>.instance.SetDirtToFarmland((Vector3i)(hitInfo.point + ray.direction.normalized * 0.01f));
+                            player.OnActionComplete(PlayerAction.Dig, 1.0f);
+                            if (MonoInstance<World>.instance.isTutorial)
+                                MonoInstance<TutorialManager>.instance.IsPloughed = true;
+                        }
+                    }
+                }
+            }
+            else
+            {
+                EntityLiving entity = hitInfo.blockEntityUnion.entity as EntityLiving;
+                if (entity != null && entity.isTamed)
+                {
+                    player.Mount(hitInfo.blockEntityUnion.entity as EntityLiving);
+                }
+                // shears wool from sheep
+                else if (toolProperty.toolType == ToolType.Shears)
+                {
+                    if (entity.animalType == AnimalType.sheep)
+                    {
+                        if (MonoInstance<World>.instance.timeTicks - entity.lastTimeTick < 
+                            MonoInstance<DayNightCycleController>.instance.totalTicksPerDay)
+                        {
+                            MonoInstance<GameSceneController>.instance.uiMessage.
+                                ShowErrorMessage(GlobalStringManager.dict["error_sheep_not_ready"]);
+                        }
+                        else
+                        {
+                            MonoInstance<FallObjectController>.instance.CreateFallObject(entity.aabb, Item.wool.id);
+                            entity.lastTimeTick = MonoInstance<World>.instance.timeTicks;
+
+                            player.OnActionComplete(PlayerAction.Attack, 1.0f);
+                        }
+                    }
+                }
+                else
+                {
+                    DamageType dmgType = DamageType.Entity;
+                    if (toolProperty.toolType == ToolType.Sword) {
+                        int fireAend = 0;
+                        if (player.skillMgr_SM.enchantType == EnchantType.Fire) {
+                            dmgType |= DamageType.Burning;
+                            fireAend = player.skillMgr_SM.EnchantLevel;
+                        } else if (player.skillMgr_SM.enchantType == EnchantType.Ice) {
+                            dmgType |= DamageType.Frozen;
+                            fireAend = player.skillMgr_SM.EnchantLevel;
+                        }
+                        hitInfo.blockEntityUnion.entity.OnDamage(dmgType, player.GetDamage(), fireAend);
+                    }
+                    else
+                        hitInfo.blockEntityUnion.entity.OnDamage(dmgType, player.GetDamage());
+
+                    player.OnActionComplete(PlayerAction.Attack, 1.0f);
+                }
+            }
+        }
+    }
+
+    protected override void SetProperty(ItemCommonProperty itemProperty)
+    {
+        toolProperty = itemProperty as ItemToolProperty;
+    }
+}

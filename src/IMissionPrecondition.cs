@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public interface IMissionPrecondition {
+	bool CheckPrecondition();
+}

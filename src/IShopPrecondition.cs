@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public interface IShopPrecondition {
+	bool CheckPrecondition();
+}

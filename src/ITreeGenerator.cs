@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface ITreeGenerator
+{
+    bool Generate(int x, int y, int z);
+}

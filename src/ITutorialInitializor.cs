@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface ITutorialInitializor {
+  void Initialize();
+  void OnQuit();
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using AnimationOrTween;
+
+public interface IUIAnimation
+{
+    bool Update();
+}

@@ -1,0 +1,7 @@
+namespace LibNbt.Tags
+{
+    internal interface INbtTagValue<T>
+    {
+        T Value { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum PortalType
+{
+	Main = 0,
+	Dungeon
+}

@@ -1,0 +1,1565 @@
+using UnityEngine;
+using System;
+using System.Threading;
+using System.Collections;
+using System.Collections.Generic;
+
+public class World : MonoInstance<World> {
+	public const int AXIS_INTERNAL = 512;
+	
+	[UnityEngine.Serialization.FormerlySerializedAs ("mapSize")] public int obleTro_MapSize = 16;
+	[UnityEngine.Serialization.FormerlySerializedAs ("chunkPrefab")] public Transform obleTro_ChunkPre;
+	[UnityEngine.Serialization.FormerlySerializedAs ("chunksParent")] public Transform obleTro_ParentChunks;
+	
+	[UnityEngine.Serialization.FormerlySerializedAs ("entities")] public List<Entity> obleTro_Esses;
+	[UnityEngine.Serialization.FormerlySerializedAs ("player")] public S_EssePlayer obleTro_Man;
+	[UnityEngine.Serialization.FormerlySerializedAs ("boss")] public EntityBoss obleTro_BossEsse;
+	
+	[UnityEngine.Serialization.FormerlySerializedAs ("worldPlayerSpawnPosition")] public Vector3 obleTro_PlayerSpawnPosition; 
+	[UnityEngine.Serialization.FormerlySerializedAs ("worldTutorialPlayerSpawnPosition")] public Vector3 obleTro_TutorialPlayerSpawnPosition;
+	[UnityEngine.Serialization.FormerlySerializedAs ("playerSpawnPosition")] public Vector3 obleTro_PlayerPosition;
+	[UnityEngine.Serialization.FormerlySerializedAs ("playerInChunkX")] public int obleTro_PlayerInChunkX;
+	[UnityEngine.Serialization.FormerlySerializedAs ("playerInChunkZ")] public int obleTro_PlayerInChunkZ;
+	
+	[UnityEngine.Serialization.FormerlySerializedAs ("map")] public Map obleTro_Map;	
+	public ITerrainGenerator terrainGenerator;
+	public LightProcessor lightProcessor;
+	public IMeshGenerator meshGenerator;
+	private IMeshGenerator asyncMeshGenerator;
+	public BaseCampGenerator baseCampGenerator;
+	[UnityEngine.Serialization.FormerlySerializedAs ("isBaseCampGenerated")] public bool obleTro_IsBaseBlockGenerated;
+	public static bool isUseMultiThread = false;
+	
+	public Shop			shop;
+	
+	public BlockRemover blockRemover;
+	public BlockAdder blockAdder;
+	
+	public int currentHoldItemId = -1;
+	public ItemPackage		itemPackage = null;
+	public FlowerPackage	flowerPackage	=	null;
+	public FurnaturePackage	furnaturePackage	=	null;
+	public ToolPackage toolPackage	=	null;
+	public FoodPackage		foodPackage		=	null;
+	public ChestPackageController chestPackageController		= null;
+	
+	public ItemConverter		itemConverter		=	null;
+	public ItemConverterController	itemConverterCtrl	=	null;
+	
+	public PortalController	portalController	= null;
+	
+	public HandHolder	handHolder = null;
+	
+	public int timeTicks = 0;
+	private Regulator	timeTicker = new Regulator(1.0f);
+	
+	public TamedEntityManager tamedEntityManager;
+	
+	public ItemMeshGenerator itemMeshGenerator = null;
+	
+	private Thread thread;
+	public System.Random worldRandom;
+	
+	public bool isTutorial;
+	public bool isInBossStage = false;
+	public Vector3 playerSpawnPositionInBossStage;
+	public Vector3 bossSpawnPosition;
+	public int bossStageSeed;
+	public DungeonInfo bossDungeonInfo;
+	public int dungeonIndex;
+	
+	public bool isLoaded = false;
+	private float loadedProgress = 0.0f;
+	
+	public bool needRespawn = false;
+	public Vector3i centerAxis;
+	public Vector3i oldCenterAxis;
+	private Vector3i diffAxis;
+	
+	private bool[,] oldGridIntersectionFlags;
+	private bool[,] newGridIntersectionFlags;
+	
+	public bool NeedUpdateSkyLight { get; set; }
+	
+	public static float[] lightValue = new float[16]{0.25F, 0.3F, 0.35F, 0.4F, 0.45F, 0.5F, 0.55F, 0.6F, 0.65F, 0.7F, 0.75F, 0.8F, 0.85F, 0.9F, 0.95F, 1.0F};
+	
+	public void AddBlockAt (Vector3 rayHitPos)
+	{
+		if (currentHoldItemId >= 0)
+		{
+			if(handHolder.GetCurrentHoldItemCount()>0)
+			{
+				if(blockAdder.AddBlockAt (rayHitPos))
+				{
+					if(isFurnaturePack(currentHoldItemId) || isFoodPack(currentHoldItemId) || isFlowerPack(currentHoldItemId))
+					{
+						if(isFurnaturePack(currentHoldItemId))
+						{
+							int num1 = PlayerPrefs.GetInt("FurnaturePack"+currentHoldItemId+GlobalData.worldID,0);
+							num1 = num1+1;
+							PlayerPrefs.SetInt("FurnaturePack"+currentHoldItemId+GlobalData.worldID,num1);
+							Debug.Log("FurnaturePack === "+PlayerPrefs.GetInt("FurnaturePack"+currentHoldItemId+GlobalData.worldID,0));
+						}
+						else if(isFoodPack(currentHoldItemId))
+						{
+							int num2 = PlayerPrefs.GetInt("FoodPack"+currentHoldItemId+GlobalData.worldID,0);
+							num2 = num2+1;
+							PlayerPrefs.SetInt("FoodPack"+currentHoldItemId+GlobalData.worldID,num2);
+							Debug.Log("FoodPack === "+PlayerPrefs.GetInt("FoodPack"+currentHoldItemId+GlobalData.worldID,0));
+						}
+						else if(isFlowerPack(currentHoldItemId))
+						{
+							int num3 = PlayerPrefs.GetInt("FlowerPack"+GlobalData.worldID,0);
+							num3 = num3+1;
+							PlayerPrefs.SetInt("FlowerPack"+GlobalData.worldID,num3);
+							Debug.Log("FlowerPack === "+PlayerPrefs.GetInt("FlowerPack"+GlobalData.worldID,0));
+							
+							int num4 = PlayerPrefs.GetInt("FlowerPack"+currentHoldItemId+GlobalData.worldID,0);
+							num4 = num4+1;
+							PlayerPrefs.SetInt("FlowerPack"+currentHoldItemId+GlobalData.worldID,num4);
+							Debug.Log("FlowerPack === "+PlayerPrefs.GetInt("FlowerPack"+currentHoldItemId+GlobalData.worldID,0));
+						}
+						
+					}
+					else
+					{
+						int num5 = PlayerPrefs.GetInt("BLOCKS"+GlobalData.worldID,0);
+						num5 = num5+1;
+						PlayerPrefs.SetInt("BLOCKS"+GlobalData.worldID,num5);
+						Debug.Log("BLOCKS === "+PlayerPrefs.GetInt("BLOCKS"+GlobalData.worldID,0));
+						
+						int num6 = PlayerPrefs.GetInt("BLOCKS"+currentHoldItemId+GlobalData.worldID,0);
+						num6 = num6+1;
+						PlayerPrefs.SetInt("BLOCKS"+currentHoldItemId+GlobalData.worldID,num6);
+						Debug.Log("BLOCKS === "+PlayerPrefs.GetInt("BLOCKS"+currentHoldItemId+GlobalData.worldID,0));
+					}
+					
+					if (handHolder.currentHoldItemId == Item.waterBucket.id)
+					{
+						handHolder.ChangeCurrentHoldItem(Item.emptyBucket.id);
+						MonoInstance<AudioManager>.instance.PlayBlockWater();
+					}
+					else
+					{
+						handHolder.RemoveCurrentHoldItem (false);
+					}
+					
+					
+				}
+			}
+			else if(handHolder.GetCurrentHoldItemCount()==0 && !InputHandler.IsUi)
+			{
+				ItemPackageEntry item = MonoInstance<World>.instance.itemPackage.GetItemPackageEntry(UIPlayingItemButtonEvent.currentIndex);
+				int price = MonoInstance<UIItemIconFactory>.instance.forPriceByid(item.id);
+				int itemID = item.id;
+					
+					if(item.id==4 || item.id==1 || item.id==5)
+					{
+					}
+					else if(item.id==Item.woodSword.id || item.id==Item.darkIronPickaxe.id)
+					{
+				    	MonoInstance<GameSceneController>.instance.uiPurchaseComfirmation.Show (GlobalStringManager.dict["purchase_additem"],price,itemID,new PurchaseCallBack(MonoInstance<World>.instance.itemPackage.AddItemDurability),JumpType.AddItem);
+					}
+					else
+					{
+					MonoInstance<GameSceneController>.instance.uiPurchaseComfirmation.Show (GlobalStringManager.dict["purchase_additem"],price,itemID,new PurchaseCallBack(MonoInstance<World>.instance.itemPackage.AddItemNumber),JumpType.AddItem);
+					}
+			}
+		}
+	}
+	
+	private IEnumerator AsyncGenereteTerrain (object o)
+	{
+		DeltaData deltaData = (DeltaData) o;
+		int newChunkRectMinX = obleTro_Map.chunkRectMinX + deltaData.deltaX;
+		int newChunkRectMinZ = obleTro_Map.chunkRectMinZ + deltaData.deltaZ;
+		
+		for (int i = 0; i < obleTro_Map.chunkRectWidthX; i++)
+		{
+			for (int j = 0; j < obleTro_Map.chunkRectWidthZ; j++)
+			{
+				oldGridIntersectionFlags[i, j] = false;
+				newGridIntersectionFlags[i, j] = false;
+			}
+		}
+		
+		int xStart = newChunkRectMinX;
+		int xEnd = obleTro_Map.chunkRectMaxX;
+		if (newChunkRectMinX < obleTro_Map.chunkRectMinX)
+		{
+			xStart = obleTro_Map.chunkRectMinX;
+			xEnd = newChunkRectMinX + obleTro_Map.chunkRectWidthX;
+		}
+		
+		int zStart = newChunkRectMinZ;
+		int zEnd = obleTro_Map.chunkRectMaxZ;
+		if (newChunkRectMinZ < obleTro_Map.chunkRectMinZ)
+		{
+			zStart = obleTro_Map.chunkRectMinZ;
+			zEnd = newChunkRectMinZ + obleTro_Map.chunkRectWidthZ;
+		}
+		
+		for (int x = xStart; x < xEnd; x++)
+		{
+			for (int z = zStart; z < zEnd; z++)
+			{
+				oldGridIntersectionFlags[x - obleTro_Map.chunkRectMinX, z - obleTro_Map.chunkRectMinZ] = true;
+				newGridIntersectionFlags[x - newChunkRectMinX, z - newChunkRectMinZ] = true;
+			}
+		}
+		
+		Queue<Chunk> chunksNeedRemove = new Queue<Chunk> ();
+		List<Chunk> chunksDontRemove = new List<Chunk> ();
+		for (int x = 0; x < obleTro_Map.chunkRectWidthX; x++)
+		{
+			for (int z = 0; z < obleTro_Map.chunkRectWidthZ; z++)
+			{
+				if (oldGridIntersectionFlags[x, z] == false)
+				{
+					chunksNeedRemove.Enqueue (obleTro_Map.GetRectLocalChunk (x, z));
+				}
+				else
+				{
+					chunksDontRemove.Add (obleTro_Map.GetRectLocalChunk (x, z));
+				}
+			}
+		}
+		
+		for (int i = 0; i < chunksDontRemove.Count; i++)
+		{
+			Chunk chunk = chunksDontRemove [i];
+			obleTro_Map.SetRectLocalChunk (chunk, chunk.chunkX - newChunkRectMinX, chunk.chunkZ - newChunkRectMinZ);
+		}
+		
+		loadedProgress = 0.2f;
+		
+		yield return new WaitForEndOfFrame ();
+		
+		obleTro_Map.chunkRectMinX = newChunkRectMinX;
+		obleTro_Map.chunkRectMinZ = newChunkRectMinZ;
+		obleTro_Map.chunkRectMaxX = obleTro_Map.chunkRectMinX + obleTro_Map.chunkRectWidthX;
+		obleTro_Map.chunkRectMaxZ = obleTro_Map.chunkRectMinZ + obleTro_Map.chunkRectWidthZ;
+		
+		obleTro_Map.chunkRectMinBlockX = obleTro_Map.chunkRectMinX << 4;
+		obleTro_Map.chunkRectMaxBlockX = obleTro_Map.chunkRectMaxX << 4;
+		obleTro_Map.chunkRectMinBlockZ = obleTro_Map.chunkRectMinZ << 4;
+		obleTro_Map.chunkRectMaxBlockZ = obleTro_Map.chunkRectMaxZ << 4;
+		
+		List<Chunk> newChunks = new List<Chunk> ();
+		List<Chunk> needGenMeshChunks = new List<Chunk> ();
+		List<Chunk> needSpreadLightChunks = new List<Chunk> ();
+		for (int z = obleTro_Map.chunkRectWidthZ - 1; z >= 0; z--)
+		{
+			for (int x = 0; x < obleTro_Map.chunkRectWidthX; x++)
+			{
+				if (newGridIntersectionFlags[x, z] == false)
+				{
+					Chunk chunk = chunksNeedRemove.Dequeue ();
+					newChunks.Add (chunk);
+					chunk.Unload ();
+					chunk.Reset ();
+					chunk.SetPos (x + obleTro_Map.chunkRectMinX, z + obleTro_Map.chunkRectMinZ);
+					obleTro_Map.SetRectLocalChunk (chunk, x, z);
+					
+					chunk.chunkGameObject.newPos = new Vector3 ((chunk.chunkX << 4) - centerAxis.x, 0, (chunk.chunkZ << 4) - centerAxis.z);
+					if (x == 0 || z == 0 || x == obleTro_Map.chunkRectWidthX - 1 || z == obleTro_Map.chunkRectWidthZ - 1)
+					{
+						chunk.chunkGameObject.gameObject.SetActiveRecursively(false);
+						chunk.needGenMesh = false;
+					}
+				}
+				else
+				{
+					if (x == 0 || z == 0 || x == obleTro_Map.chunkRectWidthX - 1 || z == obleTro_Map.chunkRectWidthZ - 1)
+					{
+						Chunk chunk = obleTro_Map.GetRectLocalChunk (x, z);
+						if (chunk.isBlockDirty && ! isTutorial && ! isInBossStage)
+						{
+							MonoInstance<ChunkProvider>.instance.SaveChunk (chunk, false);
+						}
+					}
+					else
+					{
+						Chunk chunk = obleTro_Map.GetRectLocalChunk (x, z);
+						if (chunk.isBlockDirty && ! isTutorial && ! isInBossStage)
+						{
+							MonoInstance<ChunkProvider>.instance.SaveChunk (chunk, false);
+						}
+
+						if (deltaData.deltaX > 0 && x == obleTro_Map.chunkRectWidthX - 1 - deltaData.deltaX || deltaData.deltaX < 0 && x == - deltaData.deltaX || deltaData.deltaZ > 0 && z == obleTro_Map.chunkRectWidthZ - 1 - deltaData.deltaZ || deltaData.deltaZ < 0 && z == - deltaData.deltaZ)
+						{  //all aixs x, z; 
+							chunk.chunkGameObject.Reset ();
+							needGenMeshChunks.Add (chunk);
+							chunk.needGenMesh = true;
+						}
+						else if (deltaData.needUpdateLight)
+						{
+							chunk.chunkGameObject.Reset ();
+							needGenMeshChunks.Add (chunk);
+							chunk.needGenMesh = true;
+						}
+						
+						if (deltaData.deltaX > 0 && x == obleTro_Map.chunkRectWidthX - 1 - deltaData.deltaX - 1 || deltaData.deltaX < 0 && x == - deltaData.deltaX + 1 || deltaData.deltaZ > 0 && z == obleTro_Map.chunkRectWidthZ - 1 - deltaData.deltaZ - 1 || deltaData.deltaZ < 0 && z == - deltaData.deltaZ + 1 && ! deltaData.needUpdateLight)
+						{
+							needSpreadLightChunks.Add (chunk);
+						}
+					}
+				}
+			}
+		}
+		
+		loadedProgress = 0.4f;
+		
+		yield return new WaitForEndOfFrame ();
+		
+		terrainGenerator.GenerateChunkTerrain (newChunks);
+		terrainGenerator.Populate (newChunks);
+		
+		loadedProgress = 0.6f;
+		
+		yield return new WaitForEndOfFrame ();
+
+		lightProcessor.LightChunks (newChunks);
+		lightProcessor.LightChunks (needGenMeshChunks);
+		
+		lightProcessor.SpreadExtBoundarySkyLight (newChunks);
+		lightProcessor.SpreadExtBoundarySkyLight (needGenMeshChunks);
+		lightProcessor.SpreadExtBoundarySkyLight (needSpreadLightChunks);
+		
+		loadedProgress = 0.8f;
+		
+		yield return new WaitForEndOfFrame ();
+		
+		meshGenerator.GenerateMeshes (newChunks);
+		meshGenerator.GenerateMeshes (needGenMeshChunks);
+		
+		loadedProgress = 1.0f;
+		yield return new WaitForSeconds (0.5f);
+		
+		Chunk genChunk = null;
+		while (obleTro_Map.chunksNeedToMesh.Count > 0)
+		{
+			genChunk = obleTro_Map.chunksNeedToMesh.Dequeue ();
+			genChunk.chunkGameObject.newPos = new Vector3 ((genChunk.chunkX << 4) - centerAxis.x, 0, (genChunk.chunkZ << 4) - centerAxis.z);
+			genChunk.chunkGameObject.CreateFromChunk (genChunk);
+			genChunk.chunkGameObject.transform.position = genChunk.chunkGameObject.newPos;
+		}
+		
+		isLoaded = true;
+		MonoInstance<GameSceneController>.instance.HideProgress ();
+		oldCenterAxis = centerAxis;
+	}
+	
+	private void Awake ()
+	{
+		GlobalData.seed = new System.Random(DateTime.Now.Millisecond).Next();
+		
+		if (!AchievementFileReader.SetAchievementAttribute())  //Initialize all achievement static instance.
+		{
+			Application.Quit();
+		}
+		if (!MoneyFileReader.SetConsumableMoney()) 
+		{
+			Application.Quit();
+		}
+		
+		if (!ItemFileReader.SetItemDrawing())
+		{
+			Application.Quit();
+		}
+		
+		if(!GlobalStringManager.Initialize())
+		{
+			Application.Quit ();
+		}
+		
+		base.Awake ();
+		
+		for (int i = 0; i < lightValue.Length; i++)
+		{
+			float f = (i + 1) / (float) lightValue.Length;
+			lightValue[i] = 0.15F + f * f * 0.85F;
+		}
+		
+		Block.InitializeAllBlocks ();
+		
+		isTutorial = GlobalData.isTutorial;
+		isInBossStage = false;
+		
+		if (isTutorial){
+			obleTro_MapSize = 6; 
+		}else{
+			obleTro_MapSize = (GlobalData.mapSizeLevel+2)*4;
+		}
+		
+		Block.InitBlockPropertys ();
+		
+		obleTro_Map = new Map (16, 16);
+		
+		Item.Init ();
+		itemPackage	= new ItemPackage();
+		flowerPackage = new FlowerPackage();
+		furnaturePackage = new FurnaturePackage();
+		toolPackage = new ToolPackage();
+		foodPackage = new FoodPackage();
+        itemConverter = new ItemConverter(this.itemPackage);
+		itemConverterCtrl = new ItemConverterController();
+		
+		chestPackageController = new ChestPackageController();
+
+		CompundTable.Init ();
+		
+		shop = new Shop();
+		
+		if(isTutorial){
+			tamedEntityManager = new TamedEntityManagerInTutorial();
+		}else{
+			tamedEntityManager = new TamedEntityManager();
+		}
+		tamedEntityManager.Initialize ();
+		
+		var _LayerCullDistances = new float[32];
+		_LayerCullDistances[LayerMask.NameToLayer("Particle_TorchFire")] = 30f;
+		_LayerCullDistances[LayerMask.NameToLayer("Living")] = 45f;
+		_LayerCullDistances[LayerMask.NameToLayer("Cutout")] = 40f;	
+		
+		Camera.main.layerCullDistances = _LayerCullDistances;
+		
+		itemMeshGenerator = new ItemMeshGenerator();
+		
+		SaveHelper.Init();
+		SaveHelper.CreateWorldFolder (GlobalData.worldID);
+		GlobalDataFile.Init();
+		
+		oldGridIntersectionFlags = new bool[obleTro_Map.chunkRectWidthX, obleTro_Map.chunkRectWidthZ];
+		newGridIntersectionFlags = new bool[obleTro_Map.chunkRectWidthX, obleTro_Map.chunkRectWidthZ];
+		
+		loadedProgress = 0.2f;
+	}
+	
+	public void CancelDropItem()
+	{
+		handHolder.CancelDropItem();
+	}
+	
+	private int ChunksComparedByDistanceFromMapCenter (Chunk firstChunk, Chunk secondChunk)
+	{
+		//  Middle Position of "New Terrain Rectangle"
+		Vector3 mapCenter = new Vector3 ((float) obleTro_Map.GetChunkRectCenterX (), (float) obleTro_Map.GetChunkRectCenterZ (), 0);
+		
+		int distance = Vector3.Distance (new Vector3 (firstChunk.chunkX, firstChunk.chunkZ, 0), mapCenter).CompareTo (Vector3.Distance (new Vector3 (secondChunk.chunkX, secondChunk.chunkZ, 0), mapCenter));
+		
+		return  distance;
+	}	
+	
+	private void CreateChunkPrefabs ()	//Initalize
+	{
+		for (int i = 0; i < obleTro_Map.chunkRectWidthX; i++)
+		{
+			for (int j = 0; j < obleTro_Map.chunkRectWidthZ; j++)
+			{
+				Chunk chunk = obleTro_Map.GetRectLocalChunk(i, j);
+				Vector3 position = new Vector3 (chunk.chunkX * obleTro_Map.chunkBlockCountX - centerAxis.x, 0, chunk.chunkZ * obleTro_Map.chunkBlockCountZ - centerAxis.z);
+				Transform newGameObject = Instantiate (obleTro_ChunkPre, position, Quaternion.identity) as Transform;
+				newGameObject.parent = obleTro_ParentChunks;
+				
+				//  Why name chunk? 
+				//		because we want View the name of chunk by Unity Scene 
+				newGameObject.name = chunk.ToString();	
+				
+				ChunkGameObject chunkGo = newGameObject.GetComponent<ChunkGameObject>();
+				chunk.chunkGameObject = chunkGo;
+				chunk.chunkGameObject.newPos = position;
+				chunkGo.Init ();
+			}
+		}
+	}
+	
+	private void CreateTerrainAfterTransport (Vector3 position)
+	{
+		if (IsBackgroundThreadWorking)
+		{
+			thread.Join ();
+		}
+		
+		ResetCenterAxis (position);
+		Vector3 newPosition = new Vector3 (position.x - centerAxis.x, position.y, position.z - centerAxis.z);
+		
+		obleTro_Man.Transport (newPosition);
+		
+		int playerMidX = obleTro_Map.chunkRectMinX + (obleTro_Map.chunkRectWidthX >> 1);
+		int playerMidZ = obleTro_Map.chunkRectMinZ + (obleTro_Map.chunkRectWidthZ >> 1);
+		obleTro_PlayerInChunkX = MathHelper.FastFloor (position.x) >> 4;
+		obleTro_PlayerInChunkZ = MathHelper.FastFloor (position.z) >> 4;
+		int deltaX = obleTro_PlayerInChunkX - playerMidX;
+		int deltaZ = obleTro_PlayerInChunkZ - playerMidZ;
+		
+		isLoaded = false;
+		loadedProgress = 0.0f;
+		MonoInstance<GameSceneController>.instance.ShowProgress ();
+		
+		if (isInBossStage)
+		{
+			MonoInstance<DayNightCycleController>.instance.Initialize (timeTicks);
+			NeedUpdateSkyLight = false;
+			
+			isInBossStage = false;
+			if (GlobalData.showIndicator)
+			{
+				MonoInstance<IndicatorManager>.instance.ShowIndicator ();
+			}
+			MonoInstance<AudioManager>.instance.StopDungeonMusic ();
+			MonoInstance<GameSceneController>.instance.uiPlaying.SetBossHealthVisibility (false);
+			
+			obleTro_Map.ResetMapCenter (obleTro_PlayerInChunkX, obleTro_PlayerInChunkZ);
+			MonoInstance<GameSceneController>.instance.SetRenderLevel (GlobalData.mapSizeLevel);
+			MonoInstance<DayNightCycleController>.instance.sun.renderer.enabled = true;
+			
+			RecycleAllUnusedInPool ();
+			
+			StartCoroutine (GenerateWorld ());
+		}
+		else
+		{
+			if (isTutorial){
+				deltaX = deltaZ = 0;
+			}
+			StartCoroutine (AsyncGenereteTerrain (new DeltaData (deltaX, deltaZ, NeedUpdateSkyLight)));
+			NeedUpdateSkyLight = false;
+		}
+	}
+	public void dleayPro()
+	{
+		MonoInstance<GameSceneController>.instance.HideProgress ();
+	}
+	
+	public void EnterBossStage (DungeonPortalInfo dungeonPortalInfo, int portalIndex)
+	{
+		if (dungeonPortalInfo != null)
+		{
+			var dungeonInfo = dungeonPortalInfo.dungeonInfo;
+			if (dungeonInfo != null)
+			{
+				Platform.FlurryDungeonEnter (portalIndex);
+				
+				bossDungeonInfo = dungeonInfo;
+				dungeonIndex = portalIndex;
+				for (int i=0; i<dungeonInfo.consumableItems.Count; i++)
+				{
+					var need = dungeonInfo.consumableItems[i];
+					var use =  dungeonInfo.consumableItems[i];
+					itemPackage.RemoveItem (need.id, use.count);
+				}
+				
+				if (IsBackgroundThreadWorking)
+				{
+					thread.Join ();
+				}
+				
+				needRespawn = true;
+				obleTro_Man.Dismount ();
+				
+				if (! isInBossStage)
+				{
+					SaveWorldData (true);
+				}
+				
+				RecycleAllUnusedInPool ();
+				MonoInstance<IndicatorManager>.instance.HideIndicator ();
+				
+				obleTro_Man.SetRotation (Quaternion.identity);
+				
+				bossStageSeed = UnityEngine.Random.Range (0, 1048576);
+				isInBossStage = true;
+				isLoaded = false;
+				loadedProgress = 0.0f;
+				
+				MonoInstance<GameSceneController>.instance.SetRenderLevel (3);
+				MonoInstance<GameSceneController>.instance.uiPlaying.SetBossHealthVisibility (true);
+				MonoInstance<GameSceneController>.instance.uiPlaying.SetBossHealth (1.0f);
+				MonoInstance<DayNightCycleController>.instance.sun.renderer.enabled = false;
+				MonoInstance<DayNightCycleController>.instance.SetTime (900);
+				MonoInstance<GameSceneController>.instance.SetLoadedProgress (loadedProgress);
+				obleTro_Man.Transport (playerSpawnPositionInBossStage);
+				ResetCenterAxis (playerSpawnPositionInBossStage);
+				
+				MonoInstance<GameSceneController>.instance.ShowProgress ();
+				StartCoroutine (GenerateBossStageWorld ());
+				obleTro_BossEsse = MonoInstance<AnimalCreator>.instance.SpawnBoss (dungeonInfo.monsterID, bossSpawnPosition, dungeonInfo.dropoutItems, dungeonInfo.healthRadio, dungeonInfo.damageRadio, dungeonInfo.defenseRadio);
+			}
+		}
+	}
+	
+	private IEnumerator GenerateBossStageWorld ()
+	{
+		obleTro_Map.ResetMapCenter (0, 0);
+		
+		var allChunks = obleTro_Map.GetAllChunks ();
+		var allChunksInBossStage = obleTro_Map.GetAllChunksInBossStage ();
+		var allVisibleChunks = obleTro_Map.GetAllVisibleChunksInBossStage ();
+		for (int i = 0; i < allChunks.Count; i++)
+		{
+			allChunks[i].chunkGameObject.gameObject.SetActiveRecursively(false);
+		}
+		obleTro_Map.chunksNeedToMesh.Clear ();
+		GenerateTerrain (allChunksInBossStage);
+		loadedProgress = 0.25f;
+		yield return new WaitForEndOfFrame ();
+		
+		GenerateWorldDecorations (allVisibleChunks);
+		var spawnPosition = playerSpawnPositionInBossStage;
+		spawnPosition.y = portalController.CreateBossPortal () + 2;
+		obleTro_Man.Transport (spawnPosition);
+		GenerateLighting (allChunksInBossStage);
+		loadedProgress = 0.5f;
+		yield return new WaitForEndOfFrame ();
+		
+		allChunksInBossStage.Sort (ChunksComparedByDistanceFromMapCenter);
+		for (int i = 0; i < allChunksInBossStage.Count; i++)
+		{
+			allChunksInBossStage[i].needGenMesh = false;
+		}
+		for (int i = 0; i < allVisibleChunks.Count; i++)
+		{
+			allVisibleChunks[i].needGenMesh = true;
+		}
+		meshGenerator.GenerateMeshes (allChunksInBossStage);
+		loadedProgress = 0.75f;
+		
+		yield return new WaitForEndOfFrame ();
+		
+		Chunk genChunk = null;
+		while (obleTro_Map.chunksNeedToMesh.Count > 0)
+		{
+			genChunk = obleTro_Map.chunksNeedToMesh.Dequeue ();
+			genChunk.chunkGameObject.newPos = new Vector3 ((genChunk.chunkX << 4) - centerAxis.x, 0, (genChunk.chunkZ << 4) - centerAxis.z);
+			genChunk.chunkGameObject.CreateFromChunk (genChunk);
+			genChunk.chunkGameObject.transform.position = genChunk.chunkGameObject.newPos;
+		}
+		loadedProgress = 0.9f;
+		
+		loadedProgress = 1.0f;
+		yield return new WaitForSeconds (0.5f);
+
+		isLoaded = true;
+		MonoInstance<GameSceneController>.instance.HideProgress ();
+		MonoInstance<AudioManager>.instance.PlayDungeonMusic ();
+		
+		oldCenterAxis = centerAxis;
+	}
+	
+	private void GenerateLighting (List<Chunk> chunks)
+	{
+		lightProcessor.LightChunks (chunks);
+		lightProcessor.SpreadExtBoundarySkyLight (chunks);
+	}
+	
+	private void GenerateTerrain (List<Chunk> chunks)
+	{
+		terrainGenerator.GenerateChunkTerrain (chunks);
+	}
+	
+	private IEnumerator GenerateWorld ()
+	{
+		var allVisibleChunks = obleTro_Map.GetAllVisibleChunks ();
+		var allChunks = obleTro_Map.GetAllChunks ();
+		
+		MyProfiler.Start ();
+		GenerateTerrain (allChunks);
+		MyProfiler.EndAndLog ("Generate Terrain");
+		
+		loadedProgress = 0.4f;
+		yield return new WaitForEndOfFrame ();
+		
+		MyProfiler.Start ();
+		GenerateWorldDecorations (allVisibleChunks);
+		MyProfiler.EndAndLog ("Generate World Decorations");
+		
+		if(!obleTro_IsBaseBlockGenerated && !isTutorial)
+		{
+			MyProfiler.Start ();
+			baseCampGenerator.GenerateBuildings (obleTro_PlayerPosition);
+			obleTro_IsBaseBlockGenerated = true;
+			MyProfiler.EndAndLog ("Generate Base Camp");
+		}
+		
+		MyProfiler.Start ();
+		GenerateLighting (allChunks);
+		MyProfiler.EndAndLog ("Generate Lighting");
+		loadedProgress = 0.6f;
+		
+		yield return new WaitForEndOfFrame ();
+
+		allChunks.Sort (ChunksComparedByDistanceFromMapCenter);
+		
+		MyProfiler.Start ();
+
+		for (int i = 0; i < allChunks.Count; i++)
+		{
+			allChunks[i].needGenMesh = false;
+		}
+		
+		for (int i = 0; i < allVisibleChunks.Count; i++)
+		{
+			allVisibleChunks[i].needGenMesh = true;
+		}
+		meshGenerator.GenerateMeshes (allChunks);
+		
+		MyProfiler.EndAndLog ("Generate Meshes");
+		
+		loadedProgress = 0.8f;
+		
+		yield return new WaitForEndOfFrame ();
+		
+		Chunk genChunk = null;
+		while (obleTro_Map.chunksNeedToMesh.Count > 0)
+		{
+			genChunk = obleTro_Map.chunksNeedToMesh.Dequeue ();
+			genChunk.chunkGameObject.newPos = new Vector3 ((genChunk.chunkX << 4) - centerAxis.x, 0, (genChunk.chunkZ << 4) - centerAxis.z);
+			genChunk.chunkGameObject.CreateFromChunk (genChunk);
+			genChunk.chunkGameObject.transform.position = genChunk.chunkGameObject.newPos;
+		}
+		
+		MonoInstance<ChunkProvider>.instance.SaveChunks(baseCampGenerator.populatedChunks, false);
+		
+		if (!isInBossStage && !isTutorial)
+		{
+			SaveHelper.SaveWorldData (this);
+		}
+		
+		loadedProgress = 1.0f;
+		yield return new WaitForSeconds (0.5f);
+		
+		isLoaded = true;
+		
+		MonoInstance<TimeManager>.instance.SetSceneTime ();
+
+		MonoInstance<GameSceneController>.instance.HideProgress ();
+		if (obleTro_Man.IsDead)
+		{
+			MonoInstance<GameSceneController>.instance.ShowRevive ();
+			obleTro_Man.OnStartDie ();
+		}
+		
+		oldCenterAxis = centerAxis;
+		
+		if (isTutorial){
+			
+			NGUITools.SetActive(MonoInstance<TutorialManager>.instance.btSkip,true);
+		}
+	}
+	
+	private void GenerateWorldDecorations (List<Chunk> chunks)
+	{
+		terrainGenerator.Populate (chunks);
+	}
+	
+	public int GetSurvivedDays ()
+	{
+		return timeTicks / MonoInstance<DayNightCycleController>.instance.totalTicksPerDay;
+	}
+	
+	private void Init ()
+	{	
+		MonoInstance<TimeManager>.instance.UpdateTime();
+		portalController = new PortalController (this, obleTro_Map);
+		
+		if (! DataReader.ReadInitialData ())
+		{
+			Debug.LogError ("Error Occurs when read game data");
+		}
+		
+		MonoInstance<GameSceneController>.instance.SetRenderLevel (GlobalData.mapSizeLevel);
+		
+		timeTicks = 300;
+		
+		SaveHelper.LoadWorldData (this);
+		LCG.SetSeed (GlobalData.seed);
+		
+		MonoInstance<DayNightCycleController>.instance.Initialize (timeTicks);
+		NeedUpdateSkyLight = false;
+		
+		MonoInstance<GameSceneController>.instance.uiPortal.Initialize (portalController);
+		MonoInstance<ParticleController>.instance.ResetRecycleDistance (obleTro_Map.chunkRectWidthX);
+		
+		blockRemover = new BlockRemover (this, obleTro_Map);
+		blockAdder = new BlockAdder (this, obleTro_Map);
+		tamedEntityManager.uiMount = MonoInstance<GameSceneController>.instance.uiPackage.uiTabMount;
+		
+		terrainGenerator = new TerrainGenerator (obleTro_Map, new BatchProcessor <Chunk> (), new MyTerrainGenMethod (GlobalData.seed));
+		baseCampGenerator = new BaseCampGenerator (obleTro_Map, GlobalData.seed);
+		lightProcessor = new LightProcessor (new BatchProcessor <Chunk> (), obleTro_Map);
+		meshGenerator = new MeshGenerator (new BatchProcessor <Chunk> (), obleTro_Map);
+		asyncMeshGenerator = new MeshGenerator (new BatchProcessor <Chunk> (), obleTro_Map);
+		thread = null;
+		
+		
+		
+		if (isTutorial){
+			
+			obleTro_PlayerPosition = obleTro_TutorialPlayerSpawnPosition;
+			MonoInstance<GameSceneController>.instance.uiPlaying.objPlayerStatus.SetActive(false);
+			MonoInstance<GameSceneController>.instance.uiPlaying.shortPackage.SetActive(false);
+			MonoInstance<GameSceneController>.instance.uiPlaying.testView.SetActive(false);
+			MonoInstance<GameSceneController>.instance.uiPlaying.money.SetActive(false);
+			MonoInstance<GameSceneController>.instance.uiPlaying.buttons.SetActive(false);
+			MonoInstance<GameSceneController>.instance.uiPlaying.btPause.SetActive(false);
+			HandHolder._instance.ojTools[1].SetActive(false);
+			
+		}else{
+			obleTro_PlayerPosition = obleTro_PlayerSpawnPosition;
+		}
+		SaveHelper.LoadPlayerData (obleTro_Man, itemPackage);
+		SaveHelper.LoadPlayerData (obleTro_Man, furnaturePackage);
+		SaveHelper.LoadPlayerData (obleTro_Man, flowerPackage);
+		SaveHelper.LoadPlayerData (obleTro_Man, toolPackage);
+		SaveHelper.LoadPlayerData (obleTro_Man, foodPackage);
+		
+		InitShortPack();
+		MonoInstance<GameSceneController>.instance.uiPlaying.RefreshShortPackage ();
+		
+		ResetCenterAxisOnStart (obleTro_PlayerPosition);
+		oldCenterAxis = centerAxis;
+		InitPlayerPos (obleTro_PlayerPosition);
+		
+		obleTro_Map.InitializeGridChunks (obleTro_PlayerInChunkX, obleTro_PlayerInChunkZ);
+		CreateChunkPrefabs ();
+
+		needRespawn = false;
+		
+		tamedEntityManager.ResetUnlock ();
+		
+		obleTro_Man.hungerMgr.Init();
+		obleTro_Man.handHolder_hh.ResetStates();
+
+		SaveHelper.LoadTileEntities (itemConverterCtrl, portalController);
+		
+		worldRandom = new System.Random (GlobalData.seed ^ DateTime.Now.Millisecond);
+		
+		MonoInstance<AnimalCreator>.instance.IncreaseMaxCountByMapSize (GlobalData.mapSizeLevel);
+		
+		// Initialize A Map
+		StartCoroutine (GenerateWorld ());
+		
+		if(isTutorial)
+		{
+			MonoInstance<DayNightCycleController>.instance.moon.renderer.enabled = false;
+			HandHolder._instance.ojTools[1].SetActive(false);
+		}
+		
+		Invoke("dleayPro",3.0f);
+		
+		
+	}
+	
+	private void InitPlayerPos (Vector3 position)
+	{
+		obleTro_PlayerInChunkX = MathHelper.FastFloor (position.x) + centerAxis.x - diffAxis.x >> 4;
+		obleTro_PlayerInChunkZ = MathHelper.FastFloor (position.z) + centerAxis.z - diffAxis.z >> 4;
+		obleTro_Man.transform.position = new Vector3 (position.x - diffAxis.x, position.y, position.z - diffAxis.z);
+		obleTro_Man.lastPosition = obleTro_Man.transform.position;
+		obleTro_Man.ResetAABB ();
+		
+		if (obleTro_Man.isRiding && obleTro_Man.ridingEntity != null)
+		{
+			obleTro_Man.isRiding = false;
+			obleTro_Man.Mount (obleTro_Man.ridingEntity, false);
+			tamedEntityManager.SetSummonedEntity (obleTro_Man.ridingEntity);
+			if (obleTro_Man.ridingEntity.saddle != null)
+			{
+				obleTro_Man.ridingEntity.saddle.enabled = true;
+			}
+		}
+	}
+	
+	public void InitShortPack()
+	{
+		for(int i=0;i<6;i++)
+		{
+			ItemPackageEntry entry = itemPackage.itemEntrys[i];
+			itemPackage.itemEntrys[i] = ItemPackageEntry.emptyPackageEntry;
+			itemPackage.itemEntrys[i] = itemPackage.itemEntrys[itemPackage.AddItemIndex(entry.id)];
+			if(entry.id != -1)
+				itemPackage.itemCountList[entry.id] = itemPackage.itemEntrys[i].count;
+		}
+	}
+	
+	public bool isFlowerPack(int itemID)
+	{
+		if(itemID==(int)ItemType.HongSeBaiHe ||  //42
+			itemID==(int)ItemType.JinSeHuaHe || //8
+			itemID==(int)ItemType.FengXianHuaHe || //41
+			itemID==(int)ItemType.XiaoHuShaLan || //26
+			itemID==(int)ItemType.DaHuaQiShaLan || //25
+			itemID== (int)ItemType.ShanYangDan ||
+		    itemID== (int)ItemType.ShanYangShi ||
+		    itemID== (int)ItemType.ShanYangSi ||
+		    itemID==(int)ItemType.BaiHuaQiShaLan || //23
+		    itemID==(int)ItemType.ChaoHu || //38
+		    itemID== (int)ItemType.ChaoHu1 ||
+		    itemID== (int)ItemType.ChaoHu2 ||
+		    itemID==(int)ItemType.HongHuaQiShaLan || //24
+		    itemID==(int)ItemType.FengHuang || //39
+		    itemID== (int)ItemType.FengHuang1 ||
+		    itemID== (int)ItemType.FengHuang2 ||
+		    itemID== (int)ItemType.BingXinBai ||
+		    itemID== (int)ItemType.BingXinHuang ||
+		    itemID== (int)ItemType.WuSeLianHuaBei ||
+		    itemID== (int)ItemType.XiangSeLianHuaBei ||
+		    itemID== (int)ItemType.HongHongGuo || //49
+		    itemID== (int)ItemType.HuoYan || //34
+		    itemID== (int)ItemType.TaoZi || //40
+		    itemID==(int)ItemType.NvErYun || //43
+		    itemID== (int)ItemType.ShuLei_3 ||
+		    itemID== (int)ItemType.ShuLei_3_2 ||
+		    itemID== (int)ItemType.ShuLei_3_3
+			)
+		{
+			return true;
+		}
+		return false;
+	}
+	
+	public bool isFoodPack(int itemID)
+	{
+		if(itemID==(int)ItemType.YangRou ||
+		   itemID==(int)ItemType.KaoYangRou ||
+		   itemID==(int)ItemType.KaoYangRou_2 ||
+		   
+		   itemID==(int)ItemType.MianBao ||
+		   itemID==(int)ItemType.MianBao1 ||
+		   
+		   itemID==(int)ItemType.TaoZi1 ||
+		   
+		   itemID==(int)ItemType.HongHua ||
+		    itemID== (int)ItemType.BaiHua ||
+		    itemID== (int)ItemType.HuangHua ||
+		    
+		    itemID==(int)ItemType.ShuLeiYu ||
+		    
+		    itemID==(int)ItemType.YangNai ||
+		    
+		    itemID==(int)ItemType.SaiMa)
+		{
+			return true;
+		}
+		return false;
+	}
+	
+	public bool isFurnaturePack(int itemID)
+	{
+		if(itemID==(int)ItemType.Furnace ||
+		   itemID==(int)ItemType.ChildFloor ||
+		   itemID==(int)ItemType.Grid ||
+		   itemID==(int)ItemType.TuNiao ||
+		   itemID==(int)ItemType.BingXiang ||
+		   itemID==(int)ItemType.YangrouBanjia ||
+		   itemID==(int)ItemType.DuJuanZhuang ||
+		   itemID==(int)ItemType.HongDengLong ||
+		   itemID==(int)ItemType.Chuizi ||
+		   itemID==(int)ItemType.DuanTou ||
+		   itemID==(int)ItemType.DaoLai ||
+		   itemID==(int)ItemType.DaoTengmiao ||
+		   itemID==(int)ItemType.JiaoDiZhuo ||
+		   itemID==(int)ItemType.YanZhang ||
+		   itemID==(int)ItemType.LiuRenJuShengTa ||
+		   itemID==(int)ItemType.ChunShengZhu ||
+		   itemID==(int)ItemType.JiarenXiaozhangfu ||
+		   itemID==(int)ItemType.JiarenXiaozhaoyun ||
+		   itemID==(int)ItemType.HzLight ||
+		   itemID==(int)ItemType.JiuPingZhuang ||
+		   itemID==(int)ItemType.LuHe 
+		   )
+		{
+			return true;
+		}
+		return false;
+	}
+	
+	public bool isItemPack(int itemID)
+	{
+		if(!(itemID==(int)ItemType.Dirt || //1
+		   itemID==(int)ItemType.FarmLand || //5
+		   (itemID>=58 && itemID<=157) ||
+			itemID==(int)ItemType.Stone || //4
+		    itemID==6 ||
+		    itemID==(int)ItemType.Log ||  //16
+		    itemID==(int)ItemType.House ||  //33
+		    itemID==(int)ItemType.Chest ||  //44
+		    itemID==(int)ItemType.Workbench ||  //45
+		    itemID==(int)ItemType.HomeKey_1 ||  //33
+		    itemID==(int)ItemType.Glass 
+		   ))
+		{
+			return false;
+		}
+		
+		if(isFlowerPack(itemID))return false;
+		if(isFurnaturePack(itemID))return false;
+		return true;
+		
+	}
+	
+	public bool isToolPack(int itemID)
+	{
+		if(itemID==Item.woodSword.id || itemID==Item.darkIronPickaxe.id)
+		{
+			return true;
+		}
+		return false;
+	}
+	
+	private void LateUpdate ()
+	{
+		obleTro_Map.GenMesh (this);
+	}
+	
+	private void OnApplicationPause (bool pausing)
+	{
+		if (isLoaded && !obleTro_Man.IsDead)			// Inactivated Application would do nothing.
+		{
+			if (pausing && !isTutorial && !isInBossStage)
+			{
+				GlobalDataFile.SaveData ();
+				SaveHelper.SaveWorldData (this);
+				SaveHelper.SaveTileEntities (itemConverterCtrl, portalController);
+				SaveHelper.SavePlayerData (obleTro_Man, itemPackage);
+				SaveHelper.SavePlayerData (obleTro_Man, furnaturePackage);
+				SaveHelper.SavePlayerData (obleTro_Man, flowerPackage);
+				SaveHelper.SavePlayerData (obleTro_Man, toolPackage);
+				SaveHelper.SavePlayerData (obleTro_Man, foodPackage);
+				if (! IsBackgroundThreadWorking)
+				{
+					obleTro_Map.SaveDirtChunks();
+				}
+			}
+		}
+	}
+	
+	public void OnSetItemSelect (int selectIndex)
+	{
+		ItemPackageEntry entry = null;
+		if (selectIndex < 0)
+		{
+			currentHoldItemId = -1;
+		}
+		else
+		{
+			entry = itemPackage.GetItemPackageEntry (selectIndex);
+			if (entry == null)
+			{
+				currentHoldItemId = -1;
+			}
+			else
+			{
+				if(entry.count==0)
+				{
+					UIPlayingItemButtonEvent.currentIndex = selectIndex;
+					
+					currentHoldItemId = -1;
+					
+					ItemPackageEntry item = entry;
+					
+					int price = MonoInstance<UIItemIconFactory>.instance.forPriceByid(item.id);
+					int itemID = item.id;
+					
+					if(item.id==4 || item.id==1 || item.id==5)
+					{
+						HomeKey.showToast("Your base block is used up!");
+					}
+					else if(item.id==Item.woodSword.id || item.id==Item.darkIronPickaxe.id)
+					{
+				    	MonoInstance<GameSceneController>.instance.uiPurchaseComfirmation.Show (GlobalStringManager.dict["purchase_additem"],price,itemID,new PurchaseCallBack(MonoInstance<World>.instance.itemPackage.AddItemDurability),JumpType.AddItem);
+						
+					}
+					else
+					{	
+					MonoInstance<GameSceneController>.instance.uiPurchaseComfirmation.Show (GlobalStringManager.dict["purchase_additem"],price,itemID,new PurchaseCallBack(MonoInstance<World>.instance.itemPackage.AddItemNumber),JumpType.AddItem);
+					}
+					
+					return;
+				}
+				else
+				{
+					currentHoldItemId = entry.id;
+				}
+			}
+		}
+		
+		if (currentHoldItemId == -1)
+		{
+			handHolder.SetHoldItem(entry, false);
+		}
+		else
+		{
+			handHolder.SetHoldItem(entry, false);
+			if (currentHoldItemId < 256)
+			{
+				blockAdder.ChangeCurrentBlockType ((BlockType) ((byte) currentHoldItemId));
+			}
+		}
+	}
+	
+	public void RecycleAllUnusedInPool ()
+	{
+		MonoInstance<ParticleController>.instance.RecycleAllUnused ();
+		MonoInstance<ProjectileFactory>.instance.RecycleAllUnused ();
+		MonoInstance<FallObjectController>.instance.RecycleAllUnused ();
+		MonoInstance<AnimalCreator>.instance.RecycleAllUnused ();
+	}
+	
+	private void ResetCenterAxis (Vector3 position)
+	{
+		Vector3 oldPosition = obleTro_Man.pos + centerAxis;
+		float largeDeltaXZ = Mathf.Max (Mathf.Abs (oldPosition.x - position.x), Mathf.Abs (oldPosition.z - position.z));
+		
+		if (largeDeltaXZ >= AXIS_INTERNAL)
+		{
+			centerAxis = new Vector3i (MathHelper.FastFloor (position.x) / AXIS_INTERNAL * AXIS_INTERNAL, 0, MathHelper.FastFloor (position.z) / AXIS_INTERNAL * AXIS_INTERNAL);
+			MonoInstance<IndicatorManager>.instance.ResetPositionByCenterAxis ();
+		}
+	}
+	
+	private void ResetCenterAxisOnStart (Vector3 position)
+	{
+		diffAxis = new Vector3i (MathHelper.FastFloor (position.x) / AXIS_INTERNAL * AXIS_INTERNAL, 0, MathHelper.FastFloor (position.z) / AXIS_INTERNAL * AXIS_INTERNAL);
+		centerAxis.x += diffAxis.x;
+		centerAxis.z += diffAxis.z;
+		MonoInstance<IndicatorManager>.instance.ResetPositionByCenterAxis ();
+	}
+	
+	public void RespawnPlayer ()
+	{
+		TransportPlayer (obleTro_PlayerSpawnPosition);
+		obleTro_Man.OnRespawn ();
+	}
+	
+	public void Revive ()
+	{
+		obleTro_Man.OnRespawn ();
+	}
+	
+	private void SaveCurrentChunks (bool needRecycle)
+	{
+		List<Chunk> chunks = new List<Chunk> ();
+		for (int i = 0; i < obleTro_Map.chunkRectWidthX; i++)
+		{
+			for (int j = 0; j < obleTro_Map.chunkRectWidthZ; j++)
+			{
+				chunks.Add (obleTro_Map.GetRectLocalChunk(i, j));
+			}
+		}
+		
+		MonoInstance<ChunkProvider>.instance.SaveChunks (chunks, needRecycle);
+	}
+	
+	public void SaveWorldData (bool needRecycle)
+	{
+		if (!isTutorial && !isInBossStage)
+		{
+			MyProfiler.Start ();
+			SaveHelper.SaveWorldData (this);
+			MyProfiler.EndAndLog ("Save world data: ");
+			MyProfiler.Start ();
+			SaveCurrentChunks (needRecycle);
+			MyProfiler.EndAndLog ("Save chunks: ");
+			MyProfiler.Start ();
+			SaveHelper.SaveTileEntities (itemConverterCtrl, portalController);
+			SaveHelper.SavePlayerData (obleTro_Man, itemPackage);
+			SaveHelper.SavePlayerData (obleTro_Man, furnaturePackage);
+			SaveHelper.SavePlayerData (obleTro_Man, flowerPackage);
+			SaveHelper.SavePlayerData (obleTro_Man, toolPackage);
+			SaveHelper.SavePlayerData (obleTro_Man, foodPackage);
+			GlobalDataFile.SaveData ();
+			MyProfiler.EndAndLog ("Save other data: ");
+		}
+	}
+	
+	public void SetDirtToFarmland (Vector3i position)
+	{
+		position += centerAxis;
+		
+		if (! obleTro_Map.IsBlockExist (position.x, position.y, position.z))
+		{
+			return;
+		}
+		
+		BlockType frontType = obleTro_Map.GetBlockType (position.x, position.y, position.z);
+		
+		if (frontType == BlockType.Dirt || frontType == BlockType.GrassLand)
+		{
+			if (position.y < 127 && obleTro_Map.GetBlockType (position.x, position.y + 1, position.z) == BlockType.None)
+			{
+				int chunkX = position.x >> 4;
+				int chunkZ = position.z >> 4;
+				int x = position.x & 0xf;
+				int y = position.y;
+				int z = position.z & 0xf;
+				Chunk chunk = obleTro_Map.GetChunk (chunkX, chunkZ);
+				chunk.SetBlockType (x, y, z, BlockType.FarmLand);
+				chunk.SetBlockMetaData (x, y, z, 0);
+				chunk.markedUpdate = true;
+			}
+		}
+	}
+	
+	public void SkipNight ()
+	{
+		if (! MonoInstance<DayNightCycleController>.instance.IsSkyDark ())
+		{
+			MonoInstance<GameSceneController>.instance.uiMessage.ShowErrorMessage (GlobalStringManager.dict["error_sleep_day"]);
+			return;
+		}
+		
+		if (isInBossStage)
+		{
+			MonoInstance<GameSceneController>.instance.uiMessage.ShowErrorMessage (GlobalStringManager.dict["error_sleep_dungeon"]);
+			return;
+		}
+		
+		if (obleTro_Man.IsInHurtState)
+		{
+			MonoInstance<GameSceneController>.instance.uiMessage.ShowErrorMessage (GlobalStringManager.dict["error_sleep_hurt"]);
+			return;
+		}
+		
+		if (IsBackgroundThreadWorking)
+		{
+			thread.Join ();
+		}
+		
+		obleTro_Map.chunksNeedToMesh.Clear ();
+		timeTicks = MonoInstance<DayNightCycleController>.instance.SetToDayTime (timeTicks);
+		MonoInstance<DayNightCycleController>.instance.ForceSetTime (timeTicks);
+		NeedUpdateSkyLight = true;
+		MonoInstance<GameSceneController>.instance.TweenBlackMask ();
+	}
+	
+	private void Start ()
+	{
+		Init ();
+		obleTro_Man.skillMgr_SM.RefreshExperience ();
+	}
+	
+	public bool IsBackgroundThreadWorking
+	{
+		get
+		{
+			return thread != null && ((thread.ThreadState & ThreadState.Stopped) == 0) && ((thread.ThreadState & ThreadState.Unstarted) == 0);
+		}
+	}
+	
+	public struct DeltaData
+	{
+		public int deltaX;
+		public int deltaZ;
+		public bool needUpdateLight;
+		
+		public DeltaData (int x, int z, bool needUpdateLight)
+		{
+			deltaX = x;
+			deltaZ = z;
+			this.needUpdateLight = needUpdateLight;
+		}
+	}
+	
+	public bool isDynamicBuild = false;
+	private bool isLastFrameToMesh = false;
+	private float timeFlag = 0f;
+	private float genTimeFlag = 0f;
+	public void TestAsnycDynamicCreateTearrain (DeltaData deltaData)
+	{
+		if (deltaData.needUpdateLight || deltaData.deltaX != 0 || deltaData.deltaZ != 0)
+		{
+			isDynamicBuild = true;
+			Monitor.Enter (this);
+			try
+			{
+				if (thread != null && ((thread.ThreadState & ThreadState.Stopped) == 0) && ((thread.ThreadState & ThreadState.Unstarted) == 0))
+				{
+					if (Mathf.Abs (deltaData.deltaX) <= 1 && Mathf.Abs (deltaData.deltaZ) <= 1)
+					{
+						return;
+					}
+					
+					if (((thread.ThreadState & ThreadState.Stopped) == 0) && ((thread.ThreadState & ThreadState.Unstarted) == 0))
+					{
+						thread.Join ();
+					}
+				}
+				
+				thread = new Thread (TestDynamicCreateTearrain2);
+				thread.IsBackground = true;
+				thread.Start (deltaData);
+				if (deltaData.needUpdateLight)
+				{
+					NeedUpdateSkyLight = false;
+				}
+			}
+			catch (Exception e)
+			{
+				Debug.LogWarning (e.Message);
+			}
+			finally
+			{
+				Monitor.Exit (this);
+			}
+		}
+	}
+	
+	private void TestDynamicCreateTearrain2 (object o)
+	{
+		DeltaData deltaData = (DeltaData) o;
+		int newChunkRectMinX = obleTro_Map.chunkRectMinX + deltaData.deltaX;
+		int newChunkRectMinZ = obleTro_Map.chunkRectMinZ + deltaData.deltaZ;
+		
+		for (int i = 0; i < obleTro_Map.chunkRectWidthX; i++)
+		{
+			for (int j = 0; j < obleTro_Map.chunkRectWidthZ; j++)
+			{
+				oldGridIntersectionFlags[i, j] = false;
+				newGridIntersectionFlags[i, j] = false;
+			}
+		}
+		
+		int xStart = newChunkRectMinX;
+		int xEnd = obleTro_Map.chunkRectMaxX;
+		if (newChunkRectMinX < obleTro_Map.chunkRectMinX)
+		{
+			xStart = obleTro_Map.chunkRectMinX;
+			xEnd = newChunkRectMinX + obleTro_Map.chunkRectWidthX;
+		}
+		
+		int zStart = newChunkRectMinZ;
+		int zEnd = obleTro_Map.chunkRectMaxZ;
+		if (newChunkRectMinZ < obleTro_Map.chunkRectMinZ)
+		{
+			zStart = obleTro_Map.chunkRectMinZ;
+			zEnd = newChunkRectMinZ + obleTro_Map.chunkRectWidthZ;
+		}
+		
+		for (int x = xStart; x < xEnd; x++)
+		{
+			for (int z = zStart; z < zEnd; z++)
+			{
+				oldGridIntersectionFlags[x - obleTro_Map.chunkRectMinX, z - obleTro_Map.chunkRectMinZ] = true;
+				newGridIntersectionFlags[x - newChunkRectMinX, z - newChunkRectMinZ] = true;
+			}
+		}
+		
+		Queue<Chunk> chunksNeedRemove = new Queue<Chunk> ();
+		List<Chunk> chunksDontRemove = new List<Chunk> ();
+		for (int x = 0; x < obleTro_Map.chunkRectWidthX; x++)
+		{
+			for (int z = 0; z < obleTro_Map.chunkRectWidthZ; z++)
+			{
+				if (oldGridIntersectionFlags[x, z] == false)
+				{
+					chunksNeedRemove.Enqueue (obleTro_Map.GetRectLocalChunk (x, z));
+				}
+				else
+				{
+					chunksDontRemove.Add (obleTro_Map.GetRectLocalChunk (x, z));
+				}
+			}
+		}
+		
+		for (int i = 0; i < chunksDontRemove.Count; i++)
+		{
+			Chunk chunk = chunksDontRemove [i];
+			obleTro_Map.SetRectLocalChunk (chunk, chunk.chunkX - newChunkRectMinX, chunk.chunkZ - newChunkRectMinZ);
+		}
+		
+		obleTro_Map.chunkRectMinX = newChunkRectMinX;
+		obleTro_Map.chunkRectMinZ = newChunkRectMinZ;
+		obleTro_Map.chunkRectMaxX = obleTro_Map.chunkRectMinX + obleTro_Map.chunkRectWidthX;
+		obleTro_Map.chunkRectMaxZ = obleTro_Map.chunkRectMinZ + obleTro_Map.chunkRectWidthZ;
+		
+		obleTro_Map.chunkRectMinBlockX = obleTro_Map.chunkRectMinX << 4;
+		obleTro_Map.chunkRectMaxBlockX = obleTro_Map.chunkRectMaxX << 4;
+		obleTro_Map.chunkRectMinBlockZ = obleTro_Map.chunkRectMinZ << 4;
+		obleTro_Map.chunkRectMaxBlockZ = obleTro_Map.chunkRectMaxZ << 4;
+		
+		List<Chunk> newChunks = new List<Chunk> ();
+		List<Chunk> needGenMeshChunks = new List<Chunk> ();
+		List<Chunk> needSpreadLightChunks = new List<Chunk> ();
+		for (int z = obleTro_Map.chunkRectWidthZ - 1; z >= 0; z--)
+		{
+			for (int x = 0; x < obleTro_Map.chunkRectWidthX; x++)
+			{
+				if (newGridIntersectionFlags[x, z] == false)
+				{
+					Chunk chunk = chunksNeedRemove.Dequeue ();
+					newChunks.Add (chunk);
+					chunk.Unload ();
+					chunk.Reset ();
+					chunk.SetPos (x + obleTro_Map.chunkRectMinX, z + obleTro_Map.chunkRectMinZ);
+					obleTro_Map.SetRectLocalChunk (chunk, x, z);
+					
+					chunk.chunkGameObject.newPos = new Vector3 ((chunk.chunkX << 4) - centerAxis.x, 0, (chunk.chunkZ << 4) - centerAxis.z);
+					if (x == 0 || z == 0 || x == obleTro_Map.chunkRectWidthX - 1 || z == obleTro_Map.chunkRectWidthZ - 1)
+					{
+						chunk.needGenMesh = false;
+					}
+				}
+				else
+				{
+					if (x == 0 || z == 0 || x == obleTro_Map.chunkRectWidthX - 1 || z == obleTro_Map.chunkRectWidthZ - 1)
+					{
+						Chunk chunk = obleTro_Map.GetRectLocalChunk (x, z);
+						if (chunk.isBlockDirty && ! isTutorial && ! isInBossStage)
+						{
+							MonoInstance<ChunkProvider>.instance.SaveChunk (chunk, false);
+						}
+					}
+					else
+					{
+						Chunk chunk = obleTro_Map.GetRectLocalChunk (x, z);
+						if (chunk.isBlockDirty && ! isTutorial && ! isInBossStage)
+						{
+							MonoInstance<ChunkProvider>.instance.SaveChunk (chunk, false);
+						}
+
+						if (deltaData.deltaX > 0 && x == obleTro_Map.chunkRectWidthX - 1 - deltaData.deltaX || deltaData.deltaX < 0 && x == - deltaData.deltaX || deltaData.deltaZ > 0 && z == obleTro_Map.chunkRectWidthZ - 1 - deltaData.deltaZ || deltaData.deltaZ < 0 && z == - deltaData.deltaZ)
+						{
+							chunk.chunkGameObject.Reset ();
+							needGenMeshChunks.Add (chunk);
+							chunk.needGenMesh = true;
+						}
+						else if (deltaData.needUpdateLight && !chunk.markedUpdate)
+						{
+								chunk.chunkGameObject.Reset ();
+								needGenMeshChunks.Add (chunk);
+								chunk.needGenMesh = true;
+						}
+						
+						if (deltaData.deltaX > 0 && x == obleTro_Map.chunkRectWidthX - 1 - deltaData.deltaX - 1 || deltaData.deltaX < 0 && x == - deltaData.deltaX + 1 || deltaData.deltaZ > 0 && z == obleTro_Map.chunkRectWidthZ - 1 - deltaData.deltaZ - 1 || deltaData.deltaZ < 0 && z == - deltaData.deltaZ + 1 && ! deltaData.needUpdateLight)
+						{
+							needSpreadLightChunks.Add (chunk);
+						}
+					}
+				}
+			}
+		}
+		
+		terrainGenerator.GenerateChunkTerrain (newChunks);
+		terrainGenerator.Populate (newChunks);
+
+		lightProcessor.LightChunks (newChunks);
+		lightProcessor.LightChunks (needGenMeshChunks);
+
+		lightProcessor.SpreadExtBoundarySkyLight (newChunks);
+		lightProcessor.SpreadExtBoundarySkyLight (needGenMeshChunks);
+		lightProcessor.SpreadExtBoundarySkyLight (needSpreadLightChunks);
+
+		asyncMeshGenerator.GenerateMeshes (newChunks);
+		asyncMeshGenerator.GenerateMeshes (needGenMeshChunks);
+	}
+	
+	public void TransportPlayer (Vector3 position)
+	{
+		needRespawn = false;
+		CreateTerrainAfterTransport (position);
+	}
+	
+	private void Update ()
+	{
+		if (!isLoaded)
+		{
+			MonoInstance<GameSceneController>.instance.SetLoadedProgress (loadedProgress);
+		}
+		else
+		{
+			MonoInstance<TimeManager>.instance.UpdateTime ();
+						
+			if (!isInBossStage && !isTutorial)
+			{
+				UpdateChunkRectByPlayer (obleTro_Man.pos);
+				bool shouldCreateMesh = true;
+				
+				if (isDynamicBuild)
+				{
+					isLastFrameToMesh = false;
+					timeFlag += Time.deltaTime;
+
+					if (genTimeFlag > 0.200f) {
+						shouldCreateMesh = false;
+					}
+					
+					if (timeFlag > 1.000f)
+					{
+						timeFlag = 0.000f;
+						genTimeFlag = 0.000f;
+					}
+				}
+				
+				if (shouldCreateMesh && !isLastFrameToMesh && obleTro_Map.chunksNeedToMesh.Count > 0)
+				{
+					isLastFrameToMesh = true;
+					
+					Chunk genChunk = null;
+					while (obleTro_Map.chunksNeedToMesh.Count > 0)
+					{
+						genChunk = obleTro_Map.chunksNeedToMesh.Dequeue ();
+						if(genChunk !=null && !genChunk.chunkGameObject.hasConvertToUnityMesh && !genChunk.needGenMesh)
+						{	
+							break;
+						}
+					}
+					if (genChunk != null && ! genChunk.chunkGameObject.hasConvertToUnityMesh)
+					{
+						genChunk.chunkGameObject.newPos = new Vector3 ((genChunk.chunkX << 4) - centerAxis.x, 0, (genChunk.chunkZ << 4) - centerAxis.z);
+						genChunk.chunkGameObject.CreateFromChunk (genChunk);
+						genChunk.chunkGameObject.transform.position = genChunk.chunkGameObject.newPos;
+					}
+				}
+				else
+				{
+					isLastFrameToMesh = false;
+				}
+			}
+			
+			if (MonoInstance<DayNightCycleController>.instance.IsAtNight ())
+			{
+				if (! isInBossStage || obleTro_BossEsse != null && ! obleTro_BossEsse.IsDead)
+				{
+					obleTro_Map.SpawnMonster (this);
+				}
+			}
+			else if(!isInBossStage && !isTutorial)
+			{
+				obleTro_Map.RandomUpdateTick (this);
+			}
+			
+			if (timeTicker.IsReady (Time.deltaTime))
+			{
+				if (! isInBossStage && !isTutorial)
+				{
+					timeTicks ++;
+					MonoInstance<DayNightCycleController>.instance.SetTime (timeTicks);
+				}
+				
+				if(!isInBossStage)
+				{
+					if(!isTutorial || MonoInstance<TutorialManager>.instance.EnableUpdate)
+					{ 
+						obleTro_Map.UpdateTick (this);
+					}
+				}
+				tamedEntityManager.UpdateTick ();
+			}
+		}
+	}
+	
+	private void UpdateChunkRectByPlayer (Vector3 playerPos)
+	{
+		int playerMidX = obleTro_Map.chunkRectMinX + (obleTro_Map.chunkRectWidthX >> 1);
+		int playerMidZ = obleTro_Map.chunkRectMinZ + (obleTro_Map.chunkRectWidthZ >> 1);
+		obleTro_PlayerInChunkX = MathHelper.FastFloor (playerPos.x) + centerAxis.x >> 4;
+		obleTro_PlayerInChunkZ = MathHelper.FastFloor (playerPos.z) + centerAxis.z >> 4;
+		int deltaX = obleTro_PlayerInChunkX - playerMidX;
+		int deltaZ = obleTro_PlayerInChunkZ - playerMidZ;
+		
+		TestAsnycDynamicCreateTearrain (new DeltaData (deltaX, deltaZ, NeedUpdateSkyLight));
+	}
+}
