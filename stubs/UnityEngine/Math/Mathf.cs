@@ -1,0 +1,127 @@
+// Stand-in for UnityEngine: Mathf, real maths.
+using System;
+
+namespace UnityEngine
+{
+    public static class Mathf
+    {
+        public const float PI = (float)Math.PI;
+        public const float Deg2Rad = PI / 180f;
+        public const float Rad2Deg = 180f / PI;
+        public static readonly float Epsilon = float.Epsilon;
+
+        public static float Abs(float f)
+        {
+            return Math.Abs(f);
+        }
+
+        public static int Abs(int value)
+        {
+            return Math.Abs(value);
+        }
+
+        public static float Max(float a, float b)
+        {
+            return a > b ? a : b;
+        }
+
+        public static int Max(int a, int b)
+        {
+            return a > b ? a : b;
+        }
+
+        public static float Min(float a, float b)
+        {
+            return a < b ? a : b;
+        }
+
+        public static int Min(int a, int b)
+        {
+            return a < b ? a : b;
+        }
+
+        public static float Clamp(float value, float min, float max)
+        {
+            if (value < min)
+            {
+                return min;
+            }
+            if (value > max)
+            {
+                return max;
+            }
+            return value;
+        }
+
+        public static int Clamp(int value, int min, int max)
+        {
+            if (value < min)
+            {
+                return min;
+            }
+            if (value > max)
+            {
+                return max;
+            }
+            return value;
+        }
+
+        public static float Clamp01(float value)
+        {
+            return Clamp(value, 0f, 1f);
+        }
+
+        public static float Lerp(float a, float b, float t)
+        {
+            return a + (b - a) * Clamp01(t);
+        }
+
+        public static bool Approximately(float a, float b)
+        {
+            float tolerance = Max(1e-6f * Max(Abs(a), Abs(b)), Epsilon * 8f);
+            return Abs(b - a) < tolerance;
+        }
+
+        public static float Sqrt(float f)
+        {
+            return MathF.Sqrt(f);
+        }
+
+        public static float Sin(float f)
+        {
+            return MathF.Sin(f);
+        }
+
+        public static float Cos(float f)
+        {
+            return MathF.Cos(f);
+        }
+
+        public static float Atan2(float y, float x)
+        {
+            return MathF.Atan2(y, x);
+        }
+
+        public static float Floor(float f)
+        {
+            return MathF.Floor(f);
+        }
+
+        public static int FloorToInt(float f)
+        {
+            return (int)MathF.Floor(f);
+        }
+
+        // Like Unity: halves round to the nearest even integer.
+        public static int RoundToInt(float f)
+        {
+            return (int)MathF.Round(f);
+        }
+
+        // Like Unity: returns 1 for zero and positive values, -1 otherwise.
+        public static float Sign(float f)
+        {
+            return f >= 0f ? 1f : -1f;
+        }
+    }
+}
