@@ -3,6 +3,7 @@ using UnityEngine;
 public enum BlockType : byte
 {
 	Air = 0,
+	None = Air,
 	Dirt = 1,
 	Water = 2,
 	Leaves = 3,

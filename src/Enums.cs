@@ -28,6 +28,7 @@ public enum AnimalType
     NULL_START = -1,        //动画开始nullStart标识
     //动画
     alpaca,             //羊驼
+    sheep = alpaca,
     tiger,              //老虎
     hag,                //女巫
     mummy,              //木乃伊

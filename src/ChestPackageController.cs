@@ -1,0 +1,9 @@
+/// <summary>
+/// The chests' packages.
+/// </summary>
+public class ChestPackageController
+{
+    public ChestPackageController()
+    {
+    }
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// the consumable price table loader; nothing in the game reads those prices, so it loads nothing
+/// </summary>
+public static class MoneyFileReader
+{
+    public static bool SetConsumableMoney()
+    {
+        return true;
+    }
+}

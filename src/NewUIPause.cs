@@ -1,0 +1,6 @@
+/// <summary>
+/// the pause screen
+/// </summary>
+public class NewUIPause : NewUIBase
+{
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// The in-game shop.
+/// </summary>
+public class Shop
+{
+    public Shop()
+    {
+    }
+}

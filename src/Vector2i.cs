@@ -1,0 +1,16 @@
+/// <summary>
+/// an integer coordinate on the ground plane
+/// </summary>
+public struct Vector2i
+{
+    public int x;
+    public int z;
+
+    public static readonly Vector2i Zero = new Vector2i(0, 0);
+
+    public Vector2i(int x, int z)
+    {
+        this.x = x;
+        this.z = z;
+    }
+}
