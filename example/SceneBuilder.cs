@@ -1,3 +1,5 @@
+using System;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -7,6 +9,77 @@ using UnityEngine;
 public static class SceneBuilder
 {
     public const int AtlasCount = 13;
+    public const int ToolCount = 14;
+
+    /// <summary>
+    /// the scene of the game: a new or saved world (by id) in the data folder, started when the root is activated
+    /// </summary>
+    public static GameObject BuildGame(string dataPath, int worldID, bool tutorial)
+    {
+        Application.persistentDataPath = dataPath;
+        GlobalData.worldID = worldID;
+        GlobalData.isTutorial = tutorial;
+        GlobalData.GameModel = GameModel.Survival;
+
+        var root = CreateRoot();
+        var prefabs = new GameObject("Prefabs");
+        prefabs.transform.parent = root.transform;
+        prefabs.SetActive(false);
+
+        BuildBlockMaterialHolder(root);
+        var items = Add<cytarenClass_ItemMaterialHolder>(root, "ItemMaterialHolder");
+        items.obleTro_ItemUV_Index = new int[Item.ID_COUNT];
+        var icons = Add<UIItemIconFactory>(root, "ItemIconFactory");
+        icons.spriteNames = new string[Item.ID_COUNT];
+        icons.prices = new int[Item.ID_COUNT];
+        for (int id = 0; id < Item.ID_COUNT; id++)
+        {
+            // blocks are held as block meshes, items as icons of the item atlas
+            items.obleTro_ItemUV_Index[id] = id < 256 ? -1 : id - 256;
+            icons.spriteNames[id] = "item_" + id;
+            icons.prices[id] = 10;
+        }
+
+        Add<TimeManager>(root, "TimeManager");
+        var cycle = Add<DayNightCycleController>(root, "DayNightCycle");
+        cycle.sun = WithRenderer(root, "Sun");
+        cycle.moon = WithRenderer(root, "Moon");
+        foreach (var singleton in new[] { typeof(AudioManager), typeof(AnimalCreator), typeof(ProjectileFactory), typeof(FallObjectController),
+            typeof(ParticleController), typeof(SimpleEffectPool), typeof(ChunkProvider), typeof(MissionController), typeof(AABBWireFrame),
+            typeof(S_CamController), typeof(HomeKey), typeof(InputHandler) })
+        {
+            AddComponent(root, singleton.Name, singleton);
+        }
+        var tutorialManager = Add<TutorialManager>(root, "TutorialManager");
+        tutorialManager.btSkip = Child(root, "BtSkip");
+
+        var indicators = Add<IndicatorManager>(root, "IndicatorManager");
+        indicators.compass = Add<Compass>(indicators.gameObject, "Compass");
+        indicators.indicatorList = new Indicator[4];
+        for (int i = 0; i < 4; i++)
+        {
+            indicators.indicatorList[i] = Add<Indicator>(indicators.gameObject, "Indicator" + i);
+        }
+
+        var player = BuildPlayer(root);
+        var scene = Add<GameSceneController>(root, "GameSceneController");
+        WireUi(scene);
+        WireUi(scene.uiPlaying.objPlayerStatus.AddComponent<NewUIPlayerStatus>());
+        WireButtons(scene.uiPlaying, player.handHolder_hh);
+
+        var chunk = Add<ChunkGameObject>(prefabs, "Chunk");
+        var world = Add<World>(root, "World");
+        world.obleTro_ChunkPre = chunk.transform;
+        world.obleTro_ParentChunks = Child(root, "Chunks").transform;
+        world.obleTro_Esses = new System.Collections.Generic.List<Entity>();
+        world.obleTro_Man = player;
+        world.obleTro_PlayerSpawnPosition = new Vector3(8.5f, 100f, 8.5f);
+        world.obleTro_TutorialPlayerSpawnPosition = new Vector3(8.5f, 100f, 8.5f);
+        world.playerSpawnPositionInBossStage = new Vector3(8.5f, 40f, 8.5f);
+        world.bossSpawnPosition = new Vector3(8.5f, 40f, 20.5f);
+        world.handHolder = player.handHolder_hh;
+        return root;
+    }
 
     public static GameObject CreateRoot()
     {
@@ -20,9 +93,7 @@ public static class SceneBuilder
     /// </summary>
     public static T Add<T>(GameObject parent, string name) where T : Component
     {
-        var go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go.AddComponent<T>();
+        return (T)AddComponent(parent, name, typeof(T));
     }
 
     /// <summary>
@@ -46,5 +117,119 @@ public static class SceneBuilder
         }
         holder.obleTro_Material_Count = AtlasCount;
         return holder;
+    }
+
+    /// <summary>
+    /// the player: its box, the camera at eye height, the hand with its 14 tool models
+    /// </summary>
+    private static S_EssePlayer BuildPlayer(GameObject root)
+    {
+        var player = Add<S_EssePlayer>(root, "Player");
+        player.collideLayer = Entity.CollideLayer.Player;
+        player.isGravity = true;
+        player.length = 0.6f;
+        player.Width = 0.6f;
+        player.Height = 1.8f;
+        player.StepHeight = 1f;
+        var camera = Add<Camera>(player.gameObject, "Main Camera");
+        camera.transform.localPosition = new Vector3(0, 1.6f, 0);
+
+        var hand = Add<HandHolder>(camera.gameObject, "HandHolder");
+        hand.player = player;
+        hand.animationController = Add<PlayerAnimationController>(hand.gameObject, "Arms");
+        hand.arrowSpawnPos = Child(hand.gameObject, "ArrowSpawn").transform;
+        hand.magicSpawnPos = Child(hand.gameObject, "MagicSpawn").transform;
+        hand.ojHand = Child(hand.gameObject, "Hand");
+        hand.blockMeshFilter = Add<MeshFilter>(hand.gameObject, "HeldBlock");
+        hand.itemPlane = Add<MeshFilter>(hand.gameObject, "HeldItem").gameObject;
+        hand.ojTools = new GameObject[ToolCount];
+        for (int i = 0; i < ToolCount; i++)
+        {
+            hand.ojTools[i] = Add<ChangeItemMaterial>(hand.gameObject, ((ToolType)i).ToString()).gameObject;
+            hand.ojTools[i].SetActive(false);
+        }
+        player.handHolder_hh = hand;
+        return player;
+    }
+
+    /// <summary>
+    /// fills every empty widget, panel and object field of a UI component with a child of its own, down the tree
+    /// (the UI the Unity scene held); arrays get the sizes the HUD reads
+    /// </summary>
+    private static void WireUi(Component ui)
+    {
+        foreach (var field in ui.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+        {
+            Type type = field.FieldType;
+            if (field.GetValue(ui) != null || field.IsDefined(typeof(HideInInspector), false) || type.IsAssignableFrom(ui.GetType()))
+            {
+                continue;
+            }
+            if (type.IsArray && IsUiType(type.GetElementType()))
+            {
+                int size = field.Name == "itemEntrys" ? 6 : 4;
+                var array = Array.CreateInstance(type.GetElementType(), size);
+                for (int i = 0; i < size; i++)
+                {
+                    array.SetValue(NewUiObject(ui, field.Name + i, type.GetElementType()), i);
+                }
+                field.SetValue(ui, array);
+            }
+            else if (IsUiType(type))
+            {
+                field.SetValue(ui, NewUiObject(ui, field.Name, type));
+            }
+        }
+    }
+
+    /// <summary>
+    /// the HUD buttons, wired as the Unity scene wired them
+    /// </summary>
+    private static void WireButtons(NewUIPlaying hud, HandHolder hand)
+    {
+        hud.btShoot.onClick.Add(new EventDelegate(hand.OnShootMagic));
+        hud.btGain.onClick.Add(new EventDelegate(hand.OnStartGainMagic));
+        hud.btPackage.onClick.Add(new EventDelegate(hud.ShowUIPackage));
+        hud.btMountGroup[0].onClick.Add(new EventDelegate(hud.ShowUIMount));
+        for (int i = 0; i < hud.itemEntrys.Length; i++)
+        {
+            int slot = i;
+            hud.itemEntrys[i].gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => hud.SetSelect(slot)));
+        }
+    }
+
+    private static bool IsUiType(Type type)
+    {
+        return type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) && type != typeof(Transform) && type != typeof(Component);
+    }
+
+    private static object NewUiObject(Component parent, string name, Type type)
+    {
+        if (type == typeof(GameObject))
+        {
+            return Child(parent.gameObject, name);
+        }
+        var component = AddComponent(parent.gameObject, name, type);
+        WireUi(component);
+        return component;
+    }
+
+    private static Component AddComponent(GameObject parent, string name, Type type)
+    {
+        return Child(parent, name).AddComponent(type);
+    }
+
+    private static GameObject Child(GameObject parent, string name)
+    {
+        var go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        return go;
+    }
+
+    private static Transform WithRenderer(GameObject parent, string name)
+    {
+        var go = Child(parent, name);
+        go.AddComponent<Renderer>();
+        return go.transform;
     }
 }

@@ -1,0 +1,45 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// the game runs on one engine loop and static singletons: one test at a time
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// a game started through the host's scene builder, run until its world is loaded; destroyed on Dispose
+/// </summary>
+public class TestGame : IDisposable
+{
+    public readonly GameObject root;
+    public readonly World world;
+    public readonly string dataPath;
+
+    public TestGame() : this(1, false, null)
+    {
+    }
+
+    public TestGame(int worldID, bool tutorial, string dataPath)
+    {
+        this.dataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "voxel-tests-" + Guid.NewGuid().ToString("N"));
+        root = SceneBuilder.BuildGame(this.dataPath, worldID, tutorial);
+        root.SetActive(true);
+        world = MonoInstance<World>.instance;
+        Program.RunUntilLoaded(world);
+    }
+
+    public S_EssePlayer Player
+    {
+        get { return world.obleTro_Man; }
+    }
+
+    public void Run(float seconds)
+    {
+        Program.RunSeconds(seconds);
+    }
+
+    public void Dispose()
+    {
+        UnityEngine.Object.Destroy(root);
+    }
+}
