@@ -36,17 +36,66 @@ public class Block
         {
             BlockType type = (BlockType) i;
             BlockSoundMaterial material = GetSoundMaterial(type);
-            if (type == BlockType.Fire)
+            switch (type)
             {
+            case BlockType.Fire:
                 blocks[i] = new BlockFire(type, material);
-            }
-            else if (type == BlockType.WaterFlow || type == BlockType.LavaFlow)
-            {
+                break;
+            case BlockType.Water:
+            case BlockType.WaterFlow:
+            case BlockType.WaterStill:
+            case BlockType.LavaFlow:
+            case BlockType.LavaStill:
                 blocks[i] = new BlockFluid(type, material);
-            }
-            else
-            {
+                break;
+            case BlockType.Grass:
+            case BlockType.Flower:
+            case BlockType.Mushroom:
+            case BlockType.WaterLily:
+            case BlockType.WaterLilyPad:
+            case BlockType.Sunflower:
+            case BlockType.Rose:
+            case BlockType.Clove:
+            case BlockType.Carnation:
+            case BlockType.Reed:
+            case BlockType.LightFlower:
+            case BlockType.Sapling:
+            case BlockType.Sugarbeet:
+            case BlockType.BerryTree:
+            case BlockType.Lamp:
+            case BlockType.Wheat:
+            case BlockType.Vine:
+                blocks[i] = new BlockPlant(type, material);
+                break;
+            case BlockType.Table:
+            case BlockType.Chair:
+            case BlockType.Clock:
+            case BlockType.Photo:
+            case BlockType.Stairs:
+            case BlockType.BedHead:
+            case BlockType.BedFeet:
+            case BlockType.Furinature6:
+            case BlockType.Furinature7:
+            case BlockType.Furinature8:
+            case BlockType.Furinature9:
+                blocks[i] = new BlockFurniture(type, material);
+                break;
+            case BlockType.WoodDoor:
+            case BlockType.WoodDoorTop:
+            case BlockType.IronDoor:
+            case BlockType.IronDoorTop:
+            case BlockType.Fence:
+            case BlockType.FenceGate:
+            case BlockType.Ladder:
+            case BlockType.Torch:
+            case BlockType.Glass:
+            case BlockType.Snow:
+                blocks[i] = new BlockFixture(type, material);
+                break;
+            default:
+                // cubes are drawn from their neighbours; air, the air wall, portal space and unused ids draw nothing
                 blocks[i] = new Block(type, material);
+                break;
             }
         }
 

@@ -8,18 +8,25 @@ public class BlockFire : Block
     }
 
     /// <summary>
-    /// whether the block at (x, y, z), world coordinates, is solid ground that fire can stand on
+    /// whether the block at (x, y, z), world coordinates, is solid ground that fire can stand on: an opaque cube
     /// </summary>
     public bool DoesBlockHaveSolidTopSurface(Map map, int x, int y, int z)
     {
-        throw new System.NotImplementedException("fire rules (BlockFire.DoesBlockHaveSolidTopSurface)");
+        Block block = map.GetBlock(x, y, z);
+        return block != null && block.RenderAsNormalBlock();
     }
 
     /// <summary>
-    /// whether the block at (x, y, z), world coordinates, burns
+    /// whether the block at (x, y, z), world coordinates, burns: wooden and plant blocks
     /// </summary>
     public bool CanBlockCatchFire(Map map, int x, int y, int z)
     {
-        throw new System.NotImplementedException("fire rules (BlockFire.CanBlockCatchFire)");
+        Block block = map.GetBlock(x, y, z);
+        return block != null && (block.material == BlockSoundMaterial.Wood || block.material == BlockSoundMaterial.Plant);
+    }
+
+    public override void GenBlockMesh(MeshGenerator mg, Map map, int blockX, int blockY, int blockZ, Chunk chunk, int x, int y, int z, byte blockLight)
+    {
+        mg.AddFire(chunk, blockX, blockY, blockZ, x, y, z, blockLight);
     }
 }

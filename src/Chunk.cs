@@ -111,11 +111,27 @@ public class Chunk
     }
 
     /// <summary>
+    /// sets the light level 0..15 at local (x, y, z) (LightProcessor)
+    /// </summary>
+    public void SetLightValue(int x, int y, int z, byte light)
+    {
+        lightValues[Index(x, y, z)] = light;
+    }
+
+    /// <summary>
     /// the biome of local column (x, z), an index into Biome.biomeList
     /// </summary>
     public int GetBiomeAt(int x, int z)
     {
         return biomes[(x << 4) | z];
+    }
+
+    /// <summary>
+    /// sets the biome of local column (x, z) (terrain generation)
+    /// </summary>
+    public void SetBiomeAt(int x, int z, int biome)
+    {
+        biomes[(x << 4) | z] = (byte) biome;
     }
 
     /// <summary>

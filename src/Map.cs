@@ -30,6 +30,10 @@ public class Map
     // chunks whose mesh buffers are ready to become Unity meshes; filled by the mesh thread, emptied by the main thread
     public ChunkQueue chunksNeedToMesh = new ChunkQueue();
 
+    // the boss arena reaches this many chunks from chunk (0, 0): 9 x 9 chunks with the ring, 7 x 7 shown
+    // (a plain size chosen here, smaller than the 16 x 16 grid; World sets render level 3 in the arena)
+    private const int BOSS_STAGE_RADIUS = 4;
+
     private Chunk[,] grid;
 
     public Map(int chunkRectWidthX, int chunkRectWidthZ)
@@ -267,7 +271,7 @@ public class Map
     /// </summary>
     public List<Chunk> GetAllChunksInBossStage()
     {
-        throw new System.NotImplementedException("boss stage arena extent (Map.GetAllChunksInBossStage)");
+        return GetChunksAroundOrigin(BOSS_STAGE_RADIUS);
     }
 
     /// <summary>
@@ -275,7 +279,25 @@ public class Map
     /// </summary>
     public List<Chunk> GetAllVisibleChunksInBossStage()
     {
-        throw new System.NotImplementedException("boss stage arena extent (Map.GetAllVisibleChunksInBossStage)");
+        return GetChunksAroundOrigin(BOSS_STAGE_RADIUS - 1);
+    }
+
+    // the loaded chunks from (-radius, -radius) to (radius, radius)
+    private List<Chunk> GetChunksAroundOrigin(int radius)
+    {
+        List<Chunk> chunks = new List<Chunk>();
+        for (int x = -radius; x <= radius; x++)
+        {
+            for (int z = -radius; z <= radius; z++)
+            {
+                Chunk chunk = GetChunk(x, z);
+                if (chunk != null)
+                {
+                    chunks.Add(chunk);
+                }
+            }
+        }
+        return chunks;
     }
 
     /// <summary>
@@ -301,23 +323,156 @@ public class Map
     /// </summary>
     public void GenMesh(World world)
     {
-        throw new System.NotImplementedException("re-meshing changed chunks (Map.GenMesh)");
+        List<Chunk> chunks = new List<Chunk>();
+        for (int x = 1; x < chunkRectWidthX - 1; x++)
+        {
+            for (int z = 1; z < chunkRectWidthZ - 1; z++)
+            {
+                Chunk chunk = grid[x, z];
+                if (chunk.markedUpdate)
+                {
+                    // as World re-meshes a chunk: its Unity mesh is out of date until World.Update converts the new buffers
+                    chunk.markedUpdate = false;
+                    chunk.chunkGameObject.Reset();
+                    chunk.needGenMesh = true;
+                    chunks.Add(chunk);
+                }
+            }
+        }
+        if (chunks.Count > 0)
+        {
+            world.meshGenerator.GenerateMeshes(chunks);
+        }
     }
 
     /// <summary>
-    /// the 1 Hz block update (crops, fluids, fire ...)
+    /// the 1 Hz block update: flowing water and lava spread from their still sources, one cell a tick
     /// </summary>
     public void UpdateTick(World world)
     {
-        throw new System.NotImplementedException("block updates (Map.UpdateTick)");
+        // the changes are gathered first and made after, so that fluid moves one cell a tick
+        Dictionary<Vector3i, FluidChange> changes = new Dictionary<Vector3i, FluidChange>();
+        for (int cx = 1; cx < chunkRectWidthX - 1; cx++)
+        {
+            for (int cz = 1; cz < chunkRectWidthZ - 1; cz++)
+            {
+                Chunk chunk = grid[cx, cz];
+                for (int x = 0; x < 16; x++)
+                {
+                    for (int z = 0; z < 16; z++)
+                    {
+                        for (int y = 0; y < chunk.maxPrecipitationHeight; y++)
+                        {
+                            BlockType type = chunk.GetBlockType(x, y, z);
+                            if (type == BlockType.WaterFlow || type == BlockType.WaterStill || type == BlockType.LavaFlow || type == BlockType.LavaStill)
+                            {
+                                TickFluid((BlockFluid) Block.blocks[(int) type], (chunk.chunkX << 4) + x, y, (chunk.chunkZ << 4) + z, changes);
+                            }
+                        }
+                    }
+                }
+            }
+        }
+        foreach (KeyValuePair<Vector3i, FluidChange> change in changes)
+        {
+            Vector3i p = change.Key;
+            SetBlockType(p.x, p.y, p.z, change.Value.level > 0 ? change.Value.type : BlockType.Air);
+            SetBlockMetaData(p.x, p.y, p.z, change.Value.level);
+            MarkUpdate(p.x, p.z);
+        }
+    }
+
+    // one fluid cell's step: a flow sinks to the level its neighbours feed it (full under falling fluid, else one less
+    // than the highest beside it) and dries up at 0; fluid falls into air below, and on ground spreads one level lower
+    // into the air and the lower flows beside it
+    private void TickFluid(BlockFluid fluid, int x, int y, int z, Dictionary<Vector3i, FluidChange> changes)
+    {
+        int level = fluid.GetLevel(this, x, y, z);
+        BlockType flow = fluid.FlowType();
+        if (fluid.type == flow)
+        {
+            int fed = fluid.GetLevel(this, x, y + 1, z) > 0 ? BlockFluid.MAX_LEVEL : 0;
+            for (int i = 0; i < 4; i++)
+            {
+                fed = Mathf.Max(fed, fluid.GetLevel(this, x + Vector3i.Directions[i].x, y, z + Vector3i.Directions[i].z) - 1);
+            }
+            if (fed < level)
+            {
+                AddFluidChange(changes, new Vector3i(x, y, z), flow, fed);
+                return;
+            }
+        }
+        int below = fluid.GetLevel(this, x, y - 1, z);
+        if (below == 0)
+        {
+            AddFluidChange(changes, new Vector3i(x, y - 1, z), flow, BlockFluid.MAX_LEVEL);
+            return;
+        }
+        if (below > 0 || level <= 1)
+        {
+            return;
+        }
+        for (int i = 0; i < 4; i++)
+        {
+            Vector3i side = new Vector3i(x + Vector3i.Directions[i].x, y, z + Vector3i.Directions[i].z);
+            int sideLevel = fluid.GetLevel(this, side.x, side.y, side.z);
+            if (sideLevel >= 0 && sideLevel < level - 1)
+            {
+                AddFluidChange(changes, side, flow, level - 1);
+            }
+        }
+    }
+
+    // two changes to one cell: the higher level wins
+    private static void AddFluidChange(Dictionary<Vector3i, FluidChange> changes, Vector3i position, BlockType type, int level)
+    {
+        FluidChange old;
+        if (!changes.TryGetValue(position, out old) || old.level < level)
+        {
+            changes[position] = new FluidChange(type, level);
+        }
+    }
+
+    // the chunk holding world column (x, z) and those beside it that mesh against it get a new mesh
+    private void MarkUpdate(int x, int z)
+    {
+        for (int dx = -1; dx <= 1; dx++)
+        {
+            for (int dz = -1; dz <= 1; dz++)
+            {
+                Chunk chunk = GetChunk((x + dx) >> 4, (z + dz) >> 4);
+                if (chunk != null)
+                {
+                    chunk.markedUpdate = true;
+                }
+            }
+        }
     }
 
     /// <summary>
-    /// random block updates, every frame in daytime
+    /// random block updates, every frame in daytime: one random cell of each shown chunk; a crop there grows a stage
+    /// (wheat 0..4, sugar beet 0..2, its metadata)
     /// </summary>
     public void RandomUpdateTick(World world)
     {
-        throw new System.NotImplementedException("random block updates (Map.RandomUpdateTick)");
+        for (int cx = 1; cx < chunkRectWidthX - 1; cx++)
+        {
+            for (int cz = 1; cz < chunkRectWidthZ - 1; cz++)
+            {
+                Chunk chunk = grid[cx, cz];
+                int x = Random.Range(0, 16);
+                int y = Random.Range(0, chunk.maxPrecipitationHeight);
+                int z = Random.Range(0, 16);
+                BlockType type = chunk.GetBlockType(x, y, z);
+                int lastStage = type == BlockType.Wheat ? 4 : (type == BlockType.Sugarbeet ? 2 : 0);
+                int stage = chunk.GetBlockMetaData(x, y, z);
+                if (stage < lastStage)
+                {
+                    chunk.SetBlockMetaData(x, y, z, stage + 1);
+                    chunk.markedUpdate = true;
+                }
+            }
+        }
     }
 
     /// <summary>
@@ -326,6 +481,19 @@ public class Map
     public void SpawnMonster(World world)
     {
         throw new System.NotImplementedException("spawning monsters (Map.SpawnMonster)");
+    }
+
+    // a fluid cell's new type and level
+    private struct FluidChange
+    {
+        public BlockType type;
+        public int level;
+
+        public FluidChange(BlockType type, int level)
+        {
+            this.type = type;
+            this.level = level;
+        }
     }
 
     /// <summary>
