@@ -21,8 +21,18 @@ public class AnimalCreator : MonoInstance<AnimalCreator>
         throw new System.NotImplementedException("pooling living entities (AnimalCreator.RecycleAllUnused)");
     }
 
+    /// <summary>
+    /// the spawn caps: how many animals (by day) and monsters (at night) may live at once
+    /// </summary>
+    public int maxAnimalCount = 6;
+    public int maxMonsterCount = 4;
+
+    /// <summary>
+    /// a larger map holds more creatures: each map size level raises both caps
+    /// </summary>
     public void IncreaseMaxCountByMapSize(int mapSizeLevel)
     {
-        throw new System.NotImplementedException("spawning animals and monsters (AnimalCreator.IncreaseMaxCountByMapSize)");
+        maxAnimalCount += mapSizeLevel * 2;
+        maxMonsterCount += mapSizeLevel * 2;
     }
 }

@@ -19,7 +19,15 @@ public class TestGame : IDisposable
     {
     }
 
-    public TestGame(int worldID, bool tutorial, string dataPath)
+    /// <summary>
+    /// a game of that world id, in the tutorial or not, in that data folder (a new temporary one when null)
+    /// </summary>
+    public static TestGame Start(int worldID, bool tutorial, string dataPath)
+    {
+        return new TestGame(worldID, tutorial, dataPath);
+    }
+
+    private TestGame(int worldID, bool tutorial, string dataPath)
     {
         this.dataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "voxel-tests-" + Guid.NewGuid().ToString("N"));
         root = SceneBuilder.BuildGame(this.dataPath, worldID, tutorial);
