@@ -11,12 +11,26 @@ public class ChunkGameObject : MonoBehaviour
     // the Unity meshes show the chunk's current buffers
     public bool hasConvertToUnityMesh;
 
+    // one child mesh per atlas, drawn with that atlas's material; made by Init
+    public MeshFilter[] meshFilters;
+
     /// <summary>
     /// called once after the prefab is instantiated
     /// </summary>
     public void Init()
     {
-        throw new System.NotImplementedException("chunk meshes in Unity (ChunkGameObject.Init)");
+        Material[] materials = MonoInstance<obleTro_BlockMaterialHolder>.instance.obleTro_Materials;
+        meshFilters = new MeshFilter[materials.Length];
+        for (int i = 0; i < materials.Length; i++)
+        {
+            GameObject child = new GameObject("Atlas" + i);
+            child.transform.parent = transform;
+            child.transform.localPosition = Vector3.zero;
+            meshFilters[i] = child.AddComponent<MeshFilter>();
+            meshFilters[i].mesh = new Mesh();
+            child.AddComponent<MeshRenderer>().material = materials[i];
+        }
+        hasConvertToUnityMesh = false;
     }
 
     /// <summary>
@@ -32,6 +46,18 @@ public class ChunkGameObject : MonoBehaviour
     /// </summary>
     public void CreateFromChunk(Chunk chunk)
     {
-        throw new System.NotImplementedException("chunk meshes in Unity (ChunkGameObject.CreateFromChunk)");
+        for (int i = 0; i < meshFilters.Length; i++)
+        {
+            Mesh mesh = meshFilters[i].mesh;
+            mesh.Clear();
+            mesh.vertices = chunk.verticeMap[i].ToArray();
+            mesh.uv = chunk.uvMap[i].ToArray();
+            mesh.colors32 = chunk.colorMap[i].ToArray();
+            mesh.triangles = chunk.indeiceMap[i].ToArray();
+            // an atlas with nothing to draw is switched off
+            meshFilters[i].gameObject.SetActive(mesh.vertices.Length > 0);
+        }
+        hasConvertToUnityMesh = true;
+        gameObject.SetActive(true);
     }
 }
