@@ -6,7 +6,7 @@ using UnityEngine;
 /// The host's part of the Unity scene: builds the objects the scene held, with their inspector fields wired,
 /// under one root that stays inactive until everything is in place, so that every Awake sees a complete scene.
 /// </summary>
-public static class SceneBuilder
+public static partial class SceneBuilder
 {
     public const int AtlasCount = 13;
     public const int ToolCount = 14;
@@ -67,6 +67,8 @@ public static class SceneBuilder
         WireUi(scene.uiPlaying.objPlayerStatus.AddComponent<NewUIPlayerStatus>());
         WireButtons(scene.uiPlaying, player.handHolder_hh);
 
+        BuildCreaturePrefabs(prefabs);
+        BuildProjectilePrefabs(prefabs);
         var chunk = Add<ChunkGameObject>(prefabs, "Chunk");
         var world = Add<World>(root, "World");
         world.obleTro_ChunkPre = chunk.transform;
@@ -75,11 +77,21 @@ public static class SceneBuilder
         world.obleTro_Man = player;
         world.obleTro_PlayerSpawnPosition = new Vector3(8.5f, 100f, 8.5f);
         world.obleTro_TutorialPlayerSpawnPosition = new Vector3(8.5f, 100f, 8.5f);
-        world.playerSpawnPositionInBossStage = new Vector3(8.5f, 40f, 8.5f);
-        world.bossSpawnPosition = new Vector3(8.5f, 40f, 20.5f);
+        world.playerSpawnPositionInBossStage = new Vector3(8.5f, 34f, 8.5f);
+        world.bossSpawnPosition = new Vector3(8.5f, 34f, 20.5f);
         world.handHolder = player.handHolder_hh;
         return root;
     }
+
+    /// <summary>
+    /// the animal, monster and boss prefabs, handed to AnimalCreator (example/CreaturePrefabs.cs)
+    /// </summary>
+    static partial void BuildCreaturePrefabs(GameObject prefabs);
+
+    /// <summary>
+    /// the projectile and dropped-item prefabs, handed to ProjectileFactory and FallObjectController (example/ProjectilePrefabs.cs)
+    /// </summary>
+    static partial void BuildProjectilePrefabs(GameObject prefabs);
 
     public static GameObject CreateRoot()
     {
