@@ -67,8 +67,8 @@ public static partial class SceneBuilder
         WireUi(scene.uiPlaying.objPlayerStatus.AddComponent<NewUIPlayerStatus>());
         WireButtons(scene.uiPlaying, player.handHolder_hh);
 
-        BuildCreaturePrefabs(prefabs);
-        BuildProjectilePrefabs(prefabs);
+        BuildCreaturePrefabs(root, prefabs);
+        BuildProjectilePrefabs(root, prefabs);
         var chunk = Add<ChunkGameObject>(prefabs, "Chunk");
         var world = Add<World>(root, "World");
         world.obleTro_ChunkPre = chunk.transform;
@@ -86,12 +86,12 @@ public static partial class SceneBuilder
     /// <summary>
     /// the animal, monster and boss prefabs, handed to AnimalCreator (example/CreaturePrefabs.cs)
     /// </summary>
-    static partial void BuildCreaturePrefabs(GameObject prefabs);
+    static partial void BuildCreaturePrefabs(GameObject root, GameObject prefabs);
 
     /// <summary>
     /// the projectile and dropped-item prefabs, handed to ProjectileFactory and FallObjectController (example/ProjectilePrefabs.cs)
     /// </summary>
-    static partial void BuildProjectilePrefabs(GameObject prefabs);
+    static partial void BuildProjectilePrefabs(GameObject root, GameObject prefabs);
 
     public static GameObject CreateRoot()
     {
