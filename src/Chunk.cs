@@ -168,6 +168,14 @@ public class Chunk
     }
 
     /// <summary>
+    /// the entities saved in this chunk (ChunkProvider saves them)
+    /// </summary>
+    public List<Entity> GetEntities()
+    {
+        return entities;
+    }
+
+    /// <summary>
     /// lets go of the entities saved in this chunk (they are no longer saved anywhere); their game objects are left alone
     /// </summary>
     public void Unload()

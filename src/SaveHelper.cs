@@ -1,85 +1,283 @@
+using System.IO;
+using UnityEngine;
+using LibNbt.Tags;
+
 /// <summary>
-/// saves and loads a world: its data, the player with each package, and the tile entities
+/// saves and loads a world: its data, the player with each package, and the tile entities.
+/// Each is a gzip NBT file in the world folder; a world without them (a new one) loads nothing and keeps its defaults.
 /// </summary>
 public static class SaveHelper
 {
+    private const int SHORT_PACKAGE_SIZE = 6;
+
+    private static string dataPath;
+    private static string worldPath;
+
     public static void Init()
     {
-        throw new System.NotImplementedException("saving/loading: save folders");
+        dataPath = Application.persistentDataPath;
+    }
+
+    /// <summary>
+    /// the folder of a world under the data folder; its chunks are in "chunks" inside it
+    /// </summary>
+    public static string GetWorldFolder(string dataPath, int worldID)
+    {
+        return Path.Combine(dataPath, "world" + worldID);
     }
 
     public static void CreateWorldFolder(int worldID)
     {
-        throw new System.NotImplementedException("saving/loading: world folder");
+        worldPath = GetWorldFolder(dataPath, worldID);
+        Directory.CreateDirectory(Path.Combine(worldPath, "chunks"));
     }
 
     public static void LoadWorldData(World world)
     {
-        throw new System.NotImplementedException("loading the world data");
+        NbtCompound root = Load("world.dat");
+        if (root == null)
+        {
+            return;
+        }
+        // before LCG and the generators are seeded, so the terrain comes back the same
+        GlobalData.seed = root.Get<NbtInt>("seed").Value;
+        world.timeTicks = root.Get<NbtInt>("time").Value;
+        world.obleTro_PlayerSpawnPosition = GetVector(root, "spawn");
+        world.obleTro_IsBaseBlockGenerated = root.Get<NbtInt>("baseCamp").Value != 0;
+        // the green indicator moves the spawn position too
+        MonoInstance<IndicatorManager>.instance.SetNbtCompound(root.Get<NbtList>("indicator"));
     }
 
     public static void SaveWorldData(World world)
     {
-        throw new System.NotImplementedException("saving the world data");
+        NbtCompound root = new NbtCompound("world");
+        root.Tags.Add(new NbtInt("seed", GlobalData.seed));
+        root.Tags.Add(new NbtInt("time", world.timeTicks));
+        AddVector(root, "spawn", world.obleTro_PlayerSpawnPosition);
+        root.Tags.Add(new NbtInt("baseCamp", world.obleTro_IsBaseBlockGenerated ? 1 : 0));
+        root.Tags.Add(MonoInstance<IndicatorManager>.instance.GetNbtCompound());
+        Save("world.dat", root);
     }
 
+    /// <summary>
+    /// the main package and the player: where the player stands (World.obleTro_PlayerPosition, absolute), health, food,
+    /// and the mount ridden, which World.InitPlayerPos mounts again
+    /// </summary>
     public static void LoadPlayerData(S_EssePlayer player, ItemPackage package)
     {
-        throw new System.NotImplementedException("loading the player and the item package");
+        NbtCompound root = LoadPackage("player.dat", package);
+        if (root == null)
+        {
+            return;
+        }
+        MonoInstance<World>.instance.obleTro_PlayerPosition = GetVector(root, "pos");
+        player.health = root.Get<NbtFloat>("health").Value;
+        player.hungerMgr.foodLevel = root.Get<NbtInt>("food").Value;
+        player.hungerMgr.saturationLevel = root.Get<NbtFloat>("saturation").Value;
+        player.isRiding = root.Get<NbtInt>("riding").Value != 0;
+        if (player.isRiding)
+        {
+            NbtCompound mount = root.Get<NbtCompound>("mount");
+            player.ridingEntity = MonoInstance<AnimalCreator>.instance.CreateFromNbt(mount) as EntityLiving;
+        }
     }
 
     public static void LoadPlayerData(S_EssePlayer player, FurnaturePackage package)
     {
-        throw new System.NotImplementedException("loading the furniture package");
+        LoadPackage("furniture.dat", package);
     }
 
     public static void LoadPlayerData(S_EssePlayer player, FlowerPackage package)
     {
-        throw new System.NotImplementedException("loading the flower package");
+        LoadPackage("flower.dat", package);
     }
 
     public static void LoadPlayerData(S_EssePlayer player, ToolPackage package)
     {
-        throw new System.NotImplementedException("loading the tool package");
+        LoadPackage("tool.dat", package);
     }
 
     public static void LoadPlayerData(S_EssePlayer player, FoodPackage package)
     {
-        throw new System.NotImplementedException("loading the food package");
+        LoadPackage("food.dat", package);
     }
 
     public static void SavePlayerData(S_EssePlayer player, ItemPackage package)
     {
-        throw new System.NotImplementedException("saving the player and the item package");
+        NbtCompound root = GetPackageCompound(package);
+        AddVector(root, "pos", player.pos + MonoInstance<World>.instance.centerAxis);
+        root.Tags.Add(new NbtFloat("health", player.health));
+        root.Tags.Add(new NbtInt("food", player.hungerMgr.foodLevel));
+        root.Tags.Add(new NbtFloat("saturation", player.hungerMgr.saturationLevel));
+        // the mount is saved with the player, not in its chunk (ChunkProvider leaves it out)
+        NbtCompound mount = player.isRiding && player.ridingEntity != null ? player.ridingEntity.GetNbtData() : null;
+        root.Tags.Add(new NbtInt("riding", mount != null ? 1 : 0));
+        if (mount != null)
+        {
+            mount.Name = "mount";
+            root.Tags.Add(mount);
+        }
+        Save("player.dat", root);
     }
 
     public static void SavePlayerData(S_EssePlayer player, FurnaturePackage package)
     {
-        throw new System.NotImplementedException("saving the furniture package");
+        Save("furniture.dat", GetPackageCompound(package));
     }
 
     public static void SavePlayerData(S_EssePlayer player, FlowerPackage package)
     {
-        throw new System.NotImplementedException("saving the flower package");
+        Save("flower.dat", GetPackageCompound(package));
     }
 
     public static void SavePlayerData(S_EssePlayer player, ToolPackage package)
     {
-        throw new System.NotImplementedException("saving the tool package");
+        Save("tool.dat", GetPackageCompound(package));
     }
 
     public static void SavePlayerData(S_EssePlayer player, FoodPackage package)
     {
-        throw new System.NotImplementedException("saving the food package");
+        Save("food.dat", GetPackageCompound(package));
     }
 
+    /// <summary>
+    /// the furnaces and ovens converting now (world block positions); the portals hold nothing to save yet, an empty list
+    /// </summary>
     public static void LoadTileEntities(ItemConverterController converters, PortalController portals)
     {
-        throw new System.NotImplementedException("loading the tile entities");
+        NbtCompound root = Load("tiles.dat");
+        if (root == null)
+        {
+            return;
+        }
+        NbtList list = root.Get<NbtList>("converters");
+        lock (converters.processingConverters)
+        {
+            for (int i = 0; i < list.Tags.Count; i++)
+            {
+                NbtCompound item = list.Get<NbtCompound>(i);
+                converters.processingConverters.Add(new Vector3i(item.Get<NbtInt>("x").Value, item.Get<NbtInt>("y").Value,
+                    item.Get<NbtInt>("z").Value));
+            }
+        }
     }
 
     public static void SaveTileEntities(ItemConverterController converters, PortalController portals)
     {
-        throw new System.NotImplementedException("saving the tile entities");
+        NbtCompound root = new NbtCompound("tiles");
+        NbtList list = new NbtList("converters", null, NbtTagType.TAG_Compound);
+        lock (converters.processingConverters)
+        {
+            foreach (Vector3i position in converters.processingConverters)
+            {
+                NbtCompound item = new NbtCompound();
+                item.Tags.Add(new NbtInt("x", position.x));
+                item.Tags.Add(new NbtInt("y", position.y));
+                item.Tags.Add(new NbtInt("z", position.z));
+                list.Tags.Add(item);
+            }
+        }
+        root.Tags.Add(list);
+        root.Tags.Add(new NbtList("portals", null, NbtTagType.TAG_Compound));
+        Save("tiles.dat", root);
+    }
+
+    // the store entries (index 6 on) in full, the hotbar as the item ids it shows
+    private static NbtCompound GetPackageCompound(ItemPackage package)
+    {
+        NbtCompound root = new NbtCompound("player");
+        NbtList hotbar = new NbtList("hotbar", null, NbtTagType.TAG_Int);
+        NbtList entries = new NbtList("entries", null, NbtTagType.TAG_Compound);
+        for (int i = 0; i < package.itemEntrys.Count; i++)
+        {
+            ItemPackageEntry entry = package.itemEntrys[i];
+            if (i < SHORT_PACKAGE_SIZE)
+            {
+                hotbar.Tags.Add(new NbtInt(null, entry.id));
+            }
+            else
+            {
+                NbtCompound item = new NbtCompound();
+                item.Tags.Add(new NbtInt("id", entry.id));
+                item.Tags.Add(new NbtInt("count", entry.count));
+                item.Tags.Add(new NbtInt("durability", entry.durability));
+                item.Tags.Add(new NbtInt("maxDurability", entry.maxDurability));
+                entries.Tags.Add(item);
+            }
+        }
+        root.Tags.Add(hotbar);
+        root.Tags.Add(entries);
+        return root;
+    }
+
+    // fills the package from its file; each hotbar slot shows the store entry of its id, as ItemPackage keeps it
+    private static NbtCompound LoadPackage(string fileName, ItemPackage package)
+    {
+        NbtCompound root = Load(fileName);
+        if (root == null)
+        {
+            return null;
+        }
+        NbtList hotbar = root.Get<NbtList>("hotbar");
+        NbtList entries = root.Get<NbtList>("entries");
+        package.itemEntrys.Clear();
+        System.Array.Clear(package.itemCountList, 0, package.itemCountList.Length);
+        for (int i = 0; i < SHORT_PACKAGE_SIZE; i++)
+        {
+            package.itemEntrys.Add(ItemPackageEntry.emptyPackageEntry);
+        }
+        for (int i = 0; i < entries.Tags.Count; i++)
+        {
+            NbtCompound item = entries.Get<NbtCompound>(i);
+            int id = item.Get<NbtInt>("id").Value;
+            if (id < 0)
+            {
+                package.itemEntrys.Add(ItemPackageEntry.emptyPackageEntry);
+                continue;
+            }
+            ItemPackageEntry entry = new ItemPackageEntry(id, item.Get<NbtInt>("count").Value,
+                item.Get<NbtInt>("durability").Value, item.Get<NbtInt>("maxDurability").Value);
+            package.itemEntrys.Add(entry);
+            package.itemCountList[id] += entry.count;
+            for (int j = 0; j < SHORT_PACKAGE_SIZE; j++)
+            {
+                if (hotbar.Get<NbtInt>(j).Value == id)
+                {
+                    package.itemEntrys[j] = entry;
+                }
+            }
+        }
+        return root;
+    }
+
+    private static void AddVector(NbtCompound compound, string name, Vector3 v)
+    {
+        compound.Tags.Add(new NbtFloat(name + "x", v.x));
+        compound.Tags.Add(new NbtFloat(name + "y", v.y));
+        compound.Tags.Add(new NbtFloat(name + "z", v.z));
+    }
+
+    private static Vector3 GetVector(NbtCompound compound, string name)
+    {
+        return new Vector3(compound.Get<NbtFloat>(name + "x").Value, compound.Get<NbtFloat>(name + "y").Value,
+            compound.Get<NbtFloat>(name + "z").Value);
+    }
+
+    private static void Save(string fileName, NbtCompound root)
+    {
+        new NbtFile(root).SaveFile(Path.Combine(worldPath, fileName));
+    }
+
+    // null when the world has no such file yet
+    private static NbtCompound Load(string fileName)
+    {
+        string path = Path.Combine(worldPath, fileName);
+        if (!File.Exists(path))
+        {
+            return null;
+        }
+        NbtFile file = new NbtFile();
+        file.LoadFile(path);
+        return file.RootTag;
     }
 }

@@ -5,5 +5,14 @@ using System.Text;
 /// </summary>
 public class WorldInfo
 {
+    public int worldID;
+
+    // the village name the player gives the world
     public StringBuilder name;
+
+    public WorldInfo(int worldID, string name)
+    {
+        this.worldID = worldID;
+        this.name = new StringBuilder(name);
+    }
 }

@@ -28,6 +28,10 @@ namespace LibNbt.Tags
                     return new NbtInt(null, 0);
                 case NbtTagType.TAG_Float:
                     return new NbtFloat(null, 0f);
+                case NbtTagType.TAG_Byte_Array:
+                    return new NbtByteArray(null, null);
+                case NbtTagType.TAG_String:
+                    return new NbtString(null, null);
                 case NbtTagType.TAG_List:
                     return new NbtList();
                 case NbtTagType.TAG_Compound:
@@ -97,17 +101,23 @@ namespace LibNbt.Tags
         {
             int length = (ReadByte(stream) << 8) | ReadByte(stream);
             byte[] bytes = new byte[length];
+            ReadBytes(stream, bytes);
+            return Encoding.UTF8.GetString(bytes);
+        }
+
+        // Fills the whole buffer from the stream.
+        public static void ReadBytes(Stream stream, byte[] bytes)
+        {
             int offset = 0;
-            while (offset < length)
+            while (offset < bytes.Length)
             {
-                int read = stream.Read(bytes, offset, length - offset);
+                int read = stream.Read(bytes, offset, bytes.Length - offset);
                 if (read <= 0)
                 {
                     throw new EndOfStreamException("Unexpected end of NBT data.");
                 }
                 offset += read;
             }
-            return Encoding.UTF8.GetString(bytes);
         }
     }
 }

@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+using LibNbt.Tags;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// one world played, changed, saved by pausing and started again in a fresh scene; the tests read the two
+/// </summary>
+public class SavedWorldFixture : IDisposable
+{
+    public const int WorldID = 7;
+    public readonly string dataPath = Path.Combine(Path.GetTempPath(), "voxel-save-" + Guid.NewGuid().ToString("N"));
+    public readonly TestGame reopened;
+    public readonly int seed;
+    public readonly Vector3 playerPosition;
+    public readonly Vector3i changedBlock;
+    public readonly int timeTicks;
+    public readonly byte[] untouchedChunk;
+    public readonly int untouchedX;
+    public readonly int untouchedZ;
+
+    public SavedWorldFixture()
+    {
+        using (TestGame game = TestGame.Start(WorldID, false, dataPath))
+        {
+            World world = game.world;
+            Map map = world.obleTro_Map;
+            seed = GlobalData.seed;
+            // a block placed on top of the column under the player, and the player moved a few blocks
+            Vector3 position = game.Player.pos + world.centerAxis;
+            int x = MathHelper.FastFloor(position.x) + 3;
+            int z = MathHelper.FastFloor(position.z) + 2;
+            changedBlock = new Vector3i(x, map.GetPrecipitationHeight(x, z), z);
+            map.SetBlockType(changedBlock.x, changedBlock.y, changedBlock.z, BlockType.RedBrick);
+            game.Player.pos = new Vector3(game.Player.pos.x + 2, game.Player.pos.y, game.Player.pos.z - 1);
+            playerPosition = game.Player.pos + world.centerAxis;
+            world.itemPackage.AddItem(Item.arrow.id, 7, -1);
+            world.timeTicks = timeTicks = 5000;
+            // a chunk left as generated is not saved: the reopened world must generate it again from the seed
+            Chunk untouched = map.GetAllChunks().Find(c => !c.isBlockDirty);
+            untouchedX = untouched.chunkX;
+            untouchedZ = untouched.chunkZ;
+            untouchedChunk = (byte[]) untouched.blockIds.Clone();
+            EngineLoop.SendApplicationPause(true);
+            EngineLoop.SendApplicationPause(false);
+        }
+        reopened = TestGame.Start(WorldID, false, dataPath);
+    }
+
+    public void Dispose()
+    {
+        reopened.Dispose();
+    }
+}
+
+public class SaveTests : IClassFixture<SavedWorldFixture>
+{
+    private readonly SavedWorldFixture saved;
+
+    public SaveTests(SavedWorldFixture saved)
+    {
+        this.saved = saved;
+    }
+
+    [Fact]
+    public void PausedWorldReopensWithItsBlocksPlayerItemsAndTime()
+    {
+        World world = saved.reopened.world;
+        Vector3i b = saved.changedBlock;
+        Assert.Equal(BlockType.RedBrick, world.obleTro_Map.GetBlockType(b.x, b.y, b.z));
+        Vector3 position = world.obleTro_Man.pos + world.centerAxis;
+        Assert.Equal(saved.playerPosition.x, position.x, 2);
+        Assert.Equal(saved.playerPosition.z, position.z, 2);
+        Assert.Equal(7, world.itemPackage.GetItemCount(Item.arrow.id));
+        Assert.InRange(world.timeTicks, saved.timeTicks, saved.timeTicks + 10);
+    }
+
+    [Fact]
+    public void ReopenedWorldKeepsItsSeedSoUnsavedChunksComeBackTheSame()
+    {
+        Assert.Equal(saved.seed, GlobalData.seed);
+        Chunk chunk = saved.reopened.world.obleTro_Map.GetChunk(saved.untouchedX, saved.untouchedZ);
+        Assert.Equal(saved.untouchedChunk, chunk.blockIds);
+    }
+
+    [Fact]
+    public void ProjectileKeysSurviveTheNbtFile()
+    {
+        GameObject holder = new GameObject("Arrow");
+        EntityArrow arrow = holder.AddComponent<EntityArrow>();
+        arrow.entityID = 3;
+        arrow.lastPosition = new Vector3(1.5f, 70.25f, -3f);
+        arrow.lastRotation = Quaternion.Euler(10, 20, 30);
+        arrow.moveSpeed = 12f;
+        arrow.damage = 4.5f;
+        arrow.targetCollideLayer = Entity.CollideLayer.All;
+        arrow.sourcePos = new Vector3(0.5f, 71f, -8f);
+        arrow.buffLevel = 2;
+        NbtCompound data = arrow.GetNbtData();
+        string path = Path.Combine(saved.dataPath, "arrow.dat");
+        new NbtFile(data).SaveFile(path);
+        NbtFile file = new NbtFile();
+        file.LoadFile(path);
+        Assert.Equal(data.Tags.Count, file.RootTag.Tags.Count);
+        foreach (NbtTag tag in data.Tags)
+        {
+            NbtTag loaded = file.RootTag.Get<NbtTag>(tag.Name);
+            object value = tag is NbtInt ? ((NbtInt) tag).Value : (object) ((NbtFloat) tag).Value;
+            object loadedValue = loaded is NbtInt ? ((NbtInt) loaded).Value : (object) ((NbtFloat) loaded).Value;
+            Assert.Equal(value, loadedValue);
+        }
+        UnityEngine.Object.Destroy(holder);
+    }
+}
