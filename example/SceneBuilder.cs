@@ -76,7 +76,8 @@ public static partial class SceneBuilder
         world.obleTro_Esses = new System.Collections.Generic.List<Entity>();
         world.obleTro_Man = player;
         world.obleTro_PlayerSpawnPosition = new Vector3(8.5f, 100f, 8.5f);
-        world.obleTro_TutorialPlayerSpawnPosition = new Vector3(8.5f, 100f, 8.5f);
+        // on the ground of the tutorial's fixed terrain
+        world.obleTro_TutorialPlayerSpawnPosition = new Vector3(8.5f, new MyTerrainGenMethod(SaveHelper.TUTORIAL_SEED).GetHeight(8, 8) + 1, 8.5f);
         world.playerSpawnPositionInBossStage = new Vector3(8.5f, 34f, 8.5f);
         world.bossSpawnPosition = new Vector3(8.5f, 34f, 20.5f);
         world.handHolder = player.handHolder_hh;
@@ -158,6 +159,7 @@ public static partial class SceneBuilder
         for (int i = 0; i < ToolCount; i++)
         {
             hand.ojTools[i] = Add<ChangeItemMaterial>(hand.gameObject, ((ToolType)i).ToString()).gameObject;
+            hand.ojTools[i].AddComponent<MeshRenderer>();
             hand.ojTools[i].SetActive(false);
         }
         player.handHolder_hh = hand;

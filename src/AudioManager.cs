@@ -1,76 +1,118 @@
+using UnityEngine;
+
 /// <summary>
-/// sound effects and music
+/// sound effects and music: the one-shot effects share a source; the dig and eat loops and the music have their own
 /// </summary>
 public class AudioManager : MonoInstance<AudioManager>
 {
+    // the clips, set in the inspector; an array is indexed by its enum
+    public AudioClip[] shootMagicClips;     // by ProjectileType
+    public AudioClip[] gainMagicClips;      // by GainType
+    public AudioClip[] magicHitClips;       // by ProjectileType
+    public AudioClip[] digClips;            // by BlockSoundMaterial
+    public AudioClip arrowShootClip;
+    public AudioClip arrowHitClip;
+    public AudioClip pickUpClip;
+    public AudioClip eatClip;
+    public AudioClip buttonClip;
+    public AudioClip waterClip;
+    public AudioClip dungeonMusic;
+
+    public AudioSource effectSource { get; private set; }
+    public AudioSource digSource { get; private set; }
+    public AudioSource eatSource { get; private set; }
+    public AudioSource musicSource { get; private set; }
+
+    protected override void Awake()
+    {
+        base.Awake();
+        effectSource = gameObject.AddComponent<AudioSource>();
+        digSource = gameObject.AddComponent<AudioSource>();
+        eatSource = gameObject.AddComponent<AudioSource>();
+        musicSource = gameObject.AddComponent<AudioSource>();
+        digSource.loop = eatSource.loop = musicSource.loop = true;
+    }
+
     public void PlayMagicAudio(ProjectileType magicType)
     {
-        throw new System.NotImplementedException("audio: magic sound");
+        Play(effectSource, Pick(shootMagicClips, (int)magicType));
     }
 
     public void PlayMagicAudio(GainType gainType)
     {
-        throw new System.NotImplementedException("audio: gain magic sound");
+        Play(effectSource, Pick(gainMagicClips, (int)gainType));
     }
 
     public void PlayMagicHit(ProjectileType magicType)
     {
-        throw new System.NotImplementedException("audio: magic hit sound");
+        Play(effectSource, Pick(magicHitClips, (int)magicType));
     }
 
     // loops until StopDigAudio; the sound depends on the block's material
     public void PlayDigAudio(BlockSoundMaterial material)
     {
-        throw new System.NotImplementedException("audio: dig sound");
+        Play(digSource, Pick(digClips, (int)material));
     }
 
     public void StopDigAudio()
     {
-        throw new System.NotImplementedException("audio: dig sound");
+        digSource.Stop();
     }
 
     public void PlayArrowShootAudio()
     {
-        throw new System.NotImplementedException("audio: arrow shoot sound");
+        Play(effectSource, arrowShootClip);
     }
 
     public void PlayArrowHitAudio()
     {
-        throw new System.NotImplementedException("audio: arrow hit sound");
+        Play(effectSource, arrowHitClip);
     }
 
     public void PlayPickUpAudio()
     {
-        throw new System.NotImplementedException("audio: pick-up sound");
+        Play(effectSource, pickUpClip);
     }
 
     public void PlayEatAudio()
     {
-        throw new System.NotImplementedException("audio: eating sound");
+        Play(eatSource, eatClip);
     }
 
     public void StopEatAudio()
     {
-        throw new System.NotImplementedException("audio: eating sound");
+        eatSource.Stop();
     }
 
     public void PlayButtonSound()
     {
-        throw new System.NotImplementedException("audio: button sound");
+        Play(effectSource, buttonClip);
     }
 
     public void PlayBlockWater()
     {
-        throw new System.NotImplementedException("audio: water sound");
+        Play(effectSource, waterClip);
     }
 
     public void PlayDungeonMusic()
     {
-        throw new System.NotImplementedException("audio: dungeon music");
+        Play(musicSource, dungeonMusic);
     }
 
     public void StopDungeonMusic()
     {
-        throw new System.NotImplementedException("audio: dungeon music");
+        musicSource.Stop();
+    }
+
+    // the clip at index, or none when the inspector left it out
+    private static AudioClip Pick(AudioClip[] clips, int index)
+    {
+        return clips != null && index >= 0 && index < clips.Length ? clips[index] : null;
+    }
+
+    private static void Play(AudioSource source, AudioClip clip)
+    {
+        source.clip = clip;
+        source.Play();
     }
 }

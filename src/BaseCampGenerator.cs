@@ -33,9 +33,10 @@ public class BaseCampGenerator : IBaseCampGenerator
         // front face metadata (as MeshGenerator reads it): 1 faces +z, 2 -z, 3 +x, 4 -x
         int[] facing = { 2, 1, 4, 3 };
         GenerateBuilding(bx, map.GetPrecipitationHeight(bx, bz), bz, facing[side]);
-        // the player starts standing on the ground beside the camp, not falling from the spawn height
+        // the player starts, and respawns, standing on the ground beside the camp, not falling from the spawn height
         World world = MonoInstance<World>.instance;
-        world.obleTro_Man.Transport(new Vector3(playerPos.x - world.centerAxis.x, map.GetPrecipitationHeight(x, z), playerPos.z - world.centerAxis.z));
+        world.obleTro_PlayerSpawnPosition.y = map.GetPrecipitationHeight(x, z);
+        world.obleTro_Man.Transport(new Vector3(playerPos.x - world.centerAxis.x, world.obleTro_PlayerSpawnPosition.y, playerPos.z - world.centerAxis.z));
     }
 
     /// <summary>

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -5,8 +6,18 @@ using UnityEngine;
 /// </summary>
 public class ChangeItemMaterial : MonoBehaviour
 {
+    // one material per tier and enchantment, shared by all the tool models
+    private static readonly Dictionary<string, Material> materials = new Dictionary<string, Material>();
+
     public void SetMaterial(ItemMaterial itemMaterial, EnchantType enchantType = EnchantType.None)
     {
-        throw new System.NotImplementedException("tool model materials");
+        string name = enchantType == EnchantType.None ? itemMaterial.ToString() : itemMaterial + "_" + enchantType;
+        Material material;
+        if (!materials.TryGetValue(name, out material))
+        {
+            material = new Material { name = name };
+            materials[name] = material;
+        }
+        renderer.material = material;
     }
 }

@@ -7,11 +7,11 @@ public class Compass : MonoBehaviour
 {
     public void Show()
     {
-        throw new System.NotImplementedException("the compass");
+        gameObject.SetActive(true);
     }
 
     public void Hide()
     {
-        throw new System.NotImplementedException("the compass");
+        gameObject.SetActive(false);
     }
 }

@@ -5,8 +5,13 @@ using UnityEngine;
 /// </summary>
 public class DiggingProgress : MonoBehaviour
 {
+    // the block the crack is on, and how long it has grown there
+    public Vector3i blockCoords;
+    public float progressTime;
+
     public void Play()
     {
+        progressTime = 0f;
         gameObject.SetActive(true);
     }
 
@@ -22,6 +27,17 @@ public class DiggingProgress : MonoBehaviour
 
     public void ResetPosition(Vector3i blockCoords, Vector3 hitPoint)
     {
-        throw new System.NotImplementedException("placing the dig crack overlay on the block");
+        if (blockCoords != this.blockCoords)
+        {
+            this.blockCoords = blockCoords;
+            progressTime = 0f;
+        }
+        // the overlay wraps the whole block, so the hit point does not move it
+        transform.position = (Vector3)blockCoords + new Vector3(0.5f, 0.5f, 0.5f);
+    }
+
+    private void Update()
+    {
+        progressTime += Time.deltaTime;
     }
 }

@@ -3,8 +3,9 @@
 /// </summary>
 public class MissionController : MonoInstance<MissionController>
 {
+    // no missions are defined, so no reward waits to be claimed
     public bool HasNotClaimed()
     {
-        throw new System.NotImplementedException("missions");
+        return false;
     }
 }

@@ -32,8 +32,18 @@ public static class SaveHelper
         Directory.CreateDirectory(Path.Combine(worldPath, "chunks"));
     }
 
+    /// <summary>
+    /// the tutorial is the same small world every time
+    /// </summary>
+    public const int TUTORIAL_SEED = 5;
+
     public static void LoadWorldData(World world)
     {
+        if (world.isTutorial)
+        {
+            GlobalData.seed = TUTORIAL_SEED;
+            return;
+        }
         NbtCompound root = Load("world.dat");
         if (root == null)
         {

@@ -14,8 +14,10 @@ public class TutorialManager : MonoInstance<TutorialManager>
 
     public bool IsPloughed;
 
+    // back to the HUD in the tutorial: the parts the tutorial hid stay hidden, the skip button shows again
     public void ShowUIPlaying()
     {
-        throw new System.NotImplementedException("tutorial");
+        MonoInstance<GameSceneController>.instance.uiPlaying.Show();
+        NGUITools.SetActive(btSkip, true);
     }
 }

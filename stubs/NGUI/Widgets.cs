@@ -4,6 +4,7 @@ using UnityEngine;
 
 public class UIWidget : MonoBehaviour
 {
+    public float alpha = 1f;
 }
 
 public class UISprite : UIWidget

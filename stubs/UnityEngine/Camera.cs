@@ -9,6 +9,7 @@ namespace UnityEngine
 
         public float fieldOfView = 60f;
         public float nearClipPlane = 0.3f;
+        public float farClipPlane = 1000f;
         public float[] layerCullDistances = new float[32];
 
         public Camera()
