@@ -208,7 +208,12 @@ public static partial class SceneBuilder
         for (int i = 0; i < hud.itemEntrys.Length; i++)
         {
             int slot = i;
-            hud.itemEntrys[i].gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => hud.SetSelect(slot)));
+            // a tap is a press (select, which starts the drop timer) and a release (which stops it)
+            hud.itemEntrys[i].gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(() =>
+            {
+                hud.SetSelect(slot);
+                MonoInstance<World>.instance.CancelDropItem();
+            }));
         }
     }
 

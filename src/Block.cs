@@ -256,9 +256,10 @@ public class Block
         {
             return BlockSoundMaterial.Wood;
         }
+        // the flower kinds of the deep land (the flower items)
         if (id >= (int) BlockType.Nature && id <= (int) BlockType.Nature19)
         {
-            return BlockSoundMaterial.Stone;
+            return BlockSoundMaterial.Plant;
         }
         switch (type)
         {

@@ -44,6 +44,19 @@ public class BlockFixture : Block
         }
     }
 
+    /// <summary>
+    /// a tap takes a torch off the wall, as if dug
+    /// </summary>
+    public override bool OnHit(AABB hitAABB)
+    {
+        if (type != BlockType.Torch)
+        {
+            return false;
+        }
+        MonoInstance<World>.instance.blockRemover.DigOut((Vector3i)hitAABB.center);
+        return true;
+    }
+
     // the fence's bars as MeshGenerator.AddFence reads them: 1 toward -x, 2 +z, 4 +x, 8 -z, to fences, gates and cubes
     private static int FenceConnections(Map map, int x, int y, int z)
     {

@@ -67,6 +67,20 @@ public class BlockFluid : Block
         return flow.sqrMagnitude > 0f ? flow.normalized : flow;
     }
 
+    /// <summary>
+    /// a tap on water with the empty bucket fills it; any other tap goes on (a water lily is placed on it)
+    /// </summary>
+    public override bool OnHit(AABB hitAABB)
+    {
+        HandHolder handHolder = MonoInstance<World>.instance.handHolder;
+        if (!IsWater() || handHolder.currentHoldItemId != Item.emptyBucket.id)
+        {
+            return false;
+        }
+        handHolder.ChangeCurrentHoldItem(Item.waterBucket.id);
+        return true;
+    }
+
     public override void GenBlockMesh(MeshGenerator mg, Map map, int blockX, int blockY, int blockZ, Chunk chunk, int x, int y, int z, byte blockLight)
     {
         switch (type)

@@ -7,6 +7,26 @@ public class BlockFurniture : Block
     {
     }
 
+    /// <summary>
+    /// a tap on a bed sleeps through the night
+    /// </summary>
+    public override bool OnHit(AABB hitAABB)
+    {
+        switch (type)
+        {
+        case BlockType.BedHead:
+        case BlockType.BedFeet:
+        case BlockType.Furinature6:
+        case BlockType.Furinature7:
+        case BlockType.Furinature8:
+        case BlockType.Furinature9:
+            MonoInstance<World>.instance.SkipNight();
+            return true;
+        default:
+            return false;
+        }
+    }
+
     public override void GenBlockMesh(MeshGenerator mg, Map map, int blockX, int blockY, int blockZ, Chunk chunk, int x, int y, int z, byte blockLight)
     {
         switch (type)
