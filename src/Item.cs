@@ -12,6 +12,10 @@ public class Item
     public static Item waterBucket;
     public static Item woodSword;
     public static Item darkIronPickaxe;
+    public static Item woodHoe;
+    public static Item shears;
+    public static Item bow;
+    public static Item wand;
     public static Item arrow;
     public static Item compass;
     // the four indicators are consecutive, in IndicatorManager.Type order
@@ -84,6 +88,15 @@ public class Item
         emptyBottle = new Item(265, new ItemCommonProperty(ItemType.Mis));
         milkBottle = new Item(266, new ItemFoodProperty(true, 4, 2.4f));
         wool = new Item(267, new ItemCommonProperty(ItemType.Mis));
+
+        // the other tools the hand states handle (ids after the food)
+        woodHoe = new Item(280, new ItemToolProperty(ToolType.Hoe, ItemMaterial.Wood, 1f, 59));
+        shears = new Item(281, new ItemToolProperty(ToolType.Shears, ItemMaterial.DarkIron, 1f, 238));
+        bow = new Item(282, new ItemToolProperty(ToolType.Bow, ItemMaterial.Wood, 1f, 384));
+        wand = new Item(283, new ItemToolProperty(ToolType.Wand, ItemMaterial.Amethyst, 5f, 100));
+
+        // wheat is fed to animals and planted, not eaten: a food block
+        properties[(int)BlockType.Wheat] = new ItemFoodProperty(false, 0, 0f);
 
         // food: food points and saturation in Minecraft's manner
         AddFood(ItemType.YangRou, 2, 1.2f);

@@ -54,6 +54,22 @@ public class ItemPackage
     }
 
     /// <summary>
+    /// What a new player starts with (there is no save yet): the base blocks, the sword and the
+    /// pickaxe and bread in the hotbar; the hoe and the empty bucket in the store.
+    /// </summary>
+    public void AddStartingItems()
+    {
+        AddItem((int)BlockType.Dirt, 64, -1);
+        AddItem((int)BlockType.Stone, 64, -1);
+        AddItem((int)BlockType.Wood, 64, -1);
+        AddItem(Item.woodSword.id, 1, -1);
+        AddItem(Item.darkIronPickaxe.id, 1, -1);
+        AddItem((int)ItemType.MianBao, 5, -1);
+        AddItem(Item.woodHoe.id, 1, -1);
+        AddItem(Item.emptyBucket.id, 1, -1);
+    }
+
+    /// <summary>
     /// Changes only the total of an id (the caller changes the entry itself).
     /// </summary>
     public void AddItemCount(int id, int count)

@@ -1,12 +1,60 @@
 using UnityEngine;
 
 /// <summary>
-/// the coin shop's confirmation dialog (spelling kept)
+/// the coin shop's confirmation dialog (spelling kept): offers an item for coins. Confirming pays with
+/// GlobalData.coins when there are enough; otherwise it opens the in-app purchase of coins and keeps the offer.
 /// </summary>
-public class NewUIPurchaseComfirmation : MonoBehaviour
+public class NewUIPurchaseComfirmation : NewUIBase
 {
+    public UILabel txtMessage;
+
+    public UILabel txtPrice;
+
+    public UISprite imgItem;
+
+    private int price;
+    private PurchaseCallBack onOk;
+    private JumpType jumpType;
+
     public void Show(string message, int price, int itemID, PurchaseCallBack onOk, JumpType jumpType)
     {
-        throw new System.NotImplementedException("coin-shop purchase confirmation");
+        this.price = price;
+        this.onOk = onOk;
+        this.jumpType = jumpType;
+        txtMessage.text = message;
+        txtPrice.text = price.ToString();
+        imgItem.spriteName = MonoInstance<UIItemIconFactory>.instance.spriteNames[itemID];
+        Show();
+    }
+
+    // the OK button
+    public void Confirm()
+    {
+        if (onOk == null)
+        {
+            return;
+        }
+        NewUIPlaying uiPlaying = MonoInstance<GameSceneController>.instance.uiPlaying;
+        if (GlobalData.coins >= price)
+        {
+            GlobalData.coins -= price;
+            PurchaseCallBack callBack = onOk;
+            Cancel();
+            callBack();
+            uiPlaying.RefreshShortPackage();
+            uiPlaying.RefreshMoney();
+        }
+        else
+        {
+            MonoInstance<GameSceneController>.instance.uiInAppPurchase.Show(MoneyType.Coin, new PurchaseCallBack(uiPlaying.RefreshMoney));
+            Platform.FlurryPurchaseJump((int)jumpType);
+        }
+    }
+
+    // the cancel button: drops the offer
+    public void Cancel()
+    {
+        onOk = null;
+        Hide();
     }
 }

@@ -78,6 +78,8 @@ public static class SaveHelper
         NbtCompound root = LoadPackage("player.dat", package);
         if (root == null)
         {
+            // a new player
+            package.AddStartingItems();
             return;
         }
         MonoInstance<World>.instance.obleTro_PlayerPosition = GetVector(root, "pos");
