@@ -7,11 +7,29 @@ public class JoyStick : MonoBehaviour
 {
     public void Show()
     {
-        throw new System.NotImplementedException("the joystick");
+        gameObject.SetActive(true);
     }
 
     public void Hide()
     {
-        throw new System.NotImplementedException("the joystick");
+        gameObject.SetActive(false);
+    }
+
+    /// <summary>
+    /// walks the player where the stick points (the axes "Horizontal" and "Vertical"); the jump key jumps
+    /// </summary>
+    private void Update()
+    {
+        S_EssePlayer player = MonoInstance<World>.instance.obleTro_Man;
+        Vector3 direction = new Vector3(Input.GetAxis("Horizontal"), 0f, Input.GetAxis("Vertical"));
+        if (direction.sqrMagnitude > 1f)
+        {
+            direction.Normalize();
+        }
+        player.Move(direction);
+        if (Input.GetKey(KeyCode.Space))
+        {
+            player.Jump();
+        }
     }
 }
