@@ -15,6 +15,12 @@ public class EntityDragonFireBall : EntityMagic
         base.MoveEntity(x, y, z);
     }
 
+    protected override void OnPostHit()
+    {
+        base.OnPostHit();
+        OnExplode();
+    }
+
     private void OnExplode()
     {
         //get damage if player around
