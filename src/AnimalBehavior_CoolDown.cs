@@ -1,9 +1,9 @@
 using BehaviorTree;
 
 /// <summary>
-/// AI behaviour: waits out the pause after an attack
+/// AI behaviour: waits out the pause after an attack, facing the player
 /// </summary>
-public class AnimalBehavior_CoolDown : BevNodeTerminal
+public class AnimalBehavior_CoolDown : AnimalBehavior_Base
 {
     public AnimalBehavior_CoolDown(BevNode parent)
         : base(parent)
@@ -12,16 +12,19 @@ public class AnimalBehavior_CoolDown : BevNodeTerminal
 
     protected override bool DoEvaluate(object input)
     {
-        throw new System.NotImplementedException("AI behaviour: attack cool-down (AnimalBehavior_CoolDown)");
+        return ((EntityLiving)input).IsCoolingDown;
     }
 
     protected override void DoEnter(object input)
     {
-        throw new System.NotImplementedException("AI behaviour: attack cool-down (AnimalBehavior_CoolDown)");
+        ((EntityLiving)input).animationName = "idle";
     }
 
     protected override BevRunningStatus DoExecute(object input, object output)
     {
-        throw new System.NotImplementedException("AI behaviour: attack cool-down (AnimalBehavior_CoolDown)");
+        EntityLiving owner = (EntityLiving)input;
+        owner.StopMove();
+        owner.FaceTo(Player.pos - owner.pos);
+        return owner.IsCoolingDown ? BevRunningStatus.k_BRS_Executing : BevRunningStatus.k_BRS_Finish;
     }
 }

@@ -4,7 +4,7 @@ using BehaviorTree;
 /// <summary>
 /// AI behaviour: stands still for a while, playing the idle or eating animation
 /// </summary>
-public class AnimalBehavior_Idle : BevNodeTerminal
+public class AnimalBehavior_Idle : AnimalBehavior_Base
 {
     public enum IdleAnimationType
     {
@@ -14,6 +14,7 @@ public class AnimalBehavior_Idle : BevNodeTerminal
 
     private readonly Vector2 durationRange;   // random duration range in seconds
     private readonly IdleAnimationType animationType;   // which animation to play
+    private float timeLeft;
 
     public AnimalBehavior_Idle(BevNode parent, Vector2 durationRange, IdleAnimationType animationType)
         : base(parent)
@@ -22,18 +23,16 @@ public class AnimalBehavior_Idle : BevNodeTerminal
         this.animationType = animationType;
     }
 
-    protected override bool DoEvaluate(object input)
-    {
-        throw new System.NotImplementedException("AI behaviour: idling (AnimalBehavior_Idle)");
-    }
-
     protected override void DoEnter(object input)
     {
-        throw new System.NotImplementedException("AI behaviour: idling (AnimalBehavior_Idle)");
+        timeLeft = Random.Range(durationRange.x, durationRange.y);
+        ((EntityLiving)input).animationName = animationType == IdleAnimationType.Eat ? "eat" : "idle";
     }
 
     protected override BevRunningStatus DoExecute(object input, object output)
     {
-        throw new System.NotImplementedException("AI behaviour: idling (AnimalBehavior_Idle)");
+        ((EntityLiving)input).StopMove();
+        timeLeft -= Time.deltaTime;
+        return timeLeft > 0.0f ? BevRunningStatus.k_BRS_Executing : BevRunningStatus.k_BRS_Finish;
     }
 }

@@ -1,11 +1,13 @@
 using BehaviorTree;
 
 /// <summary>
-/// AI behaviour: walks towards the target
+/// AI behaviour: walks towards the target while it is near enough to be tracked
 /// </summary>
-public class AnimalBehavior_MoveToTarget : BevNodeTerminal
+public class AnimalBehavior_MoveToTarget : AnimalBehavior_Base
 {
-    private readonly Entity target;   // null: the owner's current target
+    private const float TRACK_DISTANCE = 16.0f;
+
+    private readonly Entity target;   // null: the player
 
     public AnimalBehavior_MoveToTarget(BevNode parent, Entity target)
         : base(parent)
@@ -13,18 +15,21 @@ public class AnimalBehavior_MoveToTarget : BevNodeTerminal
         this.target = target;
     }
 
-    protected override bool DoEvaluate(object input)
+    private Entity Target
     {
-        throw new System.NotImplementedException("AI behaviour: moving to the target (AnimalBehavior_MoveToTarget)");
+        get { return target ?? Player; }
     }
 
-    protected override void DoEnter(object input)
+    protected override bool DoEvaluate(object input)
     {
-        throw new System.NotImplementedException("AI behaviour: moving to the target (AnimalBehavior_MoveToTarget)");
+        Entity owner = (Entity)input;
+        return IsAlive(Target) && (Target.pos - owner.pos).sqrMagnitude < TRACK_DISTANCE * TRACK_DISTANCE;
     }
 
     protected override BevRunningStatus DoExecute(object input, object output)
     {
-        throw new System.NotImplementedException("AI behaviour: moving to the target (AnimalBehavior_MoveToTarget)");
+        EntityLiving owner = (EntityLiving)input;
+        Walk(owner, Target.pos - owner.pos, 1.0f);
+        return BevRunningStatus.k_BRS_Executing;
     }
 }

@@ -2,38 +2,24 @@ using UnityEngine;
 using BehaviorTree;
 
 /// <summary>
-/// AI behaviour: attack with a longer reach while the owner is enraged
+/// AI behaviour: attack with a longer reach while the owner is enraged, just hurt by the target
 /// </summary>
-public class AnimalBehavior_RageAttack : BevNodeTerminal
+public class AnimalBehavior_RageAttack : AnimalBehavior_AttackTarget
 {
-    private readonly Entity target;   // the entity attacked, the player
-    private readonly Vector3 range;   // how far the owner's box reaches: x/z horizontally, y vertically
-    private readonly float hitTime;   // seconds into the attack when the blow lands
-    private readonly float attackDuration;   // length of the attack animation
-    private readonly float cooltime;   // pause after an attack
+    private const float RAGE_TIME = 3.0f;   // seconds of rage after a hurt
 
     public AnimalBehavior_RageAttack(BevNode parent, Entity target, Vector3 range, float hitTime, float attackDuration, float cooltime)
-        : base(parent)
+        : base(parent, target, range, hitTime, attackDuration, cooltime)
     {
-        this.target = target;
-        this.range = range;
-        this.hitTime = hitTime;
-        this.attackDuration = attackDuration;
-        this.cooltime = cooltime;
     }
 
-    protected override bool DoEvaluate(object input)
+    protected override EntityAttackType AttackType
     {
-        throw new System.NotImplementedException("AI behaviour: rage attack (AnimalBehavior_RageAttack)");
+        get { return EntityAttackType.Rage; }
     }
 
-    protected override void DoEnter(object input)
+    protected override bool CanStart(EntityLiving owner)
     {
-        throw new System.NotImplementedException("AI behaviour: rage attack (AnimalBehavior_RageAttack)");
-    }
-
-    protected override BevRunningStatus DoExecute(object input, object output)
-    {
-        throw new System.NotImplementedException("AI behaviour: rage attack (AnimalBehavior_RageAttack)");
+        return owner.IsHurtWithin(RAGE_TIME) && owner.attacker == target && base.CanStart(owner);
     }
 }

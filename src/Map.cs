@@ -473,6 +473,7 @@ public class Map
                 }
             }
         }
+        MonoInstance<AnimalCreator>.instance.SpawnAround(world, false);
     }
 
     /// <summary>
@@ -480,7 +481,7 @@ public class Map
     /// </summary>
     public void SpawnMonster(World world)
     {
-        throw new System.NotImplementedException("spawning monsters (Map.SpawnMonster)");
+        MonoInstance<AnimalCreator>.instance.SpawnAround(world, true);
     }
 
     // a fluid cell's new type and level

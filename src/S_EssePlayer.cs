@@ -303,15 +303,37 @@ public class S_EssePlayer : Entity
     }
 
     /// <summary>
-    /// rides a tamed animal
+    /// rides a tamed animal (EntityLiving moves it by the rider's velocity and keeps the rider on its back);
+    /// userAction: the player chose it (false when a saved ride is restored: World does the rest)
     /// </summary>
     public void Mount(EntityLiving entity, bool userAction = true)
     {
-        throw new System.NotImplementedException("riding (S_EssePlayer.Mount)");
+        isRiding = true;
+        ridingEntity = entity;
+        velocity = Vector3.zero;
+        Transport(new Vector3(entity.pos.x, entity.aabb.MaxY, entity.pos.z));
+        if (userAction)
+        {
+            MonoInstance<World>.instance.tamedEntityManager.SetSummonedEntity(entity);
+            if (entity.saddle != null)
+            {
+                entity.saddle.enabled = true;
+            }
+        }
+        MonoInstance<GameSceneController>.instance.uiPlaying.SetMountButton(NewUIPlaying.MountState.Dismount);
     }
 
+    /// <summary>
+    /// gets off the mount, which goes its own ways again; nothing happens when not riding
+    /// </summary>
     public void Dismount()
     {
-        throw new System.NotImplementedException("riding (S_EssePlayer.Dismount)");
+        if (isRiding)
+        {
+            isRiding = false;
+            ridingEntity.StopMove();
+            MonoInstance<GameSceneController>.instance.uiPlaying.SetMountButton(NewUIPlaying.MountState.Summon);
+        }
+        ridingEntity = null;
     }
 }

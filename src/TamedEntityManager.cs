@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// the tamed mounts: which are unlocked, which is summoned, and the mount tab of the package UI
@@ -12,7 +13,10 @@ public class TamedEntityManager
     /// </summary>
     public int selectedEntity = -1;
 
-    protected List<EntityLiving> tamedEntities = new List<EntityLiving>();
+    /// <summary>
+    /// the mounts tamed, in the order they were tamed (the mount tab lists them)
+    /// </summary>
+    public List<EntityLiving> tamedEntities = new List<EntityLiving>();
     protected EntityLiving summonedEntity;
 
     public TamedEntityManager()
@@ -34,6 +38,9 @@ public class TamedEntityManager
         selectedEntity = summonedEntity == null ? -1 : tamedEntities.IndexOf(summonedEntity);
     }
 
+    /// <summary>
+    /// a mount tamed, loaded or ridden: listed, selected, and the HUD's mount button shown
+    /// </summary>
     public virtual void SetSummonedEntity(EntityLiving entity)
     {
         if (!tamedEntities.Contains(entity))
@@ -42,6 +49,32 @@ public class TamedEntityManager
         }
         summonedEntity = entity;
         selectedEntity = tamedEntities.IndexOf(entity);
+        MonoInstance<GameSceneController>.instance.uiPlaying.ShowMountButton();
+    }
+
+    /// <summary>
+    /// a mount picked in the mount tab
+    /// </summary>
+    public virtual void SelectEntity(int index)
+    {
+        SetSummonedEntity(tamedEntities[index]);
+    }
+
+    /// <summary>
+    /// the HUD's mount button: gets off the mount, or calls the selected mount to the player and rides it
+    /// </summary>
+    public virtual void OnMountButton()
+    {
+        S_EssePlayer player = MonoInstance<World>.instance.obleTro_Man;
+        if (player.isRiding)
+        {
+            player.Dismount();
+        }
+        else if (summonedEntity != null)
+        {
+            summonedEntity.Transport(player.pos);
+            player.Mount(summonedEntity, true);
+        }
     }
 
     /// <summary>
