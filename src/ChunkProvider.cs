@@ -28,6 +28,11 @@ public class ChunkProvider : MonoInstance<ChunkProvider>
         TerrainGenerator.loadSavedChunk = LoadChunk;
     }
 
+    private void OnDestroy()
+    {
+        TerrainGenerator.loadSavedChunk = null;
+    }
+
     /// <summary>
     /// needRecycle: the chunk's entities are taken out of the world as well (on entering the boss stage)
     /// </summary>
