@@ -66,6 +66,7 @@ public static partial class SceneBuilder
         WireUi(scene);
         WireUi(scene.uiPlaying.objPlayerStatus.AddComponent<NewUIPlayerStatus>());
         WireButtons(scene.uiPlaying, player.handHolder_hh);
+        WirePackageScreen(scene);
 
         BuildCreaturePrefabs(root, prefabs);
         BuildProjectilePrefabs(root, prefabs);
@@ -214,6 +215,21 @@ public static partial class SceneBuilder
                 hud.SetSelect(slot);
                 MonoInstance<World>.instance.CancelDropItem();
             }));
+        }
+    }
+
+    /// <summary>
+    /// the package screen's tabs (1 inventory, 2 crafting, 3 mount) and their backgrounds; the dialogs start hidden
+    /// </summary>
+    private static void WirePackageScreen(GameSceneController scene)
+    {
+        NewUIPackage package = scene.uiPackage;
+        package.backgroundSpriteNames = new[] { "bg_tab0", "bg_inventory", "bg_crafting", "bg_mount" };
+        var inventory = (NewUITabBase)NewUiObject(package.uiTabHolder, "InventoryTab", typeof(NewUITabPackage));
+        package.uiTabHolder.tabs = new[] { package.uiTabHolder.tabs[0], inventory, package.uiTabCrafting, package.uiTabMount };
+        foreach (Component dialog in new Component[] { package, scene.uiPortal, scene.uiPause, scene.uiPurchaseComfirmation, scene.uiInAppPurchase })
+        {
+            dialog.gameObject.SetActive(false);
         }
     }
 

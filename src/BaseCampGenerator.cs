@@ -37,6 +37,17 @@ public class BaseCampGenerator : IBaseCampGenerator
         World world = MonoInstance<World>.instance;
         world.obleTro_PlayerSpawnPosition.y = map.GetPrecipitationHeight(x, z);
         world.obleTro_Man.Transport(new Vector3(playerPos.x - world.centerAxis.x, world.obleTro_PlayerSpawnPosition.y, playerPos.z - world.centerAxis.z));
+        // the world's portal to the dungeons, in the ground on the player's other side
+        int px = x - 3 * d.x;
+        int pz = z - 3 * d.z;
+        world.portalController.CreatePortal(px, map.GetPrecipitationHeight(px, pz) - 1, pz);
+        for (int dx = -1; dx <= 1; dx++)
+        {
+            for (int dz = -1; dz <= 1; dz++)
+            {
+                AddChunk(px + dx, pz + dz);
+            }
+        }
     }
 
     /// <summary>
@@ -78,6 +89,12 @@ public class BaseCampGenerator : IBaseCampGenerator
     {
         map.SetBlockType(x, y, z, type);
         map.SetBlockMetaData(x, y, z, metaData);
+        AddChunk(x, z);
+    }
+
+    // the chunk of world column (x, z) is saved with the camp
+    private void AddChunk(int x, int z)
+    {
         Chunk chunk = map.GetChunk(x >> 4, z >> 4);
         if (chunk != null && !populatedChunks.Contains(chunk))
         {

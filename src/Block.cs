@@ -179,6 +179,12 @@ public class Block
     /// </summary>
     public virtual bool OnHit(AABB hitAABB)
     {
+        // a portal opens the portal screen, or leads home from the boss arena
+        if (type == BlockType.Portal || type == BlockType.PortalBoss || type == BlockType.PortalBase)
+        {
+            MonoInstance<World>.instance.portalController.OnHit();
+            return true;
+        }
         return false;
     }
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using LibNbt.Tags;
@@ -153,7 +154,7 @@ public static class SaveHelper
     }
 
     /// <summary>
-    /// the furnaces and ovens converting now (world block positions); the portals hold nothing to save yet, an empty list
+    /// the furnaces and ovens converting now and the portals of the world (world block positions)
     /// </summary>
     public static void LoadTileEntities(ItemConverterController converters, PortalController portals)
     {
@@ -167,31 +168,45 @@ public static class SaveHelper
         {
             for (int i = 0; i < list.Tags.Count; i++)
             {
-                NbtCompound item = list.Get<NbtCompound>(i);
-                converters.processingConverters.Add(new Vector3i(item.Get<NbtInt>("x").Value, item.Get<NbtInt>("y").Value,
-                    item.Get<NbtInt>("z").Value));
+                converters.processingConverters.Add(GetPosition(list.Get<NbtCompound>(i)));
             }
+        }
+        portals.portals.Clear();
+        list = root.Get<NbtList>("portals");
+        for (int i = 0; i < list.Tags.Count; i++)
+        {
+            portals.portals.Add(GetPosition(list.Get<NbtCompound>(i)));
         }
     }
 
     public static void SaveTileEntities(ItemConverterController converters, PortalController portals)
     {
         NbtCompound root = new NbtCompound("tiles");
-        NbtList list = new NbtList("converters", null, NbtTagType.TAG_Compound);
         lock (converters.processingConverters)
         {
-            foreach (Vector3i position in converters.processingConverters)
-            {
-                NbtCompound item = new NbtCompound();
-                item.Tags.Add(new NbtInt("x", position.x));
-                item.Tags.Add(new NbtInt("y", position.y));
-                item.Tags.Add(new NbtInt("z", position.z));
-                list.Tags.Add(item);
-            }
+            root.Tags.Add(GetPositionList("converters", converters.processingConverters));
         }
-        root.Tags.Add(list);
-        root.Tags.Add(new NbtList("portals", null, NbtTagType.TAG_Compound));
+        root.Tags.Add(GetPositionList("portals", portals.portals));
         Save("tiles.dat", root);
+    }
+
+    private static Vector3i GetPosition(NbtCompound item)
+    {
+        return new Vector3i(item.Get<NbtInt>("x").Value, item.Get<NbtInt>("y").Value, item.Get<NbtInt>("z").Value);
+    }
+
+    private static NbtList GetPositionList(string name, IEnumerable<Vector3i> positions)
+    {
+        NbtList list = new NbtList(name, null, NbtTagType.TAG_Compound);
+        foreach (Vector3i position in positions)
+        {
+            NbtCompound item = new NbtCompound();
+            item.Tags.Add(new NbtInt("x", position.x));
+            item.Tags.Add(new NbtInt("y", position.y));
+            item.Tags.Add(new NbtInt("z", position.z));
+            list.Tags.Add(item);
+        }
+        return list;
     }
 
     // the store entries (index 6 on) in full, the hotbar as the item ids it shows
