@@ -1,11 +1,14 @@
+using System.Collections.Generic;
+
 /// <summary>
-/// the missions and their rewards
+/// the missions and their rewards: a mission is done once its precondition holds, and its reward then waits to be claimed
 /// </summary>
 public class MissionController : MonoInstance<MissionController>
 {
-    // no missions are defined, so no reward waits to be claimed
+    public List<IMissionPrecondition> missions = new List<IMissionPrecondition>();
+
     public bool HasNotClaimed()
     {
-        return false;
+        return missions.Exists(mission => mission.CheckPrecondition());
     }
 }
