@@ -29,8 +29,13 @@ public class StartTests : IClassFixture<TestGame>
         }
         int ticks = world.timeTicks;
         game.Run(2.1f);
-        Assert.True(game.Player.isGrounded);
         Assert.InRange(world.timeTicks, ticks + 2, ticks + 3);
+        // a world whose spawn is in a lake sinks the player to its bed first
+        for (int frame = 0; frame < 300 && !game.Player.isGrounded; frame++)
+        {
+            EngineLoop.Step(Program.FrameTime);
+        }
+        Assert.True(game.Player.isGrounded);
 
         EngineLoop.SendApplicationPause(true);
         string folder = Path.Combine(game.dataPath, "world" + GlobalData.worldID);
