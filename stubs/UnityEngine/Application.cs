@@ -15,12 +15,8 @@ namespace UnityEngine
             get { return true; }
         }
 
-        // Set once the game asks to quit, for the host to see.
-        public static bool isQuitRequested { get; private set; }
-
         public static void Quit()
         {
-            isQuitRequested = true;
             Debug.Log("Application.Quit");
         }
     }

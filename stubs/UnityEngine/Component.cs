@@ -21,11 +21,6 @@ namespace UnityEngine
             return gameObject.GetComponent<T>();
         }
 
-        public T GetComponentInChildren<T>() where T : class
-        {
-            return gameObject.GetComponentInChildren<T>();
-        }
-
         // The old shortcuts to a sibling component.
         public Renderer renderer
         {

@@ -11,10 +11,6 @@ namespace UnityEngine
         public int layer { get; set; }
         public bool activeSelf { get; internal set; }
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, true)
         {
         }

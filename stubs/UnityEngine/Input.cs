@@ -33,11 +33,6 @@ namespace UnityEngine
             return buttons[button] && !lastButtons[button];
         }
 
-        public static bool GetMouseButtonUp(int button)
-        {
-            return !buttons[button] && lastButtons[button];
-        }
-
         public static float GetAxis(string axisName)
         {
             float v;

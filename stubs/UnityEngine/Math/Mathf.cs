@@ -7,7 +7,6 @@ namespace UnityEngine
     {
         public const float PI = (float)Math.PI;
         public const float Deg2Rad = PI / 180f;
-        public const float Rad2Deg = 180f / PI;
         public static readonly float Epsilon = float.Epsilon;
 
         public static float Abs(float f)
@@ -53,19 +52,6 @@ namespace UnityEngine
             return value;
         }
 
-        public static int Clamp(int value, int min, int max)
-        {
-            if (value < min)
-            {
-                return min;
-            }
-            if (value > max)
-            {
-                return max;
-            }
-            return value;
-        }
-
         public static float Clamp01(float value)
         {
             return Clamp(value, 0f, 1f);
@@ -82,11 +68,6 @@ namespace UnityEngine
             return Abs(b - a) < tolerance;
         }
 
-        public static float Sqrt(float f)
-        {
-            return MathF.Sqrt(f);
-        }
-
         public static float Sin(float f)
         {
             return MathF.Sin(f);
@@ -97,31 +78,9 @@ namespace UnityEngine
             return MathF.Cos(f);
         }
 
-        public static float Atan2(float y, float x)
-        {
-            return MathF.Atan2(y, x);
-        }
-
         public static float Floor(float f)
         {
             return MathF.Floor(f);
-        }
-
-        public static int FloorToInt(float f)
-        {
-            return (int)MathF.Floor(f);
-        }
-
-        // Like Unity: halves round to the nearest even integer.
-        public static int RoundToInt(float f)
-        {
-            return (int)MathF.Round(f);
-        }
-
-        // Like Unity: returns 1 for zero and positive values, -1 otherwise.
-        public static float Sign(float f)
-        {
-            return f >= 0f ? 1f : -1f;
         }
     }
 }

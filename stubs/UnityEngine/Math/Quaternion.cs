@@ -89,10 +89,6 @@ namespace UnityEngine
                 }
                 return new Vector3(WrapDegrees(ax), WrapDegrees(ay), WrapDegrees(az));
             }
-            set
-            {
-                this = Euler(value.x, value.y, value.z);
-            }
         }
 
         private static float WrapDegrees(double radians)
@@ -109,21 +105,6 @@ namespace UnityEngine
                 result = 0f;
             }
             return result;
-        }
-
-        public static Quaternion AngleAxis(float angle, Vector3 axis)
-        {
-            double ax = axis.x;
-            double ay = axis.y;
-            double az = axis.z;
-            double length = Math.Sqrt(ax * ax + ay * ay + az * az);
-            if (length < 1e-9)
-            {
-                return identity;
-            }
-            double half = angle * (Math.PI / 360.0);
-            double k = Math.Sin(half) / length;
-            return new Quaternion((float)(ax * k), (float)(ay * k), (float)(az * k), (float)Math.Cos(half));
         }
 
         public static Quaternion LookRotation(Vector3 forward)
@@ -256,50 +237,6 @@ namespace UnityEngine
                 a.w * ka + b.w * kb);
         }
 
-        // Spherical blend along the shorter way round; t is clamped to [0, 1].
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-        {
-            double k = Mathf.Clamp01(t);
-            double lengthA = Math.Sqrt((double)a.x * a.x + (double)a.y * a.y + (double)a.z * a.z + (double)a.w * a.w);
-            double lengthB = Math.Sqrt((double)b.x * b.x + (double)b.y * b.y + (double)b.z * b.z + (double)b.w * b.w);
-            if (lengthA < 1e-12 || lengthB < 1e-12)
-            {
-                return Lerp(a, b, t);
-            }
-            double ax = a.x / lengthA;
-            double ay = a.y / lengthA;
-            double az = a.z / lengthA;
-            double aw = a.w / lengthA;
-            double bx = b.x / lengthB;
-            double by = b.y / lengthB;
-            double bz = b.z / lengthB;
-            double bw = b.w / lengthB;
-            double cos = ax * bx + ay * by + az * bz + aw * bw;
-            if (cos < 0.0)
-            {
-                cos = -cos;
-                bx = -bx;
-                by = -by;
-                bz = -bz;
-                bw = -bw;
-            }
-            double ka;
-            double kb;
-            if (cos > 0.9999)
-            {
-                ka = 1.0 - k;
-                kb = k;
-            }
-            else
-            {
-                double angle = Math.Acos(cos);
-                double sin = Math.Sin(angle);
-                ka = Math.Sin((1.0 - k) * angle) / sin;
-                kb = Math.Sin(k * angle) / sin;
-            }
-            return Normalised(ax * ka + bx * kb, ay * ka + by * kb, az * ka + bz * kb, aw * ka + bw * kb);
-        }
-
         public static Quaternion Inverse(Quaternion rotation)
         {
             float lengthSq = rotation.x * rotation.x + rotation.y * rotation.y + rotation.z * rotation.z + rotation.w * rotation.w;
@@ -330,17 +267,6 @@ namespace UnityEngine
                 point.x + rotation.w * tx + (rotation.y * tz - rotation.z * ty),
                 point.y + rotation.w * ty + (rotation.z * tx - rotation.x * tz),
                 point.z + rotation.w * tz + (rotation.x * ty - rotation.y * tx));
-        }
-
-        // Like Unity: two rotations are equal when their dot product is nearly 1.
-        public static bool operator ==(Quaternion a, Quaternion b)
-        {
-            return Dot(a, b) > 0.999999f;
-        }
-
-        public static bool operator !=(Quaternion a, Quaternion b)
-        {
-            return !(a == b);
         }
 
         public bool Equals(Quaternion other)
