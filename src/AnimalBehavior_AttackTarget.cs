@@ -35,6 +35,17 @@ public class AnimalBehavior_AttackTarget : AnimalBehavior_Base
     }
 
     /// <summary>
+    /// the blow, at hitTime: it lands if the target is still in reach
+    /// </summary>
+    protected virtual void Strike(EntityLiving owner)
+    {
+        if (InReach(owner, target, range))
+        {
+            target.OnDamage(DamageType.Entity, owner.damage);
+        }
+    }
+
+    /// <summary>
     /// whether an attack may begin: the target alive and in reach, the pause over
     /// </summary>
     protected virtual bool CanStart(EntityLiving owner)
@@ -55,7 +66,7 @@ public class AnimalBehavior_AttackTarget : AnimalBehavior_Base
         hasHit = false;
         attackTime = 0.0f;
         owner.attackType = AttackType;
-        owner.animationName = "attack";
+        owner.animationName = AttackType == EntityAttackType.Projectile ? "cast" : "attack";
     }
 
     protected override BevRunningStatus DoExecute(object input, object output)
@@ -66,12 +77,8 @@ public class AnimalBehavior_AttackTarget : AnimalBehavior_Base
         attackTime += Time.deltaTime;
         if (!hasHit && attackTime >= hitTime)
         {
-            // the blow lands if the target is still there
             hasHit = true;
-            if (InReach(owner, target, range))
-            {
-                target.OnDamage(DamageType.Entity, owner.damage);
-            }
+            Strike(owner);
         }
         if (attackTime < attackDuration)
         {
