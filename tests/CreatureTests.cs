@@ -10,27 +10,17 @@ using Xunit;
 public class CreatureTests : System.IDisposable
 {
     private static readonly Map map = BuildMap();
-    private readonly World world = Inactive<World>();
+    private readonly World world = TestGame.Inactive<World>();
     private readonly S_EssePlayer player;
     private readonly List<GameObject> made = new List<GameObject>();
 
-    private static T Inactive<T>() where T : Component
-    {
-        GameObject go = new GameObject(typeof(T).Name);
-        go.SetActive(false);
-        return go.AddComponent<T>();
-    }
-
     private static Map BuildMap()
     {
-        Block.InitializeAllBlocks();
-        Block.InitBlockPropertys();
-        Map m = new Map(2, 2);
-        m.InitializeGridChunks(1, 1);
+        Map m = TestGame.SmallMap();
         for (int x = 0; x < 32; x++)
             for (int z = 0; z < 32; z++)
-                for (int y = 64; y <= 67; y++)
-                    if (y == 64 || y < 67 && (x % 31 == 0 || z % 31 == 0) || y == 67 && x >= 20 && x < 28 && z >= 4 && z < 12)
+                for (int y = 65; y <= 67; y++)
+                    if (y < 67 && (x % 31 == 0 || z % 31 == 0) || y == 67 && x >= 20 && x < 28 && z >= 4 && z < 12)
                         m.SetBlockType(x, y, z, BlockType.Stone);
         return m;
     }
@@ -41,9 +31,9 @@ public class CreatureTests : System.IDisposable
         MonoInstance<World>.instance = world;
         world.obleTro_Map = map;
         world.isLoaded = true;
-        MonoInstance<AnimalCreator>.instance = Inactive<AnimalCreator>();
-        MonoInstance<TimeManager>.instance = Inactive<TimeManager>();
-        MonoInstance<DayNightCycleController>.instance = Inactive<DayNightCycleController>();   // tick 0: day
+        MonoInstance<AnimalCreator>.instance = TestGame.Inactive<AnimalCreator>();
+        MonoInstance<TimeManager>.instance = TestGame.Inactive<TimeManager>();
+        MonoInstance<DayNightCycleController>.instance = TestGame.Inactive<DayNightCycleController>();   // tick 0: day
         player = Make<S_EssePlayer>(16.5f, 24.5f, 0.6f, 0.6f, 1.8f, 3.0f);
         player.collideLayer = Entity.CollideLayer.Player;
         world.obleTro_Man = player;
@@ -203,7 +193,7 @@ public class CreatureTests : System.IDisposable
     [Fact]
     public void TheWeightedSelectorPicksByWeightAmongThoseThatMayRun()
     {
-        EntityCow owner = Inactive<EntityCow>();
+        EntityCow owner = TestGame.Inactive<EntityCow>();
         BevNodeWeightedRandomSelector selector = new BevNodeWeightedRandomSelector(null);
         selector.AddChildNode(new AnimalBehavior_Idle(selector, Vector2.zero, AnimalBehavior_Idle.IdleAnimationType.Idle), 3.0f);
         selector.AddChildNode(new AnimalBehavior_Panic(selector), 100.0f);   // not hurt: never
@@ -221,7 +211,7 @@ public class CreatureTests : System.IDisposable
     [Fact]
     public void DefenceReducesDamage()
     {
-        EntityCow cow = Inactive<EntityCow>();
+        EntityCow cow = TestGame.Inactive<EntityCow>();
         cow.health = 10.0f;
         cow.OnDamage(DamageType.Fall, 4.0f);
         Assert.Equal(6.0f, cow.health, 4);

@@ -9,30 +9,12 @@ using Xunit;
 public class PhysicsTests
 {
     private static readonly Map map = BuildMap();
-    private static readonly World world = Inactive<World>();
-    private static readonly AnimalCreator creator = Inactive<AnimalCreator>();
-
-    // on an inactive object, so that Awake does not run
-    private static T Inactive<T>() where T : Component
-    {
-        GameObject go = new GameObject(typeof(T).Name);
-        go.SetActive(false);
-        return go.AddComponent<T>();
-    }
+    private static readonly World world = TestGame.Inactive<World>();
+    private static readonly AnimalCreator creator = TestGame.Inactive<AnimalCreator>();
 
     private static Map BuildMap()
     {
-        Block.InitializeAllBlocks();
-        Block.InitBlockPropertys();
-        Map m = new Map(2, 2);
-        m.InitializeGridChunks(1, 1);   // chunks 0..1: blocks 0..31
-        for (int x = 0; x < 32; x++)
-        {
-            for (int z = 0; z < 32; z++)
-            {
-                m.SetBlockType(x, 64, z, BlockType.Stone);
-            }
-        }
+        Map m = TestGame.SmallMap();
         for (int z = 7; z < 10; z++)
         {
             m.SetBlockType(6, 65, z, BlockType.Stone);   // wall, two high

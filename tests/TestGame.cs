@@ -36,6 +36,35 @@ public class TestGame : IDisposable
         Program.RunUntilLoaded(world);
     }
 
+    /// <summary>
+    /// a component on an inactive object, so that its Awake does not run
+    /// </summary>
+    public static T Inactive<T>() where T : Component
+    {
+        GameObject go = new GameObject(typeof(T).Name);
+        go.SetActive(false);
+        return go.AddComponent<T>();
+    }
+
+    /// <summary>
+    /// a map of 2 x 2 chunks (blocks 0..31) with the block registry ready, floored with stone at y 64
+    /// </summary>
+    public static Map SmallMap()
+    {
+        Block.InitializeAllBlocks();
+        Block.InitBlockPropertys();
+        Map map = new Map(2, 2);
+        map.InitializeGridChunks(1, 1);
+        for (int x = 0; x < 32; x++)
+        {
+            for (int z = 0; z < 32; z++)
+            {
+                map.SetBlockType(x, 64, z, BlockType.Stone);
+            }
+        }
+        return map;
+    }
+
     public S_EssePlayer Player
     {
         get { return world.obleTro_Man; }
