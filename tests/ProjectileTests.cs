@@ -10,7 +10,7 @@ public class ProjectileTests : IClassFixture<TestGame>
 {
     private const int WALL = 12;
 
-    private static Vector3i origin;   // the cell at the player's feet on the strip, local coordinates
+    private static Vector3i origin;   // the cell at the player's feet at the strip's start, local coordinates
     private static bool built;
 
     private readonly TestGame game;
@@ -22,7 +22,9 @@ public class ProjectileTests : IClassFixture<TestGame>
         if (!built)
         {
             built = true;
+            // the strip starts one block into the player's chunk and stays in it: walking it moves no chunk grid
             origin = (Vector3i)game.Player.pos;
+            origin.x = (origin.x & ~15) + 1;
             Fill(-2, -1, -3, WALL + 2, -1, 3, BlockType.Stone);
             Fill(-2, 0, -3, WALL + 2, 6, 3, BlockType.Air);
             Fill(WALL, 0, -3, WALL, 4, 3, BlockType.Stone);
