@@ -146,7 +146,6 @@ public static partial class SceneBuilder
         player.Height = 1.8f;
         player.StepHeight = 1f;
         var camera = Add<Camera>(player.gameObject, "Main Camera");
-        camera.transform.localPosition = new Vector3(0, 1.6f, 0);
 
         var hand = Add<HandHolder>(camera.gameObject, "HandHolder");
         hand.player = player;
@@ -163,6 +162,8 @@ public static partial class SceneBuilder
             hand.ojTools[i].AddComponent<MeshRenderer>();
             hand.ojTools[i].SetActive(false);
         }
+        // raised after the hand is in place, so that the hand sits at the eye
+        camera.transform.localPosition = new Vector3(0, 1.6f, 0);
         player.handHolder_hh = hand;
         return player;
     }
@@ -206,25 +207,42 @@ public static partial class SceneBuilder
         hud.btGain.onClick.Add(new EventDelegate(hand.OnStartGainMagic));
         hud.btPackage.onClick.Add(new EventDelegate(hud.ShowUIPackage));
         hud.btMountGroup[0].onClick.Add(new EventDelegate(hud.ShowUIMount));
+        hud.objBtJump.AddComponent<UIButton>().onClick.Add(new EventDelegate(hand.player.Jump));
+        hud.txtCoin.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(hud.ShowInAppPurchaseCoin));
+        hud.txtGem.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(hud.ShowInAppPurchaseGem));
+        hud.btPause.AddComponent<UIButton>().onClick.Add(new EventDelegate(() =>
+        {
+            hud.Hide();
+            MonoInstance<GameSceneController>.instance.uiPause.Show();
+        }));
         for (int i = 0; i < hud.itemEntrys.Length; i++)
         {
             int slot = i;
-            // a tap is a press (select, which starts the drop timer) and a release (which stops it)
-            hud.itemEntrys[i].gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(() =>
+            // a press selects (which starts the drop timer on the slot already held), its release stops the timer
+            UIEventListener.Get(hud.itemEntrys[i].gameObject).onPress = (go, pressed) =>
             {
-                hud.SetSelect(slot);
-                MonoInstance<World>.instance.CancelDropItem();
-            }));
+                if (pressed)
+                {
+                    hud.SetSelect(slot);
+                }
+                else
+                {
+                    MonoInstance<World>.instance.CancelDropItem();
+                }
+            };
         }
+        // shown only in a dungeon, and when a mission waits to be claimed
+        hud.bossHealthBack.enabled = hud.bossHealthFore.enabled = hud.missionHint.enabled = false;
     }
 
     /// <summary>
-    /// the package screen's tabs (1 inventory, 2 crafting, 3 mount) and their backgrounds; the dialogs start hidden
+    /// the package screen's tabs (1 inventory, 2 crafting, 3 mount), their backgrounds and its close; the dialogs start hidden
     /// </summary>
     private static void WirePackageScreen(GameSceneController scene)
     {
         NewUIPackage package = scene.uiPackage;
         package.backgroundSpriteNames = new[] { "bg_tab0", "bg_inventory", "bg_crafting", "bg_mount" };
+        package.imgClose.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(package.HideUIPackage));
         var inventory = (NewUITabBase)NewUiObject(package.uiTabHolder, "InventoryTab", typeof(NewUITabPackage));
         package.uiTabHolder.tabs = new[] { package.uiTabHolder.tabs[0], inventory, package.uiTabCrafting, package.uiTabMount };
         foreach (Component dialog in new Component[] { package, scene.uiPortal, scene.uiPause, scene.uiPurchaseComfirmation, scene.uiInAppPurchase })

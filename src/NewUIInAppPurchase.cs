@@ -11,6 +11,13 @@ public class NewUIInAppPurchase : NewUIBase
     // the currency the panel was opened for
     public MoneyType moneyType;
 
+    public UIButton btClose;
+
+    private void Awake()
+    {
+        btClose.onClick.Add(new EventDelegate(Hide));
+    }
+
     public void Show(MoneyType moneyType, PurchaseCallBack callBack)
     {
         this.moneyType = moneyType;

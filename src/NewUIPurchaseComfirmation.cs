@@ -12,9 +12,19 @@ public class NewUIPurchaseComfirmation : NewUIBase
 
     public UISprite imgItem;
 
+    public UIButton btOk;
+
+    public UIButton btCancel;
+
     private int price;
     private PurchaseCallBack onOk;
     private JumpType jumpType;
+
+    private void Awake()
+    {
+        btOk.onClick.Add(new EventDelegate(Confirm));
+        btCancel.onClick.Add(new EventDelegate(Cancel));
+    }
 
     public void Show(string message, int price, int itemID, PurchaseCallBack onOk, JumpType jumpType)
     {

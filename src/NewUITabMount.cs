@@ -5,6 +5,16 @@ public class NewUITabMount : NewUITabBase
 {
     public UILabel[] txtMounts;      // the kind of the mount in each slot
     public UISprite[] imgSelected;   // marks the selected slot
+    public UIButton[] btMounts;      // selects the mount of its slot
+
+    private void Awake()
+    {
+        for (int i = 0; i < btMounts.Length; i++)
+        {
+            int index = i;
+            btMounts[i].onClick.Add(new EventDelegate(() => OnSelectMount(index)));
+        }
+    }
 
     public override void InstanceItems()
     {

@@ -84,7 +84,7 @@ public class FlowTests : IClassFixture<TestGame>
         HomeKey.handAd = false;
         for (int i = 1; i <= 3; i++)
         {
-            package.HideUIPackage();
+            EventDelegate.Execute(package.imgClose.GetComponent<UIButton>().onClick);
             Assert.True(hud.gameObject.activeSelf);
             EventDelegate.Execute(hud.btPackage.onClick);
             Assert.False(hud.gameObject.activeSelf);
@@ -113,6 +113,17 @@ public class FlowTests : IClassFixture<TestGame>
         Assert.Equal("bg_crafting", package.background.spriteName);
         Assert.True(package.uiTabCrafting.isInCraftingTable);
         package.HideUIPackage();
+    }
+
+    [Fact]
+    public void PauseHidesTheHudUntilResumed()
+    {
+        EventDelegate.Execute(hud.btPause.GetComponent<UIButton>().onClick);
+        Assert.False(hud.gameObject.activeSelf);
+        Assert.True(scene.uiPause.gameObject.activeSelf);
+        EventDelegate.Execute(scene.uiPause.btResume.onClick);
+        Assert.False(scene.uiPause.gameObject.activeSelf);
+        Assert.True(hud.gameObject.activeSelf);
     }
 
     [Fact]
@@ -175,9 +186,14 @@ public class FlowTests : IClassFixture<TestGame>
         Press(90f, 0f);
         Assert.True(scene.uiPortal.gameObject.activeSelf);
 
-        // the spider's dungeon costs 10 stone
+        // the dragon's dungeon wants 3 of item 31 too: without them it is not entered; the spider's costs 10 stone
         int stone = world.itemPackage.GetItemCount((int)BlockType.Stone);
-        scene.uiPortal.Enter(0);
+        Assert.False(hud.bossHealthFore.enabled);
+        EventDelegate.Execute(scene.uiPortal.btEntries[1].onClick);
+        Assert.True(scene.uiPortal.gameObject.activeSelf);
+        Assert.Equal(stone, world.itemPackage.GetItemCount((int)BlockType.Stone));
+        Assert.False(scene.uiPortal.btEntries[2].gameObject.activeSelf);
+        EventDelegate.Execute(scene.uiPortal.btEntries[0].onClick);
         Assert.Equal(stone - 10, world.itemPackage.GetItemCount((int)BlockType.Stone));
         Program.RunUntilLoaded(world);
         Assert.True(world.isInBossStage);

@@ -33,10 +33,17 @@ public class ItemTests : IClassFixture<TestGame>
         return package;
     }
 
-    // the hotbar button as the scene wires it
+    // a finger on the hotbar button as the scene wires it: pressed, then released
+    private void Press(int slot, bool pressed)
+    {
+        GameObject entry = hud.itemEntrys[slot].gameObject;
+        UIEventListener.Get(entry).onPress(entry, pressed);
+    }
+
     private void Click(int slot)
     {
-        EventDelegate.Execute(hud.itemEntrys[slot].GetComponent<UIButton>().onClick);
+        Press(slot, true);
+        Press(slot, false);
     }
 
     [Fact]
@@ -70,10 +77,14 @@ public class ItemTests : IClassFixture<TestGame>
         int price = MonoInstance<UIItemIconFactory>.instance.forPriceByid(sword.id);
         GlobalData.coins = price;
 
-        // enough coins: the sword comes back whole and the coins are spent
+        // cancelled, nothing is bought; with OK and enough coins the sword comes back whole and the coins are spent
+        Click(0);
+        EventDelegate.Execute(scene.uiPurchaseComfirmation.btCancel.onClick);
+        Assert.False(scene.uiPurchaseComfirmation.gameObject.activeSelf);
+        Assert.Equal(0, sword.count);
         Click(0);
         Assert.True(scene.uiPurchaseComfirmation.gameObject.activeSelf);
-        scene.uiPurchaseComfirmation.Confirm();
+        EventDelegate.Execute(scene.uiPurchaseComfirmation.btOk.onClick);
         Assert.Equal(1, sword.count);
         Assert.Equal(sword.maxDurability, sword.durability);
         Assert.Equal(0, GlobalData.coins);
@@ -96,14 +107,33 @@ public class ItemTests : IClassFixture<TestGame>
     {
         GlobalData.coins = 7;
         GlobalData.gems = 3;
-        scene.uiInAppPurchase.Hide();
-        hud.ShowInAppPurchaseCoin();
+        EventDelegate.Execute(scene.uiInAppPurchase.btClose.onClick);
+        Assert.False(scene.uiInAppPurchase.gameObject.activeSelf);
+        EventDelegate.Execute(hud.txtCoin.GetComponent<UIButton>().onClick);
         Assert.True(scene.uiInAppPurchase.gameObject.activeSelf);
         Assert.Equal(MoneyType.Coin, scene.uiInAppPurchase.moneyType);
-        hud.ShowInAppPurchaseGem();
+        EventDelegate.Execute(hud.txtGem.GetComponent<UIButton>().onClick);
         Assert.Equal(MoneyType.Gem, scene.uiInAppPurchase.moneyType);
         Assert.Equal(7, GlobalData.coins);
         Assert.Equal(3, GlobalData.gems);
+    }
+
+    [Fact]
+    public void HoldingTheHeldSlotThrowsItsStackAndReleasingStopsIt()
+    {
+        ItemPackage package = NewPackage((int)BlockType.Dirt);
+        Click(0);
+        // a short press on the held slot throws nothing
+        Press(0, true);
+        game.Run(1f);
+        Press(0, false);
+        game.Run(2f);
+        Assert.Equal(1, package.GetItemCount((int)BlockType.Dirt));
+        Press(0, true);
+        game.Run(2.5f);
+        Press(0, false);
+        Assert.Equal(0, package.GetItemCount((int)BlockType.Dirt));
+        Assert.Equal(-1, hand.currentHoldItemId);
     }
 
     [Fact]

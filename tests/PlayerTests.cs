@@ -75,9 +75,9 @@ public class PlayerTests : IClassFixture<TestGame>
         Assert.InRange(player.pos.x - start.x, 1f, 2f);
         Assert.InRange(player.pos.z - start.z, -0.1f, 0.1f);
 
-        Input.SetKey(KeyCode.Space, true);
+        // a tap on the jump button
+        EventDelegate.Execute(MonoInstance<GameSceneController>.instance.uiPlaying.objBtJump.GetComponent<UIButton>().onClick);
         game.Run(0.2f);
-        Input.SetKey(KeyCode.Space, false);
         Assert.True(player.pos.y > Floor + 1.5f);
         game.Run(1f);
         Assert.Equal(Floor + 1, player.pos.y, 2);

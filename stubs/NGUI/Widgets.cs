@@ -43,6 +43,19 @@ public class UIButton : MonoBehaviour
     }
 }
 
+public class UIEventListener : MonoBehaviour
+{
+    public delegate void BoolDelegate(GameObject go, bool state);
+
+    // runs on a press (true) and on its release (false)
+    public BoolDelegate onPress;
+
+    public static UIEventListener Get(GameObject go)
+    {
+        return go.GetComponent<UIEventListener>() ?? go.AddComponent<UIEventListener>();
+    }
+}
+
 public class UIInput : MonoBehaviour
 {
     public List<EventDelegate> onChange = new List<EventDelegate>();
