@@ -79,6 +79,14 @@ public class BlockAdder
         case BlockType.Photo:
             metaData = Side(wall, WALL_SIDES);
             break;
+        case BlockType.WaterLily:
+        case BlockType.WaterLilyPad:
+            // only on water
+            if (!Block.blocks[(int)map.GetBlockType(cell.x + world.centerAxis.x, cell.y - 1, cell.z + world.centerAxis.z)].IsWater())
+            {
+                return false;
+            }
+            break;
         case BlockType.Stairs:
             metaData = Side(look, BED_SIDES);
             break;

@@ -233,6 +233,16 @@ public class InteractionTests : IClassFixture<TestGame>
     }
 
     [Fact]
+    public void ALilyIsNotPlacedOnStone()
+    {
+        ItemPackageEntry lily = Hold((int)BlockType.WaterLily, 2);
+        Look(58f);   // on the floor, 1 ahead
+        Tap();
+        Assert.Equal(BlockType.Air, Get(0, F + 1, 1));
+        Assert.Equal(2, lily.count);
+    }
+
+    [Fact]
     public void AGreenLandmarkMovesTheSpawnAndTheCompassShowsWhileHeld()
     {
         Hold(Item.indicator.id, 1);
