@@ -10,6 +10,7 @@ public class BlockAdder
     private static readonly int[] DOOR_SIDES = { 1, 2, 3, 4 };     // door panel, fence gate, the front of furnace and chest
     private static readonly int[] WALL_SIDES = { 2, 1, 3, 4 };     // the wall a torch, ladder or photo hangs on
     private static readonly int[] BED_SIDES = { 2, 1, 4, 3 };      // the bed's head from its feet, the upper half of stairs
+    private static readonly int[] VINE_SIDES = { 1, 4, 8, 2 };     // the bit of the wall a vine is drawn on
 
     private World world;
     private Map map;
@@ -78,6 +79,9 @@ public class BlockAdder
         case BlockType.Ladder:
         case BlockType.Photo:
             metaData = Side(wall, WALL_SIDES);
+            break;
+        case BlockType.Vine:
+            metaData = Side(wall, VINE_SIDES);
             break;
         case BlockType.WaterLily:
         case BlockType.WaterLilyPad:

@@ -243,6 +243,16 @@ public class InteractionTests : IClassFixture<TestGame>
     }
 
     [Fact]
+    public void AVineIsDrawnOnTheWallItIsPlacedAgainst()
+    {
+        world.obleTro_Map.SetBlockType(X(0), F + 2, Z(2), BlockType.Stone);
+        Hold((int)BlockType.Vine, 1);
+        Tap();
+        Assert.Equal(BlockType.Vine, Get(0, F + 2, 1));
+        Assert.Equal(1, world.obleTro_Map.GetBlockMetaData(X(0), F + 2, Z(1)));   // the side at +z, where the wall is
+    }
+
+    [Fact]
     public void AGreenLandmarkMovesTheSpawnAndTheCompassShowsWhileHeld()
     {
         Hold(Item.indicator.id, 1);
