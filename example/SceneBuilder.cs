@@ -56,9 +56,11 @@ public static partial class SceneBuilder
         var indicators = Add<IndicatorManager>(root, "IndicatorManager");
         indicators.compass = Add<Compass>(indicators.gameObject, "Compass");
         indicators.indicatorList = new Indicator[4];
+        indicators.compass.markers = new Transform[4];
         for (int i = 0; i < 4; i++)
         {
             indicators.indicatorList[i] = Add<Indicator>(indicators.gameObject, "Indicator" + i);
+            indicators.compass.markers[i] = Child(indicators.compass.gameObject, "Marker" + i).transform;
         }
 
         var player = BuildPlayer(root);

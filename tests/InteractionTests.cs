@@ -253,7 +253,7 @@ public class InteractionTests : IClassFixture<TestGame>
     }
 
     [Fact]
-    public void AGreenLandmarkMovesTheSpawnAndTheCompassShowsWhileHeld()
+    public void AGreenLandmarkMovesTheSpawnAndTheCompassPointsAtItWhileHeld()
     {
         Hold(Item.indicator.id, 1);
         Look(58f);
@@ -263,8 +263,15 @@ public class InteractionTests : IClassFixture<TestGame>
         Assert.Equal(0, world.itemPackage.GetItemCount(Item.indicator.id));
 
         GameObject compass = MonoInstance<IndicatorManager>.instance.compass.gameObject;
+        Transform green = MonoInstance<IndicatorManager>.instance.compass.markers[(int)IndicatorManager.Type.Green];
         Hold(Item.compass.id, 1);
+        game.Run(0.1f);
         Assert.True(compass.activeSelf);
+        Assert.True(green.gameObject.activeSelf);
+        Assert.Equal(0f, green.localRotation.eulerAngles.z, 1);    // straight ahead
+        game.Player.SetRotation(Quaternion.Euler(0f, 90f, 0f));
+        game.Run(0.1f);
+        Assert.Equal(90f, green.localRotation.eulerAngles.z, 1);   // turned right: on the left of the dial
         hud.SetSelect(-1);
         Assert.False(compass.activeSelf);
     }
