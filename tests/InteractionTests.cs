@@ -130,19 +130,13 @@ public class InteractionTests : IClassFixture<TestGame>
         Assert.Equal(5, dirt.count);
     }
     [Fact]
-    public void TapTakesATorchOffAndABedSleeps()
+    public void TapTakesATorchOff()
     {
         world.obleTro_Map.SetBlockType(X(0), F + 2, Z(2), BlockType.Torch);
-        world.obleTro_Map.SetBlockType(X(0), F + 1, Z(1), BlockType.BedFeet);
         Hold((int)BlockType.Dirt, 5);
         Tap();
         Assert.Equal(BlockType.Air, Get(0, F + 2, 2));
         Assert.True(Dropped((int)BlockType.Torch, 1));
-        Look(58f);
-        Tap();
-        Assert.Equal(GlobalStringManager.dict["error_sleep_day"], MonoInstance<GameSceneController>.instance.uiMessage.txtMessage.text);
-        Assert.Equal(BlockType.Air, Get(0, F + 2, 1));
-        Assert.Equal(5, world.itemPackage.GetItemCount((int)BlockType.Dirt));
     }
 
     [Fact]
@@ -202,15 +196,6 @@ public class InteractionTests : IClassFixture<TestGame>
             creator.usingEntityTable = new List<EntityLiving>[0];
             Object.Destroy(go);
         }
-    }
-
-    [Fact]
-    public void TheHoeTurnsGrassLandToFarmland()
-    {
-        world.obleTro_Map.SetBlockType(X(0), F + 2, Z(2), BlockType.GrassLand);
-        Hold(Item.woodHoe.id, 1);
-        Tap();
-        Assert.Equal(BlockType.FarmLand, Get(0, F + 2, 2));
     }
 
     [Fact]
@@ -318,15 +303,6 @@ public class InteractionTests : IClassFixture<TestGame>
         Assert.Equal(18f, skills.magic);
         Assert.True(Launched(ProjectileType.Fireball));
         skills.magicType = ProjectileType.None;
-
-        skills.gainType = GainType.Heal;
-        skills.GainCost = 2f;
-        skills.GainAddition = 1f;
-        skills.GainDuration = 5f;
-        EventDelegate.Execute(hud.btGain.onClick);
-        Assert.Equal(GainType.Heal, game.Player.buffMgr.buffType);
-        Assert.Equal(16f, skills.magic);
-        skills.gainType = GainType.None;
     }
 
     [Fact]

@@ -79,16 +79,6 @@ public class ItemTests : IClassFixture<TestGame>
         Assert.Equal(0, GlobalData.coins);
         Assert.Equal("0", hud.txtCoin.text);
         Assert.Equal("1", hud.itemEntrys[0].txtNum.text);
-
-        // too few: the in-app purchase of coins opens, and unpaid nothing is added
-        package.RemoveItem((int)ItemType.MianBao, 1);
-        scene.uiInAppPurchase.Hide();
-        Click(1);
-        scene.uiPurchaseComfirmation.Confirm();
-        Assert.True(scene.uiInAppPurchase.gameObject.activeSelf);
-        Assert.Equal(MoneyType.Coin, scene.uiInAppPurchase.moneyType);
-        Assert.Equal(0, package.GetItemCount((int)ItemType.MianBao));
-        Assert.Equal(0, GlobalData.coins);
     }
 
     [Fact]

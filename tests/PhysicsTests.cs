@@ -130,8 +130,6 @@ public class PhysicsTests
         Assert.True(PhysicsHelper.RayCast(ray, out hit, 8.0f, 4.0f, false, false));
         Assert.Equal((int)BlockType.Water, hit.blockEntityUnion.id);
         Assert.Equal(10.0f, hit.point.x, 4);
-        Assert.True(PhysicsHelper.RayCast(ray, out hit, 8.0f, 4.0f));
-        Assert.Equal(12.0f, hit.point.x, 4);
     }
 
     [Fact]

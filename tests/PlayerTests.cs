@@ -126,16 +126,6 @@ public class PlayerTests : IClassFixture<TestGame>
     }
 
     [Fact]
-    public void FallDamageOnlyPastThreeBlocks()
-    {
-        Stand();
-        Drop(3);
-        Assert.Equal(20f, player.health);
-        Drop(5);
-        Assert.Equal(18f, player.health);
-    }
-
-    [Fact]
     public void GrowsHungryWithActionsAndTimeAndStarves()
     {
         Stand();

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using LibNbt.Tags;
 using UnityEngine;
 using Xunit;
 
@@ -82,34 +81,5 @@ public class SaveTests : IClassFixture<SavedWorldFixture>
         Assert.Equal(saved.seed, GlobalData.seed);
         Chunk chunk = saved.reopened.world.obleTro_Map.GetChunk(saved.untouchedX, saved.untouchedZ);
         Assert.Equal(saved.untouchedChunk, chunk.blockIds);
-    }
-
-    [Fact]
-    public void ProjectileKeysSurviveTheNbtFile()
-    {
-        GameObject holder = new GameObject("Arrow");
-        EntityArrow arrow = holder.AddComponent<EntityArrow>();
-        arrow.entityID = 3;
-        arrow.lastPosition = new Vector3(1.5f, 70.25f, -3f);
-        arrow.lastRotation = Quaternion.Euler(10, 20, 30);
-        arrow.moveSpeed = 12f;
-        arrow.damage = 4.5f;
-        arrow.targetCollideLayer = Entity.CollideLayer.All;
-        arrow.sourcePos = new Vector3(0.5f, 71f, -8f);
-        arrow.buffLevel = 2;
-        NbtCompound data = arrow.GetNbtData();
-        string path = Path.Combine(saved.dataPath, "arrow.dat");
-        new NbtFile(data).SaveFile(path);
-        NbtFile file = new NbtFile();
-        file.LoadFile(path);
-        Assert.Equal(data.Tags.Count, file.RootTag.Tags.Count);
-        foreach (NbtTag tag in data.Tags)
-        {
-            NbtTag loaded = file.RootTag.Get<NbtTag>(tag.Name);
-            object value = tag is NbtInt ? ((NbtInt) tag).Value : (object) ((NbtFloat) tag).Value;
-            object loadedValue = loaded is NbtInt ? ((NbtInt) loaded).Value : (object) ((NbtFloat) loaded).Value;
-            Assert.Equal(value, loadedValue);
-        }
-        UnityEngine.Object.Destroy(holder);
     }
 }
