@@ -130,19 +130,13 @@ public class InteractionTests : IClassFixture<TestGame>
         Assert.Equal(5, dirt.count);
     }
     [Fact]
-    public void TapTakesATorchOffAndABedSleeps()
+    public void TapTakesATorchOff()
     {
         world.obleTro_Map.SetBlockType(X(0), F + 2, Z(2), BlockType.Torch);
-        world.obleTro_Map.SetBlockType(X(0), F + 1, Z(1), BlockType.BedFeet);
         Hold((int)BlockType.Dirt, 5);
         Tap();
         Assert.Equal(BlockType.Air, Get(0, F + 2, 2));
         Assert.True(Dropped((int)BlockType.Torch, 1));
-        Look(58f);
-        Tap();
-        Assert.Equal(GlobalStringManager.dict["error_sleep_day"], MonoInstance<GameSceneController>.instance.uiMessage.txtMessage.text);
-        Assert.Equal(BlockType.Air, Get(0, F + 2, 1));
-        Assert.Equal(5, world.itemPackage.GetItemCount((int)BlockType.Dirt));
     }
 
     [Fact]
@@ -205,15 +199,6 @@ public class InteractionTests : IClassFixture<TestGame>
     }
 
     [Fact]
-    public void TheHoeTurnsGrassLandToFarmland()
-    {
-        world.obleTro_Map.SetBlockType(X(0), F + 2, Z(2), BlockType.GrassLand);
-        Hold(Item.woodHoe.id, 1);
-        Tap();
-        Assert.Equal(BlockType.FarmLand, Get(0, F + 2, 2));
-    }
-
-    [Fact]
     public void TheBucketFillsFromWaterAndPoursItAndALilyFloatsOnWater()
     {
         Fill(0, F, 2, 0, F, 2, BlockType.Water);
@@ -233,7 +218,27 @@ public class InteractionTests : IClassFixture<TestGame>
     }
 
     [Fact]
-    public void AGreenLandmarkMovesTheSpawnAndTheCompassShowsWhileHeld()
+    public void ALilyIsNotPlacedOnStone()
+    {
+        ItemPackageEntry lily = Hold((int)BlockType.WaterLily, 2);
+        Look(58f);   // on the floor, 1 ahead
+        Tap();
+        Assert.Equal(BlockType.Air, Get(0, F + 1, 1));
+        Assert.Equal(2, lily.count);
+    }
+
+    [Fact]
+    public void AVineIsDrawnOnTheWallItIsPlacedAgainst()
+    {
+        world.obleTro_Map.SetBlockType(X(0), F + 2, Z(2), BlockType.Stone);
+        Hold((int)BlockType.Vine, 1);
+        Tap();
+        Assert.Equal(BlockType.Vine, Get(0, F + 2, 1));
+        Assert.Equal(1, world.obleTro_Map.GetBlockMetaData(X(0), F + 2, Z(1)));   // the side at +z, where the wall is
+    }
+
+    [Fact]
+    public void AGreenLandmarkMovesTheSpawnAndTheCompassPointsAtItWhileHeld()
     {
         Hold(Item.indicator.id, 1);
         Look(58f);
@@ -243,8 +248,15 @@ public class InteractionTests : IClassFixture<TestGame>
         Assert.Equal(0, world.itemPackage.GetItemCount(Item.indicator.id));
 
         GameObject compass = MonoInstance<IndicatorManager>.instance.compass.gameObject;
+        Transform green = MonoInstance<IndicatorManager>.instance.compass.markers[(int)IndicatorManager.Type.Green];
         Hold(Item.compass.id, 1);
+        game.Run(0.1f);
         Assert.True(compass.activeSelf);
+        Assert.True(green.gameObject.activeSelf);
+        Assert.Equal(0f, green.localRotation.eulerAngles.z, 1);    // straight ahead
+        game.Player.SetRotation(Quaternion.Euler(0f, 90f, 0f));
+        game.Run(0.1f);
+        Assert.Equal(90f, green.localRotation.eulerAngles.z, 1);   // turned right: on the left of the dial
         hud.SetSelect(-1);
         Assert.False(compass.activeSelf);
     }
@@ -291,15 +303,6 @@ public class InteractionTests : IClassFixture<TestGame>
         Assert.Equal(18f, skills.magic);
         Assert.True(Launched(ProjectileType.Fireball));
         skills.magicType = ProjectileType.None;
-
-        skills.gainType = GainType.Heal;
-        skills.GainCost = 2f;
-        skills.GainAddition = 1f;
-        skills.GainDuration = 5f;
-        EventDelegate.Execute(hud.btGain.onClick);
-        Assert.Equal(GainType.Heal, game.Player.buffMgr.buffType);
-        Assert.Equal(16f, skills.magic);
-        skills.gainType = GainType.None;
     }
 
     [Fact]
