@@ -69,11 +69,11 @@ public static class DataReader
         return float.Parse(word, CultureInfo.InvariantCulture);
     }
 
-    // "id:count,id:count"
+    // "id:count,id:count", or "-" for none
     private static List<DungeonItem> Items(string list)
     {
         var items = new List<DungeonItem>();
-        foreach (string pair in list.Split(','))
+        foreach (string pair in list == "-" ? new string[0] : list.Split(','))
         {
             string[] parts = pair.Split(':');
             items.Add(new DungeonItem { id = int.Parse(parts[0]), count = int.Parse(parts[1]) });
