@@ -32,15 +32,15 @@ public class BaseCampGenerator : IBaseCampGenerator
         int bz = z + 3 * d.z;
         // front face metadata (as MeshGenerator reads it): 1 faces +z, 2 -z, 3 +x, 4 -x
         int[] facing = { 2, 1, 4, 3 };
-        GenerateBuilding(bx, map.GetPrecipitationHeight(bx, bz), bz, facing[side]);
+        GenerateBuilding(bx, GetGroundHeight(bx, bz), bz, facing[side]);
         // the player starts, and respawns, standing on the ground beside the camp, not falling from the spawn height
         World world = MonoInstance<World>.instance;
-        world.obleTro_PlayerSpawnPosition.y = map.GetPrecipitationHeight(x, z);
+        world.obleTro_PlayerSpawnPosition.y = GetGroundHeight(x, z);
         world.obleTro_Man.Transport(new Vector3(playerPos.x - world.centerAxis.x, world.obleTro_PlayerSpawnPosition.y, playerPos.z - world.centerAxis.z));
         // the world's portal to the dungeons, in the ground on the player's other side
         int px = x - 3 * d.x;
         int pz = z - 3 * d.z;
-        world.portalController.CreatePortal(px, map.GetPrecipitationHeight(px, pz) - 1, pz);
+        world.portalController.CreatePortal(px, GetGroundHeight(px, pz) - 1, pz);
         for (int dx = -1; dx <= 1; dx++)
         {
             for (int dz = -1; dz <= 1; dz++)
@@ -83,6 +83,19 @@ public class BaseCampGenerator : IBaseCampGenerator
         Set(blockX - sx + back * sz, blockY, blockZ - sz + back * sx, BlockType.Torch, 0);
         Set(blockX + sx + back * sz, blockY, blockZ + sz + back * sx, BlockType.Torch, 0);
         return map.GetChunk(blockX >> 4, blockZ >> 4);
+    }
+
+    // the first y above the ground of world column (x, z): a tree's leaves and trunk, and the air under its leaves, are not ground
+    private int GetGroundHeight(int x, int z)
+    {
+        int y = map.GetPrecipitationHeight(x, z);
+        BlockType type = map.GetBlockType(x, y - 1, z);
+        while (y > 0 && (type == BlockType.Leaves || type == BlockType.Wood || type == BlockType.Air))
+        {
+            y--;
+            type = map.GetBlockType(x, y - 1, z);
+        }
+        return y;
     }
 
     private void Set(int x, int y, int z, BlockType type, int metaData)
