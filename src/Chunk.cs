@@ -176,10 +176,16 @@ public class Chunk
     }
 
     /// <summary>
+    /// saves the chunk with its entities when its blocks changed (not in the tutorial and the boss stage, never saved), then
     /// lets go of the entities saved in this chunk (they are no longer saved anywhere); their game objects are left alone
     /// </summary>
     public void Unload()
     {
+        World world = MonoInstance<World>.instance;
+        if (isBlockDirty && !world.isTutorial && !world.isInBossStage)
+        {
+            MonoInstance<ChunkProvider>.instance.SaveChunk(this, false);
+        }
         for (int i = 0; i < entities.Count; i++)
         {
             entities[i].SetUnsaved();

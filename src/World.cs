@@ -503,7 +503,6 @@ public class World : MonoInstance<World> {
 			MonoInstance<DayNightCycleController>.instance.Initialize (timeTicks);
 			NeedUpdateSkyLight = false;
 			
-			isInBossStage = false;
 			if (GlobalData.showIndicator)
 			{
 				MonoInstance<IndicatorManager>.instance.ShowIndicator ();
@@ -512,6 +511,7 @@ public class World : MonoInstance<World> {
 			MonoInstance<GameSceneController>.instance.uiPlaying.SetBossHealthVisibility (false);
 			
 			obleTro_Map.ResetMapCenter (obleTro_PlayerInChunkX, obleTro_PlayerInChunkZ);
+			isInBossStage = false;
 			MonoInstance<GameSceneController>.instance.SetRenderLevel (GlobalData.mapSizeLevel);
 			MonoInstance<DayNightCycleController>.instance.sun.renderer.enabled = true;
 			

@@ -79,4 +79,26 @@ public class StartTests : IClassFixture<TestGame>
         Assert.NotEqual(BlockType.Air, newest.GetBlockType(8, 1, 8));
         Assert.Equal(errors, EngineLoop.errors.Count);
     }
+
+    [Fact]
+    public void ABlockPlacedFarAwayIsKeptAcrossARespawnThatMovesTheWholeGrid()
+    {
+        // twenty chunks east of the spawn, a block on the ground
+        Vector3 spawn = world.obleTro_PlayerSpawnPosition;
+        Vector3i b = new Vector3i(MathHelper.FastFloor(spawn.x) + 320, 0, MathHelper.FastFloor(spawn.z));
+        world.TransportPlayer(new Vector3(b.x + 0.5f, 120f, b.z + 0.5f));
+        Program.RunUntilLoaded(world);
+        b.y = map.GetPrecipitationHeight(b.x, b.z);
+        map.SetBlockType(b.x, b.y, b.z, BlockType.RedBrick);
+        // the player dies there and taps Respawn, then goes back
+        game.Player.health = 0f;
+        GameSceneController scene = MonoInstance<GameSceneController>.instance;
+        scene.ShowRevive();
+        EventDelegate.Execute(scene.uiRevive.btRespawn.onClick);
+        Program.RunUntilLoaded(world);
+        Assert.False(map.IsChunkExist(b.x >> 4, b.z >> 4));
+        world.TransportPlayer(new Vector3(b.x + 0.5f, b.y + 1f, b.z + 0.5f));
+        Program.RunUntilLoaded(world);
+        Assert.Equal(BlockType.RedBrick, map.GetBlockType(b.x, b.y, b.z));
+    }
 }
