@@ -295,11 +295,11 @@ public static class SaveHelper
         new NbtFile(root).SaveFile(Path.Combine(worldPath, fileName));
     }
 
-    // null when the world has no such file yet
+    // null when the world has no such file yet, and in the tutorial, which plays with nothing saved
     private static NbtCompound Load(string fileName)
     {
         string path = Path.Combine(worldPath, fileName);
-        if (!File.Exists(path))
+        if (MonoInstance<World>.instance.isTutorial || !File.Exists(path))
         {
             return null;
         }

@@ -19,6 +19,10 @@ public class SavedWorldFixture : IDisposable
     public readonly byte[] untouchedChunk;
     public readonly int untouchedX;
     public readonly int untouchedZ;
+    public readonly Vector3 tutorialPlayer;
+    public readonly Vector3 tutorialSpawn;
+    public readonly int tutorialArrows;
+    public readonly int tutorialPortals;
 
     public SavedWorldFixture()
     {
@@ -44,6 +48,14 @@ public class SavedWorldFixture : IDisposable
             untouchedChunk = (byte[]) untouched.blockIds.Clone();
             EngineLoop.SendApplicationPause(true);
             EngineLoop.SendApplicationPause(false);
+        }
+        // the tutorial started beside the saved world plays with nothing of it
+        using (TestGame tutorial = TestGame.Start(WorldID, true, dataPath))
+        {
+            tutorialPlayer = tutorial.Player.pos + tutorial.world.centerAxis;
+            tutorialSpawn = tutorial.world.obleTro_TutorialPlayerSpawnPosition;
+            tutorialArrows = tutorial.world.itemPackage.GetItemCount(Item.arrow.id);
+            tutorialPortals = tutorial.world.portalController.portals.Count;
         }
         reopened = TestGame.Start(WorldID, false, dataPath);
     }
@@ -74,6 +86,15 @@ public class SaveTests : IClassFixture<SavedWorldFixture>
         Assert.Equal(saved.playerPosition.z, position.z, 2);
         Assert.Equal(7, world.itemPackage.GetItemCount(Item.arrow.id));
         Assert.InRange(world.timeTicks, saved.timeTicks, saved.timeTicks + 10);
+    }
+
+    [Fact]
+    public void TheTutorialLoadsNeitherTheSavedPlayerNorItsPackageNorItsPortals()
+    {
+        Assert.Equal(saved.tutorialSpawn.x, saved.tutorialPlayer.x, 2);
+        Assert.Equal(saved.tutorialSpawn.z, saved.tutorialPlayer.z, 2);
+        Assert.Equal(0, saved.tutorialArrows);
+        Assert.Equal(0, saved.tutorialPortals);
     }
 
     [Fact]
