@@ -342,6 +342,12 @@ public class Map
         if (chunks.Count > 0)
         {
             world.meshGenerator.GenerateMeshes(chunks);
+            // World.Update converts the new buffers only outside the tutorial and the boss stage: here they are converted now
+            while ((world.isTutorial || world.isInBossStage) && chunksNeedToMesh.Count > 0)
+            {
+                Chunk chunk = chunksNeedToMesh.Dequeue();
+                chunk.chunkGameObject.CreateFromChunk(chunk);
+            }
         }
     }
 
