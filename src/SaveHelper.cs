@@ -72,7 +72,7 @@ public static class SaveHelper
 
     /// <summary>
     /// the main package and the player: where the player stands (World.obleTro_PlayerPosition, absolute), health, food,
-    /// and the mount ridden, which World.InitPlayerPos mounts again
+    /// skills, and the mount ridden, which World.InitPlayerPos mounts again
     /// </summary>
     public static void LoadPlayerData(S_EssePlayer player, ItemPackage package)
     {
@@ -87,6 +87,7 @@ public static class SaveHelper
         player.health = root.Get<NbtFloat>("health").Value;
         player.hungerMgr.foodLevel = root.Get<NbtInt>("food").Value;
         player.hungerMgr.saturationLevel = root.Get<NbtFloat>("saturation").Value;
+        player.skillMgr_SM.SetNbtData(root.Get<NbtCompound>("skills"));
         player.isRiding = root.Get<NbtInt>("riding").Value != 0;
         if (player.isRiding)
         {
@@ -122,6 +123,7 @@ public static class SaveHelper
         root.Tags.Add(new NbtFloat("health", player.health));
         root.Tags.Add(new NbtInt("food", player.hungerMgr.foodLevel));
         root.Tags.Add(new NbtFloat("saturation", player.hungerMgr.saturationLevel));
+        root.Tags.Add(player.skillMgr_SM.GetNbtData());
         // the mount is saved with the player, not in its chunk (ChunkProvider leaves it out)
         NbtCompound mount = player.isRiding && player.ridingEntity != null ? player.ridingEntity.GetNbtData() : null;
         root.Tags.Add(new NbtInt("riding", mount != null ? 1 : 0));

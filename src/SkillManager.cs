@@ -1,4 +1,5 @@
 using UnityEngine;
+using LibNbt.Tags;
 
 /// <summary>
 /// the player's skills: the magic and gain spells learnt, sword enchantment, oxygen, experience
@@ -110,5 +111,61 @@ public class SkillManager
         {
             NewUIPlayerStatus._instance.SetMagic(magic);
         }
+    }
+
+    /// <summary>
+    /// the level, experience, magic and the skills learnt, saved with the player
+    /// </summary>
+    public NbtCompound GetNbtData()
+    {
+        NbtCompound data = new NbtCompound("skills");
+        data.Tags.Add(new NbtInt("level", level));
+        data.Tags.Add(new NbtInt("enchantType", (int) enchantType));
+        data.Tags.Add(new NbtInt("enchantLevel", EnchantLevel));
+        data.Tags.Add(new NbtInt("magicType", (int) magicType));
+        data.Tags.Add(new NbtInt("magicLevel", MagicLevel));
+        data.Tags.Add(new NbtInt("gainType", (int) gainType));
+        data.Tags.Add(new NbtInt("gainLevel", GainLevel));
+        data.Tags.Add(new NbtInt("mountLevel", MountLevel));
+        data.Tags.Add(new NbtInt("maxOxygenLevel", MaxOxygenLevel));
+        data.Tags.Add(new NbtFloat("experience", experience));
+        data.Tags.Add(new NbtFloat("magic", magic));
+        data.Tags.Add(new NbtFloat("enchantDamage", EnchantDamage));
+        data.Tags.Add(new NbtFloat("magicCoolTime", MagicCoolTime));
+        data.Tags.Add(new NbtFloat("magicCost", MagicCost));
+        data.Tags.Add(new NbtFloat("magicSpeed", MagicSpeed));
+        data.Tags.Add(new NbtFloat("magicDamage", MagicDamage));
+        data.Tags.Add(new NbtFloat("gainCoolTime", GainCoolTime));
+        data.Tags.Add(new NbtFloat("gainCost", GainCost));
+        data.Tags.Add(new NbtFloat("gainAddition", GainAddition));
+        data.Tags.Add(new NbtFloat("gainDuration", GainDuration));
+        return data;
+    }
+
+    /// <summary>
+    /// takes back what GetNbtData saved
+    /// </summary>
+    public void SetNbtData(NbtCompound data)
+    {
+        level = data.Get<NbtInt>("level").Value;
+        enchantType = (EnchantType) data.Get<NbtInt>("enchantType").Value;
+        EnchantLevel = data.Get<NbtInt>("enchantLevel").Value;
+        magicType = (ProjectileType) data.Get<NbtInt>("magicType").Value;
+        MagicLevel = data.Get<NbtInt>("magicLevel").Value;
+        gainType = (GainType) data.Get<NbtInt>("gainType").Value;
+        GainLevel = data.Get<NbtInt>("gainLevel").Value;
+        MountLevel = data.Get<NbtInt>("mountLevel").Value;
+        MaxOxygenLevel = data.Get<NbtInt>("maxOxygenLevel").Value;
+        experience = data.Get<NbtFloat>("experience").Value;
+        magic = data.Get<NbtFloat>("magic").Value;
+        EnchantDamage = data.Get<NbtFloat>("enchantDamage").Value;
+        MagicCoolTime = data.Get<NbtFloat>("magicCoolTime").Value;
+        MagicCost = data.Get<NbtFloat>("magicCost").Value;
+        MagicSpeed = data.Get<NbtFloat>("magicSpeed").Value;
+        MagicDamage = data.Get<NbtFloat>("magicDamage").Value;
+        GainCoolTime = data.Get<NbtFloat>("gainCoolTime").Value;
+        GainCost = data.Get<NbtFloat>("gainCost").Value;
+        GainAddition = data.Get<NbtFloat>("gainAddition").Value;
+        GainDuration = data.Get<NbtFloat>("gainDuration").Value;
     }
 }

@@ -40,6 +40,12 @@ public class SavedWorldFixture : IDisposable
             game.Player.pos = new Vector3(game.Player.pos.x + 2, game.Player.pos.y, game.Player.pos.z - 1);
             playerPosition = game.Player.pos + world.centerAxis;
             world.itemPackage.AddItem(Item.arrow.id, 7, -1);
+            // level 2 with 5 experience towards 3, a learnt fire magic, some mana spent
+            SkillManager skills = game.Player.skillMgr_SM;
+            skills.AddExperience(35f);
+            skills.magicType = ProjectileType.Fireball;
+            skills.MagicLevel = 3;
+            skills.magic = 12f;
             world.timeTicks = timeTicks = 5000;
             // a chunk left as generated is not saved: the reopened world must generate it again from the seed
             Chunk untouched = map.GetAllChunks().Find(c => !c.isBlockDirty);
@@ -95,6 +101,18 @@ public class SaveTests : IClassFixture<SavedWorldFixture>
         Assert.Equal(saved.tutorialSpawn.z, saved.tutorialPlayer.z, 2);
         Assert.Equal(0, saved.tutorialArrows);
         Assert.Equal(0, saved.tutorialPortals);
+    }
+
+    [Fact]
+    public void ReopenedWorldGivesThePlayerBackItsLevelExperienceMagicAndSkills()
+    {
+        SkillManager skills = saved.reopened.Player.skillMgr_SM;
+        Assert.Equal(2, skills.level);
+        Assert.Equal(5f, skills.experience);
+        Assert.InRange(skills.magic, 12f, 19f);
+        Assert.Equal(ProjectileType.Fireball, skills.magicType);
+        Assert.Equal(3, skills.MagicLevel);
+        Assert.Equal("2", NewUIPlayerStatus._instance.expValue.text);
     }
 
     [Fact]
