@@ -25,7 +25,11 @@ public class DayNightCycleController : MonoInstance<DayNightCycleController>
     public void SetTime(int ticks)
     {
         this.ticks = ticks;
-        // the sun rises at a day's first tick, shines straight down at noon and sets at its half; the moon is opposite
+    }
+
+    // the sun rises at a day's first tick, shines straight down at noon and sets at its half; the moon is opposite
+    private void Update()
+    {
         float angle = 360f * (ticks % totalTicksPerDay) / totalTicksPerDay;
         sun.rotation = Quaternion.Euler(angle, 0f, 0f);
         moon.rotation = Quaternion.Euler(angle + 180f, 0f, 0f);
