@@ -18,6 +18,10 @@ public class SavedWorldFixture : IDisposable
     public readonly byte[] untouchedChunk;
     public readonly int untouchedX;
     public readonly int untouchedZ;
+    public readonly Vector3 tutorialPlayer;
+    public readonly Vector3 tutorialSpawn;
+    public readonly int tutorialArrows;
+    public readonly int tutorialPortals;
 
     public SavedWorldFixture()
     {
@@ -35,6 +39,12 @@ public class SavedWorldFixture : IDisposable
             game.Player.pos = new Vector3(game.Player.pos.x + 2, game.Player.pos.y, game.Player.pos.z - 1);
             playerPosition = game.Player.pos + world.centerAxis;
             world.itemPackage.AddItem(Item.arrow.id, 7, -1);
+            // level 2 with 5 experience towards 3, a learnt fire magic, some mana spent
+            SkillManager skills = game.Player.skillMgr_SM;
+            skills.AddExperience(35f);
+            skills.magicType = ProjectileType.Fireball;
+            skills.MagicLevel = 3;
+            skills.magic = 12f;
             world.timeTicks = timeTicks = 5000;
             // a chunk left as generated is not saved: the reopened world must generate it again from the seed
             Chunk untouched = map.GetAllChunks().Find(c => !c.isBlockDirty);
@@ -43,6 +53,14 @@ public class SavedWorldFixture : IDisposable
             untouchedChunk = (byte[]) untouched.blockIds.Clone();
             EngineLoop.SendApplicationPause(true);
             EngineLoop.SendApplicationPause(false);
+        }
+        // the tutorial started beside the saved world plays with nothing of it
+        using (TestGame tutorial = TestGame.Start(WorldID, true, dataPath))
+        {
+            tutorialPlayer = tutorial.Player.pos + tutorial.world.centerAxis;
+            tutorialSpawn = tutorial.world.obleTro_TutorialPlayerSpawnPosition;
+            tutorialArrows = tutorial.world.itemPackage.GetItemCount(Item.arrow.id);
+            tutorialPortals = tutorial.world.portalController.portals.Count;
         }
         reopened = TestGame.Start(WorldID, false, dataPath);
     }
@@ -73,6 +91,27 @@ public class SaveTests : IClassFixture<SavedWorldFixture>
         Assert.Equal(saved.playerPosition.z, position.z, 2);
         Assert.Equal(7, world.itemPackage.GetItemCount(Item.arrow.id));
         Assert.InRange(world.timeTicks, saved.timeTicks, saved.timeTicks + 10);
+    }
+
+    [Fact]
+    public void TheTutorialLoadsNeitherTheSavedPlayerNorItsPackageNorItsPortals()
+    {
+        Assert.Equal(saved.tutorialSpawn.x, saved.tutorialPlayer.x, 2);
+        Assert.Equal(saved.tutorialSpawn.z, saved.tutorialPlayer.z, 2);
+        Assert.Equal(0, saved.tutorialArrows);
+        Assert.Equal(0, saved.tutorialPortals);
+    }
+
+    [Fact]
+    public void ReopenedWorldGivesThePlayerBackItsLevelExperienceMagicAndSkills()
+    {
+        SkillManager skills = saved.reopened.Player.skillMgr_SM;
+        Assert.Equal(2, skills.level);
+        Assert.Equal(5f, skills.experience);
+        Assert.InRange(skills.magic, 12f, 19f);
+        Assert.Equal(ProjectileType.Fireball, skills.magicType);
+        Assert.Equal(3, skills.MagicLevel);
+        Assert.Equal("2", NewUIPlayerStatus._instance.expValue.text);
     }
 
     [Fact]
