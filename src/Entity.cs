@@ -280,7 +280,7 @@ public abstract class Entity : MonoBehaviour
             //not allow to move horizontally if atucally colliade the obstacles
             velocity.x = 0.0f;
 
-			 if(x > 0)
+			 if(movedX > 0)
 			 {
 				if(World.instance.obleTro_Map.IsBlockExist(nextPosInt.x + 1, nextPosInt.y, nextPosInt.z))
 				{
@@ -315,7 +315,7 @@ public abstract class Entity : MonoBehaviour
             //not allow to move horizontally if atucally colliade the obstacles
             velocity.z = 0.0f;
 
-			 if(z > 0)
+			 if(movedZ > 0)
 			 {
 				if(World.instance.obleTro_Map.IsBlockExist(nextPosInt.x, nextPosInt.y, nextPosInt.z + 1))
 				{
@@ -630,6 +630,11 @@ public abstract class Entity : MonoBehaviour
                         isOnWater = false;
                         isInWater = false;
                     }
+                }
+                else
+                {
+                    isOnWater = false;
+                    isInWater = false;
                 }
 
 				if(isInFlow)

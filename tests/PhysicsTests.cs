@@ -28,6 +28,11 @@ public class PhysicsTests
         m.SetBlockType(12, 66, 20, BlockType.Stone);
         m.SetBlockType(14, 66, 20, BlockType.Stone);
         m.SetBlockType(12, 66, 24, BlockType.Stone);
+        // a cactus ahead on x and on z, and a stone ahead with a cactus behind
+        m.SetBlockType(26, 65, 2, BlockType.Cactus);
+        m.SetBlockType(22, 65, 6, BlockType.Cactus);
+        m.SetBlockType(26, 65, 10, BlockType.Stone);
+        m.SetBlockType(24, 65, 10, BlockType.Cactus);
         return m;
     }
 
@@ -90,6 +95,45 @@ public class PhysicsTests
         Assert.Equal(7.4f, entity.pos.x, 3);
         Assert.Equal(65.0f, entity.pos.y, 3);
         Assert.True(entity.isCollidedHorizontally);
+    }
+
+    [Fact]
+    public void ACactusAheadStingsAndOneBehindDoesNot()
+    {
+        var walks = new (Vector3 from, Vector3 velocity, bool stung)[]
+        {
+            (new Vector3(24.5f, 65.0f, 2.5f), new Vector3(3.0f, 0.0f, 0.0f), true),
+            (new Vector3(22.5f, 65.0f, 3.5f), new Vector3(0.0f, 0.0f, 3.0f), true),
+            (new Vector3(25.5f, 65.0f, 10.5f), new Vector3(3.0f, 0.0f, 0.0f), false),
+        };
+        foreach (var walk in walks)
+        {
+            EntityLiving entity = Spawn(walk.from.x, walk.from.y, walk.from.z);
+            entity.StepHeight = 0.0f;
+            entity.health = entity.maxHealth = 100;
+            for (int i = 0; i < 30; i++)
+            {
+                entity.velocity.x = walk.velocity.x;
+                entity.velocity.z = walk.velocity.z;
+                EngineLoop.Step(0.05f);
+            }
+            Assert.True(entity.isCollidedHorizontally);
+            Assert.Equal(walk.stung, entity.health < 100);
+            Object.Destroy(entity.gameObject);
+        }
+    }
+
+    [Fact]
+    public void LeavingWaterForAnUnloadedCellEndsTheSwim()
+    {
+        EntityLiving entity = Spawn(10.5f, 66.0f, 20.5f);
+        EngineLoop.Step(0.05f);
+        Assert.True(entity.isOnWater);
+        entity.Transport(new Vector3(10.5f, 130.0f, 20.5f));
+        EngineLoop.Step(0.05f);
+        Assert.False(entity.isOnWater);
+        Assert.False(entity.isInWater);
+        Object.Destroy(entity.gameObject);
     }
 
     [Fact]
