@@ -332,7 +332,7 @@ public class HandHolder : MonoBehaviour {
 			MonoInstance<GameSceneController>.instance.uiPlaying.ShowDropPercentage( (MonoInstance<TimeManager>.instance.time-dropTimeFlag)/DROPPING_DURTION );
 			if(MonoInstance<TimeManager>.instance.time-dropTimeFlag>DROPPING_DURTION+DROPPING_PREPARE_TIME){ 
 				isInDropping=false;
-				if(holdPackageEntry.id>=0){
+				if(holdPackageEntry!=null && holdPackageEntry.id>=0){
 					MonoInstance<FallObjectController>.instance.CreateFallObject(player.pos,holdPackageEntry.id,holdPackageEntry.count,holdPackageEntry.durability,true);
 					RemoveCurrentHoldItem(true);
 				}

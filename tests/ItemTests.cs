@@ -153,10 +153,16 @@ public class ItemTests : IClassFixture<TestGame>
         package.RemoveItem(package.GetItemPackageEntry(1), 1);
         Assert.Equal(Item.arrow.id, hand.currentHoldItemId);
 
+        // emptied while the finger still holds its slot: nothing is left to throw
+        int errors = EngineLoop.errors.Count;
+        Press(0, true);
         package.RemoveItem(package.GetItemPackageEntry(0), 1);
+        game.Run(2.5f);
+        Press(0, false);
         Assert.Same(HandState.free, hand.state);
         Assert.Equal(-1, hand.currentHoldItemId);
         Assert.Equal(0, hand.GetCurrentHoldItemCount());
+        Assert.Equal(errors, EngineLoop.errors.Count);
     }
 
     [Fact]
