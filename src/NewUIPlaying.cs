@@ -369,7 +369,7 @@ public class NewUIPlaying : NewUIBase
 		MonoInstance<GameSceneController>.instance.adDisplayManager.ShowFullScreenAd(false);
 		this.RefreshButtonState();
 		this.ResetMagicButtons();
-		string @string = PlayerPrefs.GetString("VILLAGE_G" + GlobalData.worldID, "Your Village Name.");
+		string @string = PlayerPrefs.GetString("VILLAGE_G" + GlobalData.worldID, "");
 		Debug.Log("temp name is==============" + @string);
 		this.uiInput.value = @string;
 	}

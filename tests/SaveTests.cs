@@ -91,6 +91,8 @@ public class SaveTests : IClassFixture<SavedWorldFixture>
         Assert.Equal(saved.playerPosition.z, position.z, 2);
         Assert.Equal(7, world.itemPackage.GetItemCount(Item.arrow.id));
         Assert.InRange(world.timeTicks, saved.timeTicks, saved.timeTicks + 10);
+        // the HUD shown again names no village that the player never gave
+        Assert.Equal("", WorldInfoManager.GetCurWorldInfo(SavedWorldFixture.WorldID).name.ToString());
     }
 
     [Fact]
