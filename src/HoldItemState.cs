@@ -14,11 +14,11 @@ public class HoldItemState : HandState
         {
             if (hitInfo.blockEntityUnion.IsBlock())
             {
-                Block.blocks[hitInfo.blockEntityUnion.id].OnHit(hitInfo.hitAABB);
-                if (handHolder.currentHoldItemId == Item.indicator.id || 
+                if (!Block.blocks[hitInfo.blockEntityUnion.id].OnHit(hitInfo.hitAABB) &&
+                    (handHolder.currentHoldItemId == Item.indicator.id || 
                     handHolder.currentHoldItemId == Item.indicatorRed.id || 
                     handHolder.currentHoldItemId == Item.indicatorYellow.id || 
-                    handHolder.currentHoldItemId == Item.indicatorBlue.id)
+                    handHolder.currentHoldItemId == Item.indicatorBlue.id))
                 {
                     if (MonoInstance<World>.instance.isInBossStage)
                     {
@@ -45,7 +45,7 @@ public class HoldItemState : HandState
                 else if (MonoInstance<World>.instance.handHolder.currentHoldItemId == Item.emptyBottle.id)
                 {
                     // Milk
-                    if (entity.animalType == AnimalType.cow)
+                    if (entity != null && entity.animalType == AnimalType.cow)
                     {
                         if (MonoInstance<World>.instance.timeTicks - entity.lastTimeTick < 
                             MonoInstance<DayNightCycleController>.instance.totalTicksPerDay)

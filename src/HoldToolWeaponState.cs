@@ -57,7 +57,7 @@ public class HoldToolWeaponState : HandState
                 // shears wool from sheep
                 else if (toolProperty.toolType == ToolType.Shears)
                 {
-                    if (entity.animalType == AnimalType.sheep)
+                    if (entity != null && entity.animalType == AnimalType.sheep)
                     {
                         if (MonoInstance<World>.instance.timeTicks - entity.lastTimeTick < 
                             MonoInstance<DayNightCycleController>.instance.totalTicksPerDay)
