@@ -110,8 +110,14 @@ public class AudioManager : MonoInstance<AudioManager>
         return clips != null && index >= 0 && index < clips.Length ? clips[index] : null;
     }
 
+    // a looping source plays its clip; the shared effect source lays each one-shot over those still sounding
     private static void Play(AudioSource source, AudioClip clip)
     {
+        if (!source.loop)
+        {
+            source.PlayOneShot(clip);
+            return;
+        }
         source.clip = clip;
         source.Play();
     }

@@ -67,6 +67,7 @@ public class S_EssePlayer : Entity
             // the HUD has started: show every value once
             shownStatus = NewUIPlayerStatus._instance;
             RefreshStatus();
+            shownDefense = -1;
         }
         int defense = (int)(buffMgr.IceDefense * 20f);
         if (defense != shownDefense && NewUIPlayerStatus._instance != null)

@@ -352,7 +352,7 @@ public class World : MonoInstance<World> {
 	
 	private void Awake ()
 	{
-		GlobalData.seed = new System.Random(DateTime.Now.Millisecond).Next();
+		GlobalData.seed = new System.Random().Next();
 		
 		if (!AchievementFileReader.SetAchievementAttribute())  //Initialize all achievement static instance.
 		{

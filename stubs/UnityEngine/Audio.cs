@@ -14,6 +14,10 @@ namespace UnityEngine
         {
         }
 
+        public void PlayOneShot(AudioClip clip)
+        {
+        }
+
         public void Stop()
         {
         }
