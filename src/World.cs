@@ -1267,6 +1267,7 @@ public class World : MonoInstance<World> {
 	private bool isLastFrameToMesh = false;
 	private float timeFlag = 0f;
 	private float genTimeFlag = 0f;
+	private AutoResetEvent chunkRectMoved = new AutoResetEvent (false);	// the thread has moved the chunk rect and slots
 	public void TestAsnycDynamicCreateTearrain (DeltaData deltaData)
 	{
 		if (deltaData.needUpdateLight || deltaData.deltaX != 0 || deltaData.deltaZ != 0)
@@ -1291,6 +1292,7 @@ public class World : MonoInstance<World> {
 				thread = new Thread (TestDynamicCreateTearrain2);
 				thread.IsBackground = true;
 				thread.Start (deltaData);
+				chunkRectMoved.WaitOne ();
 				if (deltaData.needUpdateLight)
 				{
 					NeedUpdateSkyLight = false;
@@ -1442,6 +1444,7 @@ public class World : MonoInstance<World> {
 			}
 		}
 		
+		chunkRectMoved.Set ();
 		terrainGenerator.GenerateChunkTerrain (newChunks);
 		terrainGenerator.Populate (newChunks);
 
