@@ -33,7 +33,7 @@ public static class Program
         RunUntilLoaded(world);
         RunSeconds(seconds);
         EngineLoop.SendApplicationPause(true);
-        Debug.Log("world " + worldID + " loaded, day tick " + world.timeTicks + ", player at " + world.obleTro_Man.pos + ", saved in " + data);
+        Debug.Log("world " + worldID + " loaded, day tick " + world.timeTicks + ", player at " + world.player.pos + ", saved in " + data);
     }
 
     /// <summary>

@@ -74,13 +74,13 @@ public static partial class SceneBuilder
         BuildProjectilePrefabs(root, prefabs);
         var chunk = Add<ChunkGameObject>(prefabs, "Chunk");
         var world = Add<World>(root, "World");
-        world.obleTro_ChunkPre = chunk.transform;
-        world.obleTro_ParentChunks = Child(root, "Chunks").transform;
-        world.obleTro_Esses = new System.Collections.Generic.List<Entity>();
-        world.obleTro_Man = player;
-        world.obleTro_PlayerSpawnPosition = new Vector3(8.5f, 100f, 8.5f);
+        world.chunkPrefab = chunk.transform;
+        world.chunksParent = Child(root, "Chunks").transform;
+        world.entities = new System.Collections.Generic.List<Entity>();
+        world.player = player;
+        world.worldPlayerSpawnPosition = new Vector3(8.5f, 100f, 8.5f);
         // on the ground of the tutorial's fixed terrain
-        world.obleTro_TutorialPlayerSpawnPosition = new Vector3(8.5f, new MyTerrainGenMethod(SaveHelper.TUTORIAL_SEED).GetHeight(8, 8) + 1, 8.5f);
+        world.worldTutorialPlayerSpawnPosition = new Vector3(8.5f, new MyTerrainGenMethod(SaveHelper.TUTORIAL_SEED).GetHeight(8, 8) + 1, 8.5f);
         world.playerSpawnPositionInBossStage = new Vector3(8.5f, 34f, 8.5f);
         world.bossSpawnPosition = new Vector3(8.5f, 34f, 20.5f);
         world.handHolder = player.handHolder_hh;

@@ -15,7 +15,7 @@ public abstract class AnimalBehavior_Base : BevNodeTerminal
 
     protected static S_EssePlayer Player
     {
-        get { return MonoInstance<World>.instance.obleTro_Man; }
+        get { return MonoInstance<World>.instance.player; }
     }
 
     /// <summary>

@@ -28,7 +28,7 @@ public class AnimalBehavior_EscapeForSunLight : AnimalBehavior_Base
         int x = MathHelper.FastFloor(owner.pos.x) + world.centerAxis.x;
         int y = MathHelper.FastFloor(owner.pos.y + 0.01f);
         int z = MathHelper.FastFloor(owner.pos.z) + world.centerAxis.z;
-        return world.obleTro_Map.IsBlockExist(x, y, z) && !IsShade(world.obleTro_Map, x, y, z);
+        return world.map.IsBlockExist(x, y, z) && !IsShade(world.map, x, y, z);
     }
 
     // a block overhead
@@ -61,7 +61,7 @@ public class AnimalBehavior_EscapeForSunLight : AnimalBehavior_Base
             {
                 for (int dy = -1; dy <= 1; dy++)
                 {
-                    if (dx * dx + dz * dz < best && IsShadeToStand(world.obleTro_Map, ox + dx + world.centerAxis.x, oy + dy, oz + dz + world.centerAxis.z))
+                    if (dx * dx + dz * dz < best && IsShadeToStand(world.map, ox + dx + world.centerAxis.x, oy + dy, oz + dz + world.centerAxis.z))
                     {
                         best = dx * dx + dz * dz;
                         destination = new Vector3(ox + dx + 0.5f, oy + dy, oz + dz + 0.5f);

@@ -28,7 +28,7 @@ public class AnimalBehavior_Fly : BevNodeTerminal
     protected override void DoEnter(object input)
     {
         float angle = Random.Range(0.0f, Mathf.PI * 2.0f);
-        destination = MonoInstance<World>.instance.obleTro_Man.pos
+        destination = MonoInstance<World>.instance.player.pos
             + new Vector3(Mathf.Cos(angle) * CIRCLE_RADIUS, FLY_HEIGHT + Random.Range(heightRange.x, heightRange.y), Mathf.Sin(angle) * CIRCLE_RADIUS);
         timeLeft = Random.Range(durationRange.x, durationRange.y);
     }

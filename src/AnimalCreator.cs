@@ -174,11 +174,11 @@ public class AnimalCreator : MonoInstance<AnimalCreator>
 
         float angle = Random.Range(0.0f, Mathf.PI * 2.0f);
         float distance = Random.Range(SPAWN_MIN_DISTANCE, SPAWN_MAX_DISTANCE);
-        Vector3 position = world.obleTro_Man.pos + new Vector3(Mathf.Cos(angle), 0.0f, Mathf.Sin(angle)) * distance;
+        Vector3 position = world.player.pos + new Vector3(Mathf.Cos(angle), 0.0f, Mathf.Sin(angle)) * distance;
         int x = MathHelper.FastFloor(position.x) + world.centerAxis.x;
         int z = MathHelper.FastFloor(position.z) + world.centerAxis.z;
-        int y = world.obleTro_Map.GetPrecipitationHeight(x, z);
-        Block ground = world.obleTro_Map.GetBlock(x, y - 1, z);
+        int y = world.map.GetPrecipitationHeight(x, z);
+        Block ground = world.map.GetBlock(x, y - 1, z);
         if (ground != null && !ground.IsWater())
         {
             Spawn(first + Random.Range(0, kinds), new Vector3(x - world.centerAxis.x + 0.5f, y, z - world.centerAxis.z + 0.5f));
@@ -201,7 +201,7 @@ public class AnimalCreator : MonoInstance<AnimalCreator>
             for (int j = usingEntityTable[i].Count - 1; j >= 0; j--)
             {
                 EntityLiving entity = usingEntityTable[i][j];
-                Vector3 offset = entity.pos - world.obleTro_Man.pos;
+                Vector3 offset = entity.pos - world.player.pos;
                 offset.y = 0.0f;
                 if (!entity.isTamed && offset.sqrMagnitude > DESPAWN_DISTANCE * DESPAWN_DISTANCE)
                 {

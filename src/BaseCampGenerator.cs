@@ -35,8 +35,8 @@ public class BaseCampGenerator : IBaseCampGenerator
         GenerateBuilding(bx, GetGroundHeight(bx, bz), bz, facing[side]);
         // the player starts, and respawns, standing on the ground beside the camp, not falling from the spawn height
         World world = MonoInstance<World>.instance;
-        world.obleTro_PlayerSpawnPosition.y = GetGroundHeight(x, z);
-        world.obleTro_Man.Transport(new Vector3(playerPos.x - world.centerAxis.x, world.obleTro_PlayerSpawnPosition.y, playerPos.z - world.centerAxis.z));
+        world.worldPlayerSpawnPosition.y = GetGroundHeight(x, z);
+        world.player.Transport(new Vector3(playerPos.x - world.centerAxis.x, world.worldPlayerSpawnPosition.y, playerPos.z - world.centerAxis.z));
         // the world's portal to the dungeons, in the ground on the player's other side
         int px = x - 3 * d.x;
         int pz = z - 3 * d.z;

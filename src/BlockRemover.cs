@@ -58,7 +58,7 @@ public class BlockRemover
         if (digTime >= needed)
         {
             digBlock = null;
-            world.obleTro_Man.OnActionComplete(PlayerAction.Dig, 1f);
+            world.player.OnActionComplete(PlayerAction.Dig, 1f);
             DigOut(blockCoords);
         }
         return block;

@@ -63,7 +63,7 @@ public class ChunkProvider : MonoInstance<ChunkProvider>
         }
         // a copy: recycling takes the entity off the chunk's list
         Entity[] entities = chunk.GetEntities().ToArray();
-        Entity mount = MonoInstance<World>.instance.obleTro_Man.ridingEntity;
+        Entity mount = MonoInstance<World>.instance.player.ridingEntity;
         for (int i = 0; i < entities.Length; i++)
         {
             Entity entity = entities[i];

@@ -24,7 +24,7 @@ public class Compass : MonoBehaviour
     void Update()
     {
         Indicator[] indicators = MonoInstance<IndicatorManager>.instance.indicatorList;
-        Transform player = MonoInstance<World>.instance.obleTro_Man.transform;
+        Transform player = MonoInstance<World>.instance.player.transform;
         for (int i = 0; i < markers.Length; i++)
         {
             markers[i].gameObject.SetActive(indicators[i].isActived);

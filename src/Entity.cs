@@ -264,10 +264,10 @@ public abstract class Entity : MonoBehaviour
 
         if (isCollidedVertically)
 		{
-			if(World.instance.obleTro_Map.IsBlockExist(nextPosInt.x, nextPosInt.y- 1, nextPosInt.z))
+			if(World.instance.map.IsBlockExist(nextPosInt.x, nextPosInt.y- 1, nextPosInt.z))
 			{
 			    //sting by cactus
-			    if(World.instance.obleTro_Map.GetBlockType(nextPosInt.x, nextPosInt.y - 1, nextPosInt.z) == BlockType.Cactus)
+			    if(World.instance.map.GetBlockType(nextPosInt.x, nextPosInt.y - 1, nextPosInt.z) == BlockType.Cactus)
 			    {
 				    OnDamage(DamageType.Cactus, 1.0f);
 			    }	
@@ -282,10 +282,10 @@ public abstract class Entity : MonoBehaviour
 
 			 if(movedX > 0)
 			 {
-				if(World.instance.obleTro_Map.IsBlockExist(nextPosInt.x + 1, nextPosInt.y, nextPosInt.z))
+				if(World.instance.map.IsBlockExist(nextPosInt.x + 1, nextPosInt.y, nextPosInt.z))
 				{
 			        //sting by cactus
-			        if(World.instance.obleTro_Map.GetBlockType(nextPosInt.x + 1, nextPosInt.y, nextPosInt.z) == BlockType.Cactus)
+			        if(World.instance.map.GetBlockType(nextPosInt.x + 1, nextPosInt.y, nextPosInt.z) == BlockType.Cactus)
 			        {
 				        OnDamage(DamageType.Cactus, 1.0f);
 			        }
@@ -293,10 +293,10 @@ public abstract class Entity : MonoBehaviour
 			 }
 			 else
 			 {
-				if(World.instance.obleTro_Map.IsBlockExist(nextPosInt.x - 1, nextPosInt.y, nextPosInt.z))
+				if(World.instance.map.IsBlockExist(nextPosInt.x - 1, nextPosInt.y, nextPosInt.z))
 				{
 			        //sting by cactus
-			        if(World.instance.obleTro_Map.GetBlockType(nextPosInt.x - 1, nextPosInt.y, nextPosInt.z) == BlockType.Cactus)
+			        if(World.instance.map.GetBlockType(nextPosInt.x - 1, nextPosInt.y, nextPosInt.z) == BlockType.Cactus)
 			        {
 				        OnDamage(DamageType.Cactus, 1.0f);
 			        }
@@ -317,10 +317,10 @@ public abstract class Entity : MonoBehaviour
 
 			 if(movedZ > 0)
 			 {
-				if(World.instance.obleTro_Map.IsBlockExist(nextPosInt.x, nextPosInt.y, nextPosInt.z + 1))
+				if(World.instance.map.IsBlockExist(nextPosInt.x, nextPosInt.y, nextPosInt.z + 1))
 				{
 			        //sting by cactus
-			        if(World.instance.obleTro_Map.GetBlockType(nextPosInt.x, nextPosInt.y, nextPosInt.z + 1) == BlockType.Cactus)
+			        if(World.instance.map.GetBlockType(nextPosInt.x, nextPosInt.y, nextPosInt.z + 1) == BlockType.Cactus)
 			        {
 				        OnDamage(DamageType.Cactus, 1.0f);
 			        }
@@ -328,10 +328,10 @@ public abstract class Entity : MonoBehaviour
 			 }
 			 else
 			 {
-				if(World.instance.obleTro_Map.IsBlockExist(nextPosInt.x, nextPosInt.y, nextPosInt.z - 1))
+				if(World.instance.map.IsBlockExist(nextPosInt.x, nextPosInt.y, nextPosInt.z - 1))
 				{
 			        //sting by cactus
-			        if(World.instance.obleTro_Map.GetBlockType(nextPosInt.x, nextPosInt.y, nextPosInt.z - 1) == BlockType.Cactus)
+			        if(World.instance.map.GetBlockType(nextPosInt.x, nextPosInt.y, nextPosInt.z - 1) == BlockType.Cactus)
 			        {
 				        OnDamage(DamageType.Cactus, 1.0f);
 			        }
@@ -521,10 +521,10 @@ public abstract class Entity : MonoBehaviour
 
         if(savedInChunk)
         {
-            if(World.instance.obleTro_Map.IsChunkExist(savedChunkX, savedChunkZ))
+            if(World.instance.map.IsChunkExist(savedChunkX, savedChunkZ))
             {
                 //remove oneself out of that chunk
-                World.instance.obleTro_Map.GetChunk(savedChunkX, savedChunkZ).RemoveEntity(this);
+                World.instance.map.GetChunk(savedChunkX, savedChunkZ).RemoveEntity(this);
             }
             SetUnsaved();
         }
@@ -606,9 +606,9 @@ public abstract class Entity : MonoBehaviour
                 int posY_ = MathHelper.FastFloor(pos.y);
                 int posZ_ = MathHelper.FastFloor(pos.z) + World.instance.centerAxis.z;
 
-                if (World.instance.obleTro_Map.IsBlockExist(posX_, posY_, posZ_))
+                if (World.instance.map.IsBlockExist(posX_, posY_, posZ_))
 				{
-                    Block step_block = World.instance.obleTro_Map.GetBlock(posX_, posY_, posZ_);
+                    Block step_block = World.instance.map.GetBlock(posX_, posY_, posZ_);
 
                     isInFlow = step_block.type == BlockType.WaterFlow;
 
@@ -616,9 +616,9 @@ public abstract class Entity : MonoBehaviour
                     {
 						isOnWater = true;
 
-                        if (World.instance.obleTro_Map.IsBlockExist(posX_, posY_ + 1, posZ_))
+                        if (World.instance.map.IsBlockExist(posX_, posY_ + 1, posZ_))
                         {
-                            isInWater = World.instance.obleTro_Map.GetBlock(posX_, posY_ + 1, posZ_).IsWater();
+                            isInWater = World.instance.map.GetBlock(posX_, posY_ + 1, posZ_).IsWater();
                         }
                         else
                         {
@@ -639,7 +639,7 @@ public abstract class Entity : MonoBehaviour
 
 				if(isInFlow)
 				{
-					flowDirection = Block.waterFlow.GetFlowDirection(World.instance.obleTro_Map, posX_, posY_, posZ_);
+					flowDirection = Block.waterFlow.GetFlowDirection(World.instance.map, posX_, posY_, posZ_);
 				}
 
 				//Phisic演算
@@ -698,19 +698,19 @@ public abstract class Entity : MonoBehaviour
             //if this entity is not going to be removed from the world, make sure its chunk knows about it
             int tempX = (MathHelper.FastFloor(pos.x) + World.instance.centerAxis.x) / 16;
             int tempZ = (MathHelper.FastFloor(pos.z) + World.instance.centerAxis.z) / 16;
-            if (World.instance.obleTro_Map.IsChunkExist(tempX, tempZ))
+            if (World.instance.map.IsChunkExist(tempX, tempZ))
             {
                 if (!this.savedInChunk)
                 {
-                    World.instance.obleTro_Map.GetChunk(tempX, tempZ).AddEntity(this);
+                    World.instance.map.GetChunk(tempX, tempZ).AddEntity(this);
                 }
-                else if (World.instance.obleTro_Map.IsChunkExist(savedChunkX, savedChunkZ))
+                else if (World.instance.map.IsChunkExist(savedChunkX, savedChunkZ))
                 {
                     if (tempX != savedChunkX || tempZ != savedChunkZ)
                     {
                         //remove old saving and add it to the new one
-                        World.instance.obleTro_Map.GetChunk(savedChunkX, savedChunkZ).RemoveEntity(this);
-                        World.instance.obleTro_Map.GetChunk(tempX, tempZ).AddEntity(this);
+                        World.instance.map.GetChunk(savedChunkX, savedChunkZ).RemoveEntity(this);
+                        World.instance.map.GetChunk(tempX, tempZ).AddEntity(this);
                     }
                 }
             }

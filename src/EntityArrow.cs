@@ -52,7 +52,7 @@ public class EntityArrow : EntityProjectile{
         gravitySpeedAcculate = 0;
         if (World.instance != null)
         {
-            entityPlayer = World.instance.obleTro_Man;
+            entityPlayer = World.instance.player;
         }
 
         base.Reset();
@@ -80,7 +80,7 @@ public class EntityArrow : EntityProjectile{
 		Vector3i tempVec = (Vector3i)pos;
 		tempVec.x += World.instance.centerAxis.x;
 		tempVec.z += World.instance.centerAxis.z;
-		if(!World.instance.obleTro_Map.IsBlockExist(tempVec.x, tempVec.y, tempVec.z))
+		if(!World.instance.map.IsBlockExist(tempVec.x, tempVec.y, tempVec.z))
 		{
 			Recycle(true);
             return;

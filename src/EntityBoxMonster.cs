@@ -3,7 +3,7 @@ public class EntityBoxMonster : EntityLiving
     protected override void AddExtraBevTreeNode()
     {
         //add rage attack
-        var rgAttackNode = new AnimalBehavior_RageAttack(bevRoot, World.instance.obleTro_Man, new UnityEngine.Vector3(0.5f, 6.5f, 0.5f), hitTime, attackDuration, cooltime);
+        var rgAttackNode = new AnimalBehavior_RageAttack(bevRoot, World.instance.player, new UnityEngine.Vector3(0.5f, 6.5f, 0.5f), hitTime, attackDuration, cooltime);
         bevRoot.AddChildNode(rgAttackNode);
 
         //add panic node
@@ -14,7 +14,7 @@ public class EntityBoxMonster : EntityLiving
 		bevRoot.AddChildNode(new AnimalBehavior_EscapeForSunLight_Box(bevRoot));
 
 		//add attack node
-		BehaviorTree.BevNode attackNode = new AnimalBehavior_AttackTarget(bevRoot, World.instance.obleTro_Man, new UnityEngine.Vector3(0.4f, 6.0f, 0.4f), hitTime, attackDuration, cooltime);
+		BehaviorTree.BevNode attackNode = new AnimalBehavior_AttackTarget(bevRoot, World.instance.player, new UnityEngine.Vector3(0.4f, 6.0f, 0.4f), hitTime, attackDuration, cooltime);
 		bevRoot.AddChildNode(attackNode);
 
         //add cool down

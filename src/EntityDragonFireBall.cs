@@ -24,9 +24,9 @@ public class EntityDragonFireBall : EntityMagic
     private void OnExplode()
     {
         //get damage if player around
-        if ((World.instance.obleTro_Man.pos - pos).sqrMagnitude < (4) * (4))
+        if ((World.instance.player.pos - pos).sqrMagnitude < (4) * (4))
         {
-            World.instance.obleTro_Man.OnDamage(DamageType.Entity, damage/2);
+            World.instance.player.OnDamage(DamageType.Entity, damage/2);
         }
     }
 }

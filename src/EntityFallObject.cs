@@ -73,7 +73,7 @@ public class EntityFallObject : Entity
     /// </summary>
     protected void Collect()
     {
-        Entity player = MonoInstance<World>.instance.obleTro_Man;
+        Entity player = MonoInstance<World>.instance.player;
         if (!hasCollected)
         {
             if (Time.time >= collectTime && Vector3.Distance(player.pos, pos) < COLLECT_DISTANCE)

@@ -83,7 +83,7 @@ public class EntityLiving : Entity
     {
         base.StartInternal();
 
-        // built here, not in Awake: the behaviours read World.instance.obleTro_Man
+        // built here, not in Awake: the behaviours read World.instance.player
         bevRoot = new BevNodePrioritySelector(null);
         AddExtraBevTreeNode();
     }
@@ -97,7 +97,7 @@ public class EntityLiving : Entity
             return;
         }
 
-        S_EssePlayer rider = MonoInstance<World>.instance.obleTro_Man;
+        S_EssePlayer rider = MonoInstance<World>.instance.player;
         if (rider != null && rider.isRiding && rider.ridingEntity == this)
         {
             // the rider steers at this mount's speed and sits on its back; the tree rests
@@ -213,7 +213,7 @@ public class EntityLiving : Entity
         if ((damageType & DamageType.Entity) != 0)
         {
             // only the player strikes animals
-            attacker = MonoInstance<World>.instance.obleTro_Man;
+            attacker = MonoInstance<World>.instance.player;
         }
         OnHit();
 
@@ -249,7 +249,7 @@ public class EntityLiving : Entity
     /// </summary>
     public override void Recycle(bool removeFromChunk = false)
     {
-        S_EssePlayer rider = MonoInstance<World>.instance.obleTro_Man;
+        S_EssePlayer rider = MonoInstance<World>.instance.player;
         if (rider != null && rider.isRiding && rider.ridingEntity == this)
         {
             rider.Dismount();

@@ -98,7 +98,7 @@ public class EntityMagic : EntityProjectile
         centerBlockPos.z += MonoInstance<World>.instance.centerAxis.z;
 
         //如果方块没加载，自动销毁
-        if (!MonoInstance<World>.instance.obleTro_Map.IsBlockExist(centerBlockPos.x, centerBlockPos.y, centerBlockPos.z))
+        if (!MonoInstance<World>.instance.map.IsBlockExist(centerBlockPos.x, centerBlockPos.y, centerBlockPos.z))
         {
             Recycle(true);
             return;

@@ -21,7 +21,7 @@ public class EntityProjectile : Entity
     public float GetDistanceFromPlayer()
     {
         var pos = this.pos;
-        return Mathf.Max(Mathf.Abs(pos.x - MonoInstance<World>.instance.obleTro_Man.pos.x), Mathf.Abs(this.pos.z - MonoInstance<World>.instance.obleTro_Man.pos.z));
+        return Mathf.Max(Mathf.Abs(pos.x - MonoInstance<World>.instance.player.pos.x), Mathf.Abs(this.pos.z - MonoInstance<World>.instance.player.pos.z));
     }
 
     public override LibNbt.Tags.NbtCompound GetNbtData()

@@ -6,7 +6,7 @@ public class EntitySnowMan : EntityLiving
     protected override void AddExtraBevTreeNode()
     {
         //怒不可揭
-        BevNode node = new AnimalBehavior_RageAttack(bevRoot, MonoInstance<World>.instance.obleTro_Man, new Vector3(2, 6, 2), hitTime, attackDuration, cooltime);
+        BevNode node = new AnimalBehavior_RageAttack(bevRoot, MonoInstance<World>.instance.player, new Vector3(2, 6, 2), hitTime, attackDuration, cooltime);
         bevRoot.AddChildNode(node);
 
         //恐惧
@@ -17,7 +17,7 @@ public class EntitySnowMan : EntityLiving
         bevRoot.AddChildNode(new AnimalBehavior_EscapeForSunLight(bevRoot));
 
         //攻击玩家
-        BevNode attackTarget = new AnimalBehavior_AttackTarget(bevRoot, MonoInstance<World>.instance.obleTro_Man, Vector3.zero, hitTime, attackDuration, cooltime);
+        BevNode attackTarget = new AnimalBehavior_AttackTarget(bevRoot, MonoInstance<World>.instance.player, Vector3.zero, hitTime, attackDuration, cooltime);
         bevRoot.AddChildNode(attackTarget);
         //攻击CD
         BevNode cooldown = new AnimalBehavior_CoolDown(bevRoot);

@@ -13,7 +13,7 @@ public class EntitySpider : EntityBoss
     protected override void AddExtraBevTreeNode()
     {
         //怒不可揭
-        BevNode node = new AnimalBehavior_RageAttack(bevRoot, MonoInstance<World>.instance.obleTro_Man, new Vector3(2, 6, 2), hitTime, attackDuration, cooltime);
+        BevNode node = new AnimalBehavior_RageAttack(bevRoot, MonoInstance<World>.instance.player, new Vector3(2, 6, 2), hitTime, attackDuration, cooltime);
         bevRoot.AddChildNode(node);
 
         //恐惧
@@ -21,7 +21,7 @@ public class EntitySpider : EntityBoss
         bevRoot.AddChildNode(fearNode);
 
         //攻击玩家
-        BevNode attackTarget = new AnimalBehavior_AttackTarget(bevRoot, MonoInstance<World>.instance.obleTro_Man, new Vector3(1f, 2f, 1f), hitTime, attackDuration, cooltime);
+        BevNode attackTarget = new AnimalBehavior_AttackTarget(bevRoot, MonoInstance<World>.instance.player, new Vector3(1f, 2f, 1f), hitTime, attackDuration, cooltime);
         bevRoot.AddChildNode(attackTarget);
         //蛛丝魔法攻击
         var magic = new AnimalBehavior_SpiderMagicAttack(bevRoot, magicSpawnPosition, magicAttackRadius, magicHitTime, magicAttackDuration, magicCooltime);

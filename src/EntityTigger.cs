@@ -6,7 +6,7 @@ public class EntityTigger : EntityLiving
     protected override void AddExtraBevTreeNode()
     {
         //怒不可揭
-        BevNode node = new AnimalBehavior_RageAttack(bevRoot, MonoInstance<World>.instance.obleTro_Man, new Vector3(2, 6, 2), hitTime, attackDuration, cooltime);
+        BevNode node = new AnimalBehavior_RageAttack(bevRoot, MonoInstance<World>.instance.player, new Vector3(2, 6, 2), hitTime, attackDuration, cooltime);
         bevRoot.AddChildNode(node);
 
         //恐惧
@@ -14,7 +14,7 @@ public class EntityTigger : EntityLiving
         bevRoot.AddChildNode(fearNode);
 
         //攻击玩家
-        BevNode attackTarget = new AnimalBehavior_AttackTarget(bevRoot, MonoInstance<World>.instance.obleTro_Man, new Vector3(1f, 6f, 1f), hitTime, attackDuration, cooltime);
+        BevNode attackTarget = new AnimalBehavior_AttackTarget(bevRoot, MonoInstance<World>.instance.player, new Vector3(1f, 6f, 1f), hitTime, attackDuration, cooltime);
         bevRoot.AddChildNode(attackTarget);
         //攻击CD
         BevNode cooldown = new AnimalBehavior_CoolDown(bevRoot);

@@ -30,7 +30,7 @@ public class HouseGenerator : DecorationGenerator
             {
                 for (int z = zCenter - length - 1; z < zCenter + length + 1; z++)
                 {
-                    int maxHigh = MonoInstance<World>.instance.obleTro_Map.GetPrecipitationHeight(x, z);
+                    int maxHigh = MonoInstance<World>.instance.map.GetPrecipitationHeight(x, z);
                     if (maxHigh < distMinHeight)
                     {
                         distMinHeight = maxHigh;
@@ -56,10 +56,10 @@ public class HouseGenerator : DecorationGenerator
                 for (int z = zCenter - length - 1; z < zCenter + length + 1; z++)
                 {
                     //削平所有块
-                    for (int y = MonoInstance<World>.instance.obleTro_Map.GetPrecipitationHeight(x, z); y < distMaxHeight; y++)
+                    for (int y = MonoInstance<World>.instance.map.GetPrecipitationHeight(x, z); y < distMaxHeight; y++)
                     {
-                        MonoInstance<World>.instance.obleTro_Map.SetBlockType(x, y, z, BlockType.GrassLand);
-                        MonoInstance<World>.instance.obleTro_Map.SetBlockType(x, y - 1, z, BlockType.Dirt);
+                        MonoInstance<World>.instance.map.SetBlockType(x, y, z, BlockType.GrassLand);
+                        MonoInstance<World>.instance.map.SetBlockType(x, y - 1, z, BlockType.Dirt);
                     }
                 }
             }
@@ -73,7 +73,7 @@ public class HouseGenerator : DecorationGenerator
                     if (Mathf.Abs(xx) == width + 1 || zz == -length - 1 || zz == length)
                     {
                         //顶砖块
-                        MonoInstance<World>.instance.obleTro_Map.
+                        MonoInstance<World>.instance.map.
                             SetBlockType(x, distMaxHeight + height, z, BlockType.WoodPlank);
                     }
                     else
@@ -84,30 +84,30 @@ public class HouseGenerator : DecorationGenerator
                             //墙砖
                             for (int y = distMaxHeight; y < distMaxHeight + height; y++)
                             {
-                                MonoInstance<World>.instance.obleTro_Map.SetBlockType(x, y, z, BlockType.Wood);
+                                MonoInstance<World>.instance.map.SetBlockType(x, y, z, BlockType.Wood);
                             }
                             //砖块加固
                             for (int y = distMaxHeight + height; y < distMaxHeight + height + 2; y++)
                             {
-                                MonoInstance<World>.instance.obleTro_Map.SetBlockType(x, y, z, BlockType.WoodPlank);
+                                MonoInstance<World>.instance.map.SetBlockType(x, y, z, BlockType.WoodPlank);
                             }
                         }
                         else if (Mathf.Abs(xx) == width || zz == -length || zz == length - 1)
                         {
                             for (int y = distMaxHeight; y < distMaxHeight + height + 1; y++)
                             {
-                                MonoInstance<World>.instance.obleTro_Map.SetBlockType(x, y, z, BlockType.RedBrick);
+                                MonoInstance<World>.instance.map.SetBlockType(x, y, z, BlockType.RedBrick);
                                 if (xx == 0 && zz == length - 1)
                                 {
                                     if (y == distMaxHeight)
                                     {
-                                        MonoInstance<World>.instance.obleTro_Map.SetBlockType(x, y, z, BlockType.WoodDoor);
-                                        MonoInstance<World>.instance.obleTro_Map.SetBlockMetaData(x,y,z,1);
+                                        MonoInstance<World>.instance.map.SetBlockType(x, y, z, BlockType.WoodDoor);
+                                        MonoInstance<World>.instance.map.SetBlockMetaData(x,y,z,1);
                                     }
                                     else if (y == distMaxHeight + 1)
                                     {
-                                        MonoInstance<World>.instance.obleTro_Map.SetBlockType(x, y, z, BlockType.WoodDoorTop);
-                                        MonoInstance<World>.instance.obleTro_Map.SetBlockMetaData(x,y,z,1);
+                                        MonoInstance<World>.instance.map.SetBlockType(x, y, z, BlockType.WoodDoorTop);
+                                        MonoInstance<World>.instance.map.SetBlockMetaData(x,y,z,1);
                                     }
                                 }
                                 if( Mathf.Abs(xx) == width )
@@ -116,13 +116,13 @@ public class HouseGenerator : DecorationGenerator
                                     {
                                         if (zz == 0 || zz == -1)
                                         {
-                                            MonoInstance<World>.instance.obleTro_Map.SetBlockType(x, y, z, BlockType.Glass);
+                                            MonoInstance<World>.instance.map.SetBlockType(x, y, z, BlockType.Glass);
                                             continue;
                                         }
                                     }
                                 }
                             }
-                            MonoInstance<World>.instance.obleTro_Map.
+                            MonoInstance<World>.instance.map.
                                 SetBlockType(x, distMaxHeight + height + 1, z, BlockType.WoodPlank);
                         }
                         else
@@ -136,7 +136,7 @@ public class HouseGenerator : DecorationGenerator
                             for (int b = 0; b < 2; b++)
                             {
                                 //屋顶
-                                MonoInstance<World>.instance.obleTro_Map.SetBlockType(x, y + b, z, BlockType.WoodPlank);
+                                MonoInstance<World>.instance.map.SetBlockType(x, y + b, z, BlockType.WoodPlank);
                             }
                         }
                     }

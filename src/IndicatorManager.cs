@@ -52,8 +52,8 @@ public class IndicatorManager : MonoInstance<IndicatorManager>
     {
         if (type == Type.Green)
         {
-            MonoInstance<World>.instance.obleTro_PlayerSpawnPosition.x = position.x + centerAxis.x;
-            MonoInstance<World>.instance.obleTro_PlayerSpawnPosition.z = position.y + centerAxis.z;
+            MonoInstance<World>.instance.worldPlayerSpawnPosition.x = position.x + centerAxis.x;
+            MonoInstance<World>.instance.worldPlayerSpawnPosition.z = position.y + centerAxis.z;
         }
         int index = (int)type;
         indicatorList[index].isActived = true;

@@ -29,7 +29,7 @@ public class ParticleController : MonoInstance<ParticleController>
 
     private void Update()
     {
-        Vector3 player = MonoInstance<World>.instance.obleTro_Man.transform.position;
+        Vector3 player = MonoInstance<World>.instance.player.transform.position;
         for (int i = usingParticles.Count - 1; i >= 0; i--)
         {
             if (Vector3.Distance(usingParticles[i].transform.position, player) > recycleDistance)

@@ -119,7 +119,7 @@ public static class PhysicsHelper
             foreach (Entity entity in GetLiveEntities())
             {
                 float t = RayEnter(origin, dir, entity.aabb);
-                if (entity != World.instance.obleTro_Man && t >= 0.0f && t <= entityDistance && t < nearest)
+                if (entity != World.instance.player && t >= 0.0f && t <= entityDistance && t < nearest)
                 {
                     nearest = t;
                     hitInfo.hitAABB = entity.aabb;
@@ -142,7 +142,7 @@ public static class PhysicsHelper
         float maxY = dir.y != 0.0f ? (stepY > 0 ? y + 1 - origin.y : origin.y - y) * deltaY : float.MaxValue;
         float maxZ = dir.z != 0.0f ? (stepZ > 0 ? z + 1 - origin.z : origin.z - z) * deltaZ : float.MaxValue;
         float enter = 0.0f;
-        Map map = World.instance.obleTro_Map;
+        Map map = World.instance.map;
         Vector3i centerAxis = World.instance.centerAxis;
         while (enter <= blockDistance && enter < nearest)
         {
@@ -197,9 +197,9 @@ public static class PhysicsHelper
                 entities.AddRange(kind);
             }
         }
-        if (World.instance.obleTro_Man != null)
+        if (World.instance.player != null)
         {
-            entities.Add(World.instance.obleTro_Man);
+            entities.Add(World.instance.player);
         }
         return entities;
     }
@@ -242,7 +242,7 @@ public static class PhysicsHelper
     private static List<CollideInfo> GetBlockAABBs(AABB box, bool ignoreLiquid, bool withAirWall)
     {
         List<CollideInfo> result = new List<CollideInfo>();
-        Map map = World.instance.obleTro_Map;
+        Map map = World.instance.map;
         Vector3i centerAxis = World.instance.centerAxis;
         for (int x = MathHelper.FastFloor(box.MinX); x <= MathHelper.FastFloor(box.MaxX); x++)
         {

@@ -48,7 +48,7 @@ public class PortalController
     {
         if (world.isInBossStage)
         {
-            world.TransportPlayer(world.obleTro_PlayerSpawnPosition);
+            world.TransportPlayer(world.worldPlayerSpawnPosition);
         }
         else
         {

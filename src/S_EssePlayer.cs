@@ -84,7 +84,7 @@ public class S_EssePlayer : Entity
         int posX = MathHelper.FastFloor(pos.x) + World.instance.centerAxis.x;
         int posZ = MathHelper.FastFloor(pos.z) + World.instance.centerAxis.z;
         int posY = MathHelper.FastFloor(pos.y);
-        isInLadder = World.instance.obleTro_Map.IsBlockExist(posX, posY, posZ) && World.instance.obleTro_Map.GetBlockType(posX, posY, posZ) == BlockType.Ladder;
+        isInLadder = World.instance.map.IsBlockExist(posX, posY, posZ) && World.instance.map.GetBlockType(posX, posY, posZ) == BlockType.Ladder;
         if (isInLadder)
         {
             // climb while pushing against the ladder, else slide down slowly

@@ -53,8 +53,8 @@ public static class SaveHelper
         // before LCG and the generators are seeded, so the terrain comes back the same
         GlobalData.seed = root.Get<NbtInt>("seed").Value;
         world.timeTicks = root.Get<NbtInt>("time").Value;
-        world.obleTro_PlayerSpawnPosition = GetVector(root, "spawn");
-        world.obleTro_IsBaseBlockGenerated = root.Get<NbtInt>("baseCamp").Value != 0;
+        world.worldPlayerSpawnPosition = GetVector(root, "spawn");
+        world.isBaseCampGenerated = root.Get<NbtInt>("baseCamp").Value != 0;
         // the green indicator moves the spawn position too
         MonoInstance<IndicatorManager>.instance.SetNbtCompound(root.Get<NbtList>("indicator"));
     }
@@ -64,14 +64,14 @@ public static class SaveHelper
         NbtCompound root = new NbtCompound("world");
         root.Tags.Add(new NbtInt("seed", GlobalData.seed));
         root.Tags.Add(new NbtInt("time", world.timeTicks));
-        AddVector(root, "spawn", world.obleTro_PlayerSpawnPosition);
-        root.Tags.Add(new NbtInt("baseCamp", world.obleTro_IsBaseBlockGenerated ? 1 : 0));
+        AddVector(root, "spawn", world.worldPlayerSpawnPosition);
+        root.Tags.Add(new NbtInt("baseCamp", world.isBaseCampGenerated ? 1 : 0));
         root.Tags.Add(MonoInstance<IndicatorManager>.instance.GetNbtCompound());
         Save("world.dat", root);
     }
 
     /// <summary>
-    /// the main package and the player: where the player stands (World.obleTro_PlayerPosition, absolute), health, food,
+    /// the main package and the player: where the player stands (World.playerSpawnPosition, absolute), health, food,
     /// skills, and the mount ridden, which World.InitPlayerPos mounts again
     /// </summary>
     public static void LoadPlayerData(S_EssePlayer player, ItemPackage package)
@@ -83,7 +83,7 @@ public static class SaveHelper
             package.AddStartingItems();
             return;
         }
-        MonoInstance<World>.instance.obleTro_PlayerPosition = GetVector(root, "pos");
+        MonoInstance<World>.instance.playerSpawnPosition = GetVector(root, "pos");
         player.health = root.Get<NbtFloat>("health").Value;
         player.hungerMgr.foodLevel = root.Get<NbtInt>("food").Value;
         player.hungerMgr.saturationLevel = root.Get<NbtFloat>("saturation").Value;

@@ -7,27 +7,27 @@ using System.Collections.Generic;
 public class World : MonoInstance<World> {
 	public const int AXIS_INTERNAL = 512;
 	
-	[UnityEngine.Serialization.FormerlySerializedAs ("mapSize")] public int obleTro_MapSize = 16;
-	[UnityEngine.Serialization.FormerlySerializedAs ("chunkPrefab")] public Transform obleTro_ChunkPre;
-	[UnityEngine.Serialization.FormerlySerializedAs ("chunksParent")] public Transform obleTro_ParentChunks;
+	public int mapSize = 16;
+	public Transform chunkPrefab;
+	public Transform chunksParent;
 	
-	[UnityEngine.Serialization.FormerlySerializedAs ("entities")] public List<Entity> obleTro_Esses;
-	[UnityEngine.Serialization.FormerlySerializedAs ("player")] public S_EssePlayer obleTro_Man;
-	[UnityEngine.Serialization.FormerlySerializedAs ("boss")] public EntityBoss obleTro_BossEsse;
+	public List<Entity> entities;
+	public S_EssePlayer player;
+	public EntityBoss boss;
 	
-	[UnityEngine.Serialization.FormerlySerializedAs ("worldPlayerSpawnPosition")] public Vector3 obleTro_PlayerSpawnPosition; 
-	[UnityEngine.Serialization.FormerlySerializedAs ("worldTutorialPlayerSpawnPosition")] public Vector3 obleTro_TutorialPlayerSpawnPosition;
-	[UnityEngine.Serialization.FormerlySerializedAs ("playerSpawnPosition")] public Vector3 obleTro_PlayerPosition;
-	[UnityEngine.Serialization.FormerlySerializedAs ("playerInChunkX")] public int obleTro_PlayerInChunkX;
-	[UnityEngine.Serialization.FormerlySerializedAs ("playerInChunkZ")] public int obleTro_PlayerInChunkZ;
+	public Vector3 worldPlayerSpawnPosition; 
+	public Vector3 worldTutorialPlayerSpawnPosition;
+	public Vector3 playerSpawnPosition;
+	public int playerInChunkX;
+	public int playerInChunkZ;
 	
-	[UnityEngine.Serialization.FormerlySerializedAs ("map")] public Map obleTro_Map;	
+	public Map map;	
 	public ITerrainGenerator terrainGenerator;
 	public LightProcessor lightProcessor;
 	public IMeshGenerator meshGenerator;
 	private IMeshGenerator asyncMeshGenerator;
 	public BaseCampGenerator baseCampGenerator;
-	[UnityEngine.Serialization.FormerlySerializedAs ("isBaseCampGenerated")] public bool obleTro_IsBaseBlockGenerated;
+	public bool isBaseCampGenerated;
 	public static bool isUseMultiThread = false;
 	
 	public Shop			shop;
@@ -171,12 +171,12 @@ public class World : MonoInstance<World> {
 	private IEnumerator AsyncGenereteTerrain (object o)
 	{
 		DeltaData deltaData = (DeltaData) o;
-		int newChunkRectMinX = obleTro_Map.chunkRectMinX + deltaData.deltaX;
-		int newChunkRectMinZ = obleTro_Map.chunkRectMinZ + deltaData.deltaZ;
+		int newChunkRectMinX = map.chunkRectMinX + deltaData.deltaX;
+		int newChunkRectMinZ = map.chunkRectMinZ + deltaData.deltaZ;
 		
-		for (int i = 0; i < obleTro_Map.chunkRectWidthX; i++)
+		for (int i = 0; i < map.chunkRectWidthX; i++)
 		{
-			for (int j = 0; j < obleTro_Map.chunkRectWidthZ; j++)
+			for (int j = 0; j < map.chunkRectWidthZ; j++)
 			{
 				oldGridIntersectionFlags[i, j] = false;
 				newGridIntersectionFlags[i, j] = false;
@@ -184,43 +184,43 @@ public class World : MonoInstance<World> {
 		}
 		
 		int xStart = newChunkRectMinX;
-		int xEnd = obleTro_Map.chunkRectMaxX;
-		if (newChunkRectMinX < obleTro_Map.chunkRectMinX)
+		int xEnd = map.chunkRectMaxX;
+		if (newChunkRectMinX < map.chunkRectMinX)
 		{
-			xStart = obleTro_Map.chunkRectMinX;
-			xEnd = newChunkRectMinX + obleTro_Map.chunkRectWidthX;
+			xStart = map.chunkRectMinX;
+			xEnd = newChunkRectMinX + map.chunkRectWidthX;
 		}
 		
 		int zStart = newChunkRectMinZ;
-		int zEnd = obleTro_Map.chunkRectMaxZ;
-		if (newChunkRectMinZ < obleTro_Map.chunkRectMinZ)
+		int zEnd = map.chunkRectMaxZ;
+		if (newChunkRectMinZ < map.chunkRectMinZ)
 		{
-			zStart = obleTro_Map.chunkRectMinZ;
-			zEnd = newChunkRectMinZ + obleTro_Map.chunkRectWidthZ;
+			zStart = map.chunkRectMinZ;
+			zEnd = newChunkRectMinZ + map.chunkRectWidthZ;
 		}
 		
 		for (int x = xStart; x < xEnd; x++)
 		{
 			for (int z = zStart; z < zEnd; z++)
 			{
-				oldGridIntersectionFlags[x - obleTro_Map.chunkRectMinX, z - obleTro_Map.chunkRectMinZ] = true;
+				oldGridIntersectionFlags[x - map.chunkRectMinX, z - map.chunkRectMinZ] = true;
 				newGridIntersectionFlags[x - newChunkRectMinX, z - newChunkRectMinZ] = true;
 			}
 		}
 		
 		Queue<Chunk> chunksNeedRemove = new Queue<Chunk> ();
 		List<Chunk> chunksDontRemove = new List<Chunk> ();
-		for (int x = 0; x < obleTro_Map.chunkRectWidthX; x++)
+		for (int x = 0; x < map.chunkRectWidthX; x++)
 		{
-			for (int z = 0; z < obleTro_Map.chunkRectWidthZ; z++)
+			for (int z = 0; z < map.chunkRectWidthZ; z++)
 			{
 				if (oldGridIntersectionFlags[x, z] == false)
 				{
-					chunksNeedRemove.Enqueue (obleTro_Map.GetRectLocalChunk (x, z));
+					chunksNeedRemove.Enqueue (map.GetRectLocalChunk (x, z));
 				}
 				else
 				{
-					chunksDontRemove.Add (obleTro_Map.GetRectLocalChunk (x, z));
+					chunksDontRemove.Add (map.GetRectLocalChunk (x, z));
 				}
 			}
 		}
@@ -228,29 +228,29 @@ public class World : MonoInstance<World> {
 		for (int i = 0; i < chunksDontRemove.Count; i++)
 		{
 			Chunk chunk = chunksDontRemove [i];
-			obleTro_Map.SetRectLocalChunk (chunk, chunk.chunkX - newChunkRectMinX, chunk.chunkZ - newChunkRectMinZ);
+			map.SetRectLocalChunk (chunk, chunk.chunkX - newChunkRectMinX, chunk.chunkZ - newChunkRectMinZ);
 		}
 		
 		loadedProgress = 0.2f;
 		
 		yield return new WaitForEndOfFrame ();
 		
-		obleTro_Map.chunkRectMinX = newChunkRectMinX;
-		obleTro_Map.chunkRectMinZ = newChunkRectMinZ;
-		obleTro_Map.chunkRectMaxX = obleTro_Map.chunkRectMinX + obleTro_Map.chunkRectWidthX;
-		obleTro_Map.chunkRectMaxZ = obleTro_Map.chunkRectMinZ + obleTro_Map.chunkRectWidthZ;
+		map.chunkRectMinX = newChunkRectMinX;
+		map.chunkRectMinZ = newChunkRectMinZ;
+		map.chunkRectMaxX = map.chunkRectMinX + map.chunkRectWidthX;
+		map.chunkRectMaxZ = map.chunkRectMinZ + map.chunkRectWidthZ;
 		
-		obleTro_Map.chunkRectMinBlockX = obleTro_Map.chunkRectMinX << 4;
-		obleTro_Map.chunkRectMaxBlockX = obleTro_Map.chunkRectMaxX << 4;
-		obleTro_Map.chunkRectMinBlockZ = obleTro_Map.chunkRectMinZ << 4;
-		obleTro_Map.chunkRectMaxBlockZ = obleTro_Map.chunkRectMaxZ << 4;
+		map.chunkRectMinBlockX = map.chunkRectMinX << 4;
+		map.chunkRectMaxBlockX = map.chunkRectMaxX << 4;
+		map.chunkRectMinBlockZ = map.chunkRectMinZ << 4;
+		map.chunkRectMaxBlockZ = map.chunkRectMaxZ << 4;
 		
 		List<Chunk> newChunks = new List<Chunk> ();
 		List<Chunk> needGenMeshChunks = new List<Chunk> ();
 		List<Chunk> needSpreadLightChunks = new List<Chunk> ();
-		for (int z = obleTro_Map.chunkRectWidthZ - 1; z >= 0; z--)
+		for (int z = map.chunkRectWidthZ - 1; z >= 0; z--)
 		{
-			for (int x = 0; x < obleTro_Map.chunkRectWidthX; x++)
+			for (int x = 0; x < map.chunkRectWidthX; x++)
 			{
 				if (newGridIntersectionFlags[x, z] == false)
 				{
@@ -258,11 +258,11 @@ public class World : MonoInstance<World> {
 					newChunks.Add (chunk);
 					chunk.Unload ();
 					chunk.Reset ();
-					chunk.SetPos (x + obleTro_Map.chunkRectMinX, z + obleTro_Map.chunkRectMinZ);
-					obleTro_Map.SetRectLocalChunk (chunk, x, z);
+					chunk.SetPos (x + map.chunkRectMinX, z + map.chunkRectMinZ);
+					map.SetRectLocalChunk (chunk, x, z);
 					
 					chunk.chunkGameObject.newPos = new Vector3 ((chunk.chunkX << 4) - centerAxis.x, 0, (chunk.chunkZ << 4) - centerAxis.z);
-					if (x == 0 || z == 0 || x == obleTro_Map.chunkRectWidthX - 1 || z == obleTro_Map.chunkRectWidthZ - 1)
+					if (x == 0 || z == 0 || x == map.chunkRectWidthX - 1 || z == map.chunkRectWidthZ - 1)
 					{
 						chunk.chunkGameObject.gameObject.SetActiveRecursively(false);
 						chunk.needGenMesh = false;
@@ -270,9 +270,9 @@ public class World : MonoInstance<World> {
 				}
 				else
 				{
-					if (x == 0 || z == 0 || x == obleTro_Map.chunkRectWidthX - 1 || z == obleTro_Map.chunkRectWidthZ - 1)
+					if (x == 0 || z == 0 || x == map.chunkRectWidthX - 1 || z == map.chunkRectWidthZ - 1)
 					{
-						Chunk chunk = obleTro_Map.GetRectLocalChunk (x, z);
+						Chunk chunk = map.GetRectLocalChunk (x, z);
 						if (chunk.isBlockDirty && ! isTutorial && ! isInBossStage)
 						{
 							MonoInstance<ChunkProvider>.instance.SaveChunk (chunk, false);
@@ -280,13 +280,13 @@ public class World : MonoInstance<World> {
 					}
 					else
 					{
-						Chunk chunk = obleTro_Map.GetRectLocalChunk (x, z);
+						Chunk chunk = map.GetRectLocalChunk (x, z);
 						if (chunk.isBlockDirty && ! isTutorial && ! isInBossStage)
 						{
 							MonoInstance<ChunkProvider>.instance.SaveChunk (chunk, false);
 						}
 
-						if (deltaData.deltaX > 0 && x == obleTro_Map.chunkRectWidthX - 1 - deltaData.deltaX || deltaData.deltaX < 0 && x == - deltaData.deltaX || deltaData.deltaZ > 0 && z == obleTro_Map.chunkRectWidthZ - 1 - deltaData.deltaZ || deltaData.deltaZ < 0 && z == - deltaData.deltaZ)
+						if (deltaData.deltaX > 0 && x == map.chunkRectWidthX - 1 - deltaData.deltaX || deltaData.deltaX < 0 && x == - deltaData.deltaX || deltaData.deltaZ > 0 && z == map.chunkRectWidthZ - 1 - deltaData.deltaZ || deltaData.deltaZ < 0 && z == - deltaData.deltaZ)
 						{  //all aixs x, z; 
 							chunk.chunkGameObject.Reset ();
 							needGenMeshChunks.Add (chunk);
@@ -299,7 +299,7 @@ public class World : MonoInstance<World> {
 							chunk.needGenMesh = true;
 						}
 						
-						if (deltaData.deltaX > 0 && x == obleTro_Map.chunkRectWidthX - 1 - deltaData.deltaX - 1 || deltaData.deltaX < 0 && x == - deltaData.deltaX + 1 || deltaData.deltaZ > 0 && z == obleTro_Map.chunkRectWidthZ - 1 - deltaData.deltaZ - 1 || deltaData.deltaZ < 0 && z == - deltaData.deltaZ + 1 && ! deltaData.needUpdateLight)
+						if (deltaData.deltaX > 0 && x == map.chunkRectWidthX - 1 - deltaData.deltaX - 1 || deltaData.deltaX < 0 && x == - deltaData.deltaX + 1 || deltaData.deltaZ > 0 && z == map.chunkRectWidthZ - 1 - deltaData.deltaZ - 1 || deltaData.deltaZ < 0 && z == - deltaData.deltaZ + 1 && ! deltaData.needUpdateLight)
 						{
 							needSpreadLightChunks.Add (chunk);
 						}
@@ -337,9 +337,9 @@ public class World : MonoInstance<World> {
 		yield return new WaitForSeconds (0.5f);
 		
 		Chunk genChunk = null;
-		while (obleTro_Map.chunksNeedToMesh.Count > 0)
+		while (map.chunksNeedToMesh.Count > 0)
 		{
-			genChunk = obleTro_Map.chunksNeedToMesh.Dequeue ();
+			genChunk = map.chunksNeedToMesh.Dequeue ();
 			genChunk.chunkGameObject.newPos = new Vector3 ((genChunk.chunkX << 4) - centerAxis.x, 0, (genChunk.chunkZ << 4) - centerAxis.z);
 			genChunk.chunkGameObject.CreateFromChunk (genChunk);
 			genChunk.chunkGameObject.transform.position = genChunk.chunkGameObject.newPos;
@@ -387,14 +387,14 @@ public class World : MonoInstance<World> {
 		isInBossStage = false;
 		
 		if (isTutorial){
-			obleTro_MapSize = 6; 
+			mapSize = 6; 
 		}else{
-			obleTro_MapSize = (GlobalData.mapSizeLevel+2)*4;
+			mapSize = (GlobalData.mapSizeLevel+2)*4;
 		}
 		
 		Block.InitBlockPropertys ();
 		
-		obleTro_Map = new Map (16, 16);
+		map = new Map (16, 16);
 		
 		Item.Init ();
 		itemPackage	= new ItemPackage();
@@ -431,8 +431,8 @@ public class World : MonoInstance<World> {
 		SaveHelper.CreateWorldFolder (GlobalData.worldID);
 		GlobalDataFile.Init();
 		
-		oldGridIntersectionFlags = new bool[obleTro_Map.chunkRectWidthX, obleTro_Map.chunkRectWidthZ];
-		newGridIntersectionFlags = new bool[obleTro_Map.chunkRectWidthX, obleTro_Map.chunkRectWidthZ];
+		oldGridIntersectionFlags = new bool[map.chunkRectWidthX, map.chunkRectWidthZ];
+		newGridIntersectionFlags = new bool[map.chunkRectWidthX, map.chunkRectWidthZ];
 		
 		loadedProgress = 0.2f;
 	}
@@ -445,7 +445,7 @@ public class World : MonoInstance<World> {
 	private int ChunksComparedByDistanceFromMapCenter (Chunk firstChunk, Chunk secondChunk)
 	{
 		//  Middle Position of "New Terrain Rectangle"
-		Vector3 mapCenter = new Vector3 ((float) obleTro_Map.GetChunkRectCenterX (), (float) obleTro_Map.GetChunkRectCenterZ (), 0);
+		Vector3 mapCenter = new Vector3 ((float) map.GetChunkRectCenterX (), (float) map.GetChunkRectCenterZ (), 0);
 		
 		int distance = Vector3.Distance (new Vector3 (firstChunk.chunkX, firstChunk.chunkZ, 0), mapCenter).CompareTo (Vector3.Distance (new Vector3 (secondChunk.chunkX, secondChunk.chunkZ, 0), mapCenter));
 		
@@ -454,14 +454,14 @@ public class World : MonoInstance<World> {
 	
 	private void CreateChunkPrefabs ()	//Initalize
 	{
-		for (int i = 0; i < obleTro_Map.chunkRectWidthX; i++)
+		for (int i = 0; i < map.chunkRectWidthX; i++)
 		{
-			for (int j = 0; j < obleTro_Map.chunkRectWidthZ; j++)
+			for (int j = 0; j < map.chunkRectWidthZ; j++)
 			{
-				Chunk chunk = obleTro_Map.GetRectLocalChunk(i, j);
-				Vector3 position = new Vector3 (chunk.chunkX * obleTro_Map.chunkBlockCountX - centerAxis.x, 0, chunk.chunkZ * obleTro_Map.chunkBlockCountZ - centerAxis.z);
-				Transform newGameObject = Instantiate (obleTro_ChunkPre, position, Quaternion.identity) as Transform;
-				newGameObject.parent = obleTro_ParentChunks;
+				Chunk chunk = map.GetRectLocalChunk(i, j);
+				Vector3 position = new Vector3 (chunk.chunkX * map.chunkBlockCountX - centerAxis.x, 0, chunk.chunkZ * map.chunkBlockCountZ - centerAxis.z);
+				Transform newGameObject = Instantiate (chunkPrefab, position, Quaternion.identity) as Transform;
+				newGameObject.parent = chunksParent;
 				
 				//  Why name chunk? 
 				//		because we want View the name of chunk by Unity Scene 
@@ -485,14 +485,14 @@ public class World : MonoInstance<World> {
 		ResetCenterAxis (position);
 		Vector3 newPosition = new Vector3 (position.x - centerAxis.x, position.y, position.z - centerAxis.z);
 		
-		obleTro_Man.Transport (newPosition);
+		player.Transport (newPosition);
 		
-		int playerMidX = obleTro_Map.chunkRectMinX + (obleTro_Map.chunkRectWidthX >> 1);
-		int playerMidZ = obleTro_Map.chunkRectMinZ + (obleTro_Map.chunkRectWidthZ >> 1);
-		obleTro_PlayerInChunkX = MathHelper.FastFloor (position.x) >> 4;
-		obleTro_PlayerInChunkZ = MathHelper.FastFloor (position.z) >> 4;
-		int deltaX = obleTro_PlayerInChunkX - playerMidX;
-		int deltaZ = obleTro_PlayerInChunkZ - playerMidZ;
+		int playerMidX = map.chunkRectMinX + (map.chunkRectWidthX >> 1);
+		int playerMidZ = map.chunkRectMinZ + (map.chunkRectWidthZ >> 1);
+		playerInChunkX = MathHelper.FastFloor (position.x) >> 4;
+		playerInChunkZ = MathHelper.FastFloor (position.z) >> 4;
+		int deltaX = playerInChunkX - playerMidX;
+		int deltaZ = playerInChunkZ - playerMidZ;
 		
 		isLoaded = false;
 		loadedProgress = 0.0f;
@@ -510,7 +510,7 @@ public class World : MonoInstance<World> {
 			MonoInstance<AudioManager>.instance.StopDungeonMusic ();
 			MonoInstance<GameSceneController>.instance.uiPlaying.SetBossHealthVisibility (false);
 			
-			obleTro_Map.ResetMapCenter (obleTro_PlayerInChunkX, obleTro_PlayerInChunkZ);
+			map.ResetMapCenter (playerInChunkX, playerInChunkZ);
 			isInBossStage = false;
 			MonoInstance<GameSceneController>.instance.SetRenderLevel (GlobalData.mapSizeLevel);
 			MonoInstance<DayNightCycleController>.instance.sun.renderer.enabled = true;
@@ -557,7 +557,7 @@ public class World : MonoInstance<World> {
 				}
 				
 				needRespawn = true;
-				obleTro_Man.Dismount ();
+				player.Dismount ();
 				
 				if (! isInBossStage)
 				{
@@ -567,7 +567,7 @@ public class World : MonoInstance<World> {
 				RecycleAllUnusedInPool ();
 				MonoInstance<IndicatorManager>.instance.HideIndicator ();
 				
-				obleTro_Man.SetRotation (Quaternion.identity);
+				player.SetRotation (Quaternion.identity);
 				
 				bossStageSeed = UnityEngine.Random.Range (0, 1048576);
 				isInBossStage = true;
@@ -580,28 +580,28 @@ public class World : MonoInstance<World> {
 				MonoInstance<DayNightCycleController>.instance.sun.renderer.enabled = false;
 				MonoInstance<DayNightCycleController>.instance.SetTime (900);
 				MonoInstance<GameSceneController>.instance.SetLoadedProgress (loadedProgress);
-				obleTro_Man.Transport (playerSpawnPositionInBossStage);
+				player.Transport (playerSpawnPositionInBossStage);
 				ResetCenterAxis (playerSpawnPositionInBossStage);
 				
 				MonoInstance<GameSceneController>.instance.ShowProgress ();
 				StartCoroutine (GenerateBossStageWorld ());
-				obleTro_BossEsse = MonoInstance<AnimalCreator>.instance.SpawnBoss (dungeonInfo.monsterID, bossSpawnPosition, dungeonInfo.dropoutItems, dungeonInfo.healthRadio, dungeonInfo.damageRadio, dungeonInfo.defenseRadio);
+				boss = MonoInstance<AnimalCreator>.instance.SpawnBoss (dungeonInfo.monsterID, bossSpawnPosition, dungeonInfo.dropoutItems, dungeonInfo.healthRadio, dungeonInfo.damageRadio, dungeonInfo.defenseRadio);
 			}
 		}
 	}
 	
 	private IEnumerator GenerateBossStageWorld ()
 	{
-		obleTro_Map.ResetMapCenter (0, 0);
+		map.ResetMapCenter (0, 0);
 		
-		var allChunks = obleTro_Map.GetAllChunks ();
-		var allChunksInBossStage = obleTro_Map.GetAllChunksInBossStage ();
-		var allVisibleChunks = obleTro_Map.GetAllVisibleChunksInBossStage ();
+		var allChunks = map.GetAllChunks ();
+		var allChunksInBossStage = map.GetAllChunksInBossStage ();
+		var allVisibleChunks = map.GetAllVisibleChunksInBossStage ();
 		for (int i = 0; i < allChunks.Count; i++)
 		{
 			allChunks[i].chunkGameObject.gameObject.SetActiveRecursively(false);
 		}
-		obleTro_Map.chunksNeedToMesh.Clear ();
+		map.chunksNeedToMesh.Clear ();
 		GenerateTerrain (allChunksInBossStage);
 		loadedProgress = 0.25f;
 		yield return new WaitForEndOfFrame ();
@@ -609,7 +609,7 @@ public class World : MonoInstance<World> {
 		GenerateWorldDecorations (allVisibleChunks);
 		var spawnPosition = playerSpawnPositionInBossStage;
 		spawnPosition.y = portalController.CreateBossPortal () + 2;
-		obleTro_Man.Transport (spawnPosition);
+		player.Transport (spawnPosition);
 		GenerateLighting (allChunksInBossStage);
 		loadedProgress = 0.5f;
 		yield return new WaitForEndOfFrame ();
@@ -629,9 +629,9 @@ public class World : MonoInstance<World> {
 		yield return new WaitForEndOfFrame ();
 		
 		Chunk genChunk = null;
-		while (obleTro_Map.chunksNeedToMesh.Count > 0)
+		while (map.chunksNeedToMesh.Count > 0)
 		{
-			genChunk = obleTro_Map.chunksNeedToMesh.Dequeue ();
+			genChunk = map.chunksNeedToMesh.Dequeue ();
 			genChunk.chunkGameObject.newPos = new Vector3 ((genChunk.chunkX << 4) - centerAxis.x, 0, (genChunk.chunkZ << 4) - centerAxis.z);
 			genChunk.chunkGameObject.CreateFromChunk (genChunk);
 			genChunk.chunkGameObject.transform.position = genChunk.chunkGameObject.newPos;
@@ -661,8 +661,8 @@ public class World : MonoInstance<World> {
 	
 	private IEnumerator GenerateWorld ()
 	{
-		var allVisibleChunks = obleTro_Map.GetAllVisibleChunks ();
-		var allChunks = obleTro_Map.GetAllChunks ();
+		var allVisibleChunks = map.GetAllVisibleChunks ();
+		var allChunks = map.GetAllChunks ();
 		
 		MyProfiler.Start ();
 		GenerateTerrain (allChunks);
@@ -675,11 +675,11 @@ public class World : MonoInstance<World> {
 		GenerateWorldDecorations (allVisibleChunks);
 		MyProfiler.EndAndLog ("Generate World Decorations");
 		
-		if(!obleTro_IsBaseBlockGenerated && !isTutorial)
+		if(!isBaseCampGenerated && !isTutorial)
 		{
 			MyProfiler.Start ();
-			baseCampGenerator.GenerateBuildings (obleTro_PlayerPosition);
-			obleTro_IsBaseBlockGenerated = true;
+			baseCampGenerator.GenerateBuildings (playerSpawnPosition);
+			isBaseCampGenerated = true;
 			MyProfiler.EndAndLog ("Generate Base Camp");
 		}
 		
@@ -712,9 +712,9 @@ public class World : MonoInstance<World> {
 		yield return new WaitForEndOfFrame ();
 		
 		Chunk genChunk = null;
-		while (obleTro_Map.chunksNeedToMesh.Count > 0)
+		while (map.chunksNeedToMesh.Count > 0)
 		{
-			genChunk = obleTro_Map.chunksNeedToMesh.Dequeue ();
+			genChunk = map.chunksNeedToMesh.Dequeue ();
 			genChunk.chunkGameObject.newPos = new Vector3 ((genChunk.chunkX << 4) - centerAxis.x, 0, (genChunk.chunkZ << 4) - centerAxis.z);
 			genChunk.chunkGameObject.CreateFromChunk (genChunk);
 			genChunk.chunkGameObject.transform.position = genChunk.chunkGameObject.newPos;
@@ -735,10 +735,10 @@ public class World : MonoInstance<World> {
 		MonoInstance<TimeManager>.instance.SetSceneTime ();
 
 		MonoInstance<GameSceneController>.instance.HideProgress ();
-		if (obleTro_Man.IsDead)
+		if (player.IsDead)
 		{
 			MonoInstance<GameSceneController>.instance.ShowRevive ();
-			obleTro_Man.OnStartDie ();
+			player.OnStartDie ();
 		}
 		
 		oldCenterAxis = centerAxis;
@@ -762,7 +762,7 @@ public class World : MonoInstance<World> {
 	private void Init ()
 	{	
 		MonoInstance<TimeManager>.instance.UpdateTime();
-		portalController = new PortalController (this, obleTro_Map);
+		portalController = new PortalController (this, map);
 		
 		if (! DataReader.ReadInitialData ())
 		{
@@ -780,24 +780,24 @@ public class World : MonoInstance<World> {
 		NeedUpdateSkyLight = false;
 		
 		MonoInstance<GameSceneController>.instance.uiPortal.Initialize (portalController);
-		MonoInstance<ParticleController>.instance.ResetRecycleDistance (obleTro_Map.chunkRectWidthX);
+		MonoInstance<ParticleController>.instance.ResetRecycleDistance (map.chunkRectWidthX);
 		
-		blockRemover = new BlockRemover (this, obleTro_Map);
-		blockAdder = new BlockAdder (this, obleTro_Map);
+		blockRemover = new BlockRemover (this, map);
+		blockAdder = new BlockAdder (this, map);
 		tamedEntityManager.uiMount = MonoInstance<GameSceneController>.instance.uiPackage.uiTabMount;
 		
-		terrainGenerator = new TerrainGenerator (obleTro_Map, new BatchProcessor <Chunk> (), new MyTerrainGenMethod (GlobalData.seed));
-		baseCampGenerator = new BaseCampGenerator (obleTro_Map, GlobalData.seed);
-		lightProcessor = new LightProcessor (new BatchProcessor <Chunk> (), obleTro_Map);
-		meshGenerator = new MeshGenerator (new BatchProcessor <Chunk> (), obleTro_Map);
-		asyncMeshGenerator = new MeshGenerator (new BatchProcessor <Chunk> (), obleTro_Map);
+		terrainGenerator = new TerrainGenerator (map, new BatchProcessor <Chunk> (), new MyTerrainGenMethod (GlobalData.seed));
+		baseCampGenerator = new BaseCampGenerator (map, GlobalData.seed);
+		lightProcessor = new LightProcessor (new BatchProcessor <Chunk> (), map);
+		meshGenerator = new MeshGenerator (new BatchProcessor <Chunk> (), map);
+		asyncMeshGenerator = new MeshGenerator (new BatchProcessor <Chunk> (), map);
 		thread = null;
 		
 		
 		
 		if (isTutorial){
 			
-			obleTro_PlayerPosition = obleTro_TutorialPlayerSpawnPosition;
+			playerSpawnPosition = worldTutorialPlayerSpawnPosition;
 			MonoInstance<GameSceneController>.instance.uiPlaying.objPlayerStatus.SetActive(false);
 			MonoInstance<GameSceneController>.instance.uiPlaying.shortPackage.SetActive(false);
 			MonoInstance<GameSceneController>.instance.uiPlaying.testView.SetActive(false);
@@ -807,30 +807,30 @@ public class World : MonoInstance<World> {
 			HandHolder._instance.ojTools[1].SetActive(false);
 			
 		}else{
-			obleTro_PlayerPosition = obleTro_PlayerSpawnPosition;
+			playerSpawnPosition = worldPlayerSpawnPosition;
 		}
-		SaveHelper.LoadPlayerData (obleTro_Man, itemPackage);
-		SaveHelper.LoadPlayerData (obleTro_Man, furnaturePackage);
-		SaveHelper.LoadPlayerData (obleTro_Man, flowerPackage);
-		SaveHelper.LoadPlayerData (obleTro_Man, toolPackage);
-		SaveHelper.LoadPlayerData (obleTro_Man, foodPackage);
+		SaveHelper.LoadPlayerData (player, itemPackage);
+		SaveHelper.LoadPlayerData (player, furnaturePackage);
+		SaveHelper.LoadPlayerData (player, flowerPackage);
+		SaveHelper.LoadPlayerData (player, toolPackage);
+		SaveHelper.LoadPlayerData (player, foodPackage);
 		
 		InitShortPack();
 		MonoInstance<GameSceneController>.instance.uiPlaying.RefreshShortPackage ();
 		
-		ResetCenterAxisOnStart (obleTro_PlayerPosition);
+		ResetCenterAxisOnStart (playerSpawnPosition);
 		oldCenterAxis = centerAxis;
-		InitPlayerPos (obleTro_PlayerPosition);
+		InitPlayerPos (playerSpawnPosition);
 		
-		obleTro_Map.InitializeGridChunks (obleTro_PlayerInChunkX, obleTro_PlayerInChunkZ);
+		map.InitializeGridChunks (playerInChunkX, playerInChunkZ);
 		CreateChunkPrefabs ();
 
 		needRespawn = false;
 		
 		tamedEntityManager.ResetUnlock ();
 		
-		obleTro_Man.hungerMgr.Init();
-		obleTro_Man.handHolder_hh.ResetStates();
+		player.hungerMgr.Init();
+		player.handHolder_hh.ResetStates();
 
 		SaveHelper.LoadTileEntities (itemConverterCtrl, portalController);
 		
@@ -854,20 +854,20 @@ public class World : MonoInstance<World> {
 	
 	private void InitPlayerPos (Vector3 position)
 	{
-		obleTro_PlayerInChunkX = MathHelper.FastFloor (position.x) + centerAxis.x - diffAxis.x >> 4;
-		obleTro_PlayerInChunkZ = MathHelper.FastFloor (position.z) + centerAxis.z - diffAxis.z >> 4;
-		obleTro_Man.transform.position = new Vector3 (position.x - diffAxis.x, position.y, position.z - diffAxis.z);
-		obleTro_Man.lastPosition = obleTro_Man.transform.position;
-		obleTro_Man.ResetAABB ();
+		playerInChunkX = MathHelper.FastFloor (position.x) + centerAxis.x - diffAxis.x >> 4;
+		playerInChunkZ = MathHelper.FastFloor (position.z) + centerAxis.z - diffAxis.z >> 4;
+		player.transform.position = new Vector3 (position.x - diffAxis.x, position.y, position.z - diffAxis.z);
+		player.lastPosition = player.transform.position;
+		player.ResetAABB ();
 		
-		if (obleTro_Man.isRiding && obleTro_Man.ridingEntity != null)
+		if (player.isRiding && player.ridingEntity != null)
 		{
-			obleTro_Man.isRiding = false;
-			obleTro_Man.Mount (obleTro_Man.ridingEntity, false);
-			tamedEntityManager.SetSummonedEntity (obleTro_Man.ridingEntity);
-			if (obleTro_Man.ridingEntity.saddle != null)
+			player.isRiding = false;
+			player.Mount (player.ridingEntity, false);
+			tamedEntityManager.SetSummonedEntity (player.ridingEntity);
+			if (player.ridingEntity.saddle != null)
 			{
-				obleTro_Man.ridingEntity.saddle.enabled = true;
+				player.ridingEntity.saddle.enabled = true;
 			}
 		}
 	}
@@ -1011,26 +1011,26 @@ public class World : MonoInstance<World> {
 	
 	private void LateUpdate ()
 	{
-		obleTro_Map.GenMesh (this);
+		map.GenMesh (this);
 	}
 	
 	private void OnApplicationPause (bool pausing)
 	{
-		if (isLoaded && !obleTro_Man.IsDead)			// Inactivated Application would do nothing.
+		if (isLoaded && !player.IsDead)			// Inactivated Application would do nothing.
 		{
 			if (pausing && !isTutorial && !isInBossStage)
 			{
 				GlobalDataFile.SaveData ();
 				SaveHelper.SaveWorldData (this);
 				SaveHelper.SaveTileEntities (itemConverterCtrl, portalController);
-				SaveHelper.SavePlayerData (obleTro_Man, itemPackage);
-				SaveHelper.SavePlayerData (obleTro_Man, furnaturePackage);
-				SaveHelper.SavePlayerData (obleTro_Man, flowerPackage);
-				SaveHelper.SavePlayerData (obleTro_Man, toolPackage);
-				SaveHelper.SavePlayerData (obleTro_Man, foodPackage);
+				SaveHelper.SavePlayerData (player, itemPackage);
+				SaveHelper.SavePlayerData (player, furnaturePackage);
+				SaveHelper.SavePlayerData (player, flowerPackage);
+				SaveHelper.SavePlayerData (player, toolPackage);
+				SaveHelper.SavePlayerData (player, foodPackage);
 				if (! IsBackgroundThreadWorking)
 				{
-					obleTro_Map.SaveDirtChunks();
+					map.SaveDirtChunks();
 				}
 			}
 		}
@@ -1110,7 +1110,7 @@ public class World : MonoInstance<World> {
 	
 	private void ResetCenterAxis (Vector3 position)
 	{
-		Vector3 oldPosition = obleTro_Man.pos + centerAxis;
+		Vector3 oldPosition = player.pos + centerAxis;
 		float largeDeltaXZ = Mathf.Max (Mathf.Abs (oldPosition.x - position.x), Mathf.Abs (oldPosition.z - position.z));
 		
 		if (largeDeltaXZ >= AXIS_INTERNAL)
@@ -1130,23 +1130,23 @@ public class World : MonoInstance<World> {
 	
 	public void RespawnPlayer ()
 	{
-		TransportPlayer (obleTro_PlayerSpawnPosition);
-		obleTro_Man.OnRespawn ();
+		TransportPlayer (worldPlayerSpawnPosition);
+		player.OnRespawn ();
 	}
 	
 	public void Revive ()
 	{
-		obleTro_Man.OnRespawn ();
+		player.OnRespawn ();
 	}
 	
 	private void SaveCurrentChunks (bool needRecycle)
 	{
 		List<Chunk> chunks = new List<Chunk> ();
-		for (int i = 0; i < obleTro_Map.chunkRectWidthX; i++)
+		for (int i = 0; i < map.chunkRectWidthX; i++)
 		{
-			for (int j = 0; j < obleTro_Map.chunkRectWidthZ; j++)
+			for (int j = 0; j < map.chunkRectWidthZ; j++)
 			{
-				chunks.Add (obleTro_Map.GetRectLocalChunk(i, j));
+				chunks.Add (map.GetRectLocalChunk(i, j));
 			}
 		}
 		
@@ -1165,11 +1165,11 @@ public class World : MonoInstance<World> {
 			MyProfiler.EndAndLog ("Save chunks: ");
 			MyProfiler.Start ();
 			SaveHelper.SaveTileEntities (itemConverterCtrl, portalController);
-			SaveHelper.SavePlayerData (obleTro_Man, itemPackage);
-			SaveHelper.SavePlayerData (obleTro_Man, furnaturePackage);
-			SaveHelper.SavePlayerData (obleTro_Man, flowerPackage);
-			SaveHelper.SavePlayerData (obleTro_Man, toolPackage);
-			SaveHelper.SavePlayerData (obleTro_Man, foodPackage);
+			SaveHelper.SavePlayerData (player, itemPackage);
+			SaveHelper.SavePlayerData (player, furnaturePackage);
+			SaveHelper.SavePlayerData (player, flowerPackage);
+			SaveHelper.SavePlayerData (player, toolPackage);
+			SaveHelper.SavePlayerData (player, foodPackage);
 			GlobalDataFile.SaveData ();
 			MyProfiler.EndAndLog ("Save other data: ");
 		}
@@ -1179,23 +1179,23 @@ public class World : MonoInstance<World> {
 	{
 		position += centerAxis;
 		
-		if (! obleTro_Map.IsBlockExist (position.x, position.y, position.z))
+		if (! map.IsBlockExist (position.x, position.y, position.z))
 		{
 			return;
 		}
 		
-		BlockType frontType = obleTro_Map.GetBlockType (position.x, position.y, position.z);
+		BlockType frontType = map.GetBlockType (position.x, position.y, position.z);
 		
 		if (frontType == BlockType.Dirt || frontType == BlockType.GrassLand)
 		{
-			if (position.y < 127 && obleTro_Map.GetBlockType (position.x, position.y + 1, position.z) == BlockType.None)
+			if (position.y < 127 && map.GetBlockType (position.x, position.y + 1, position.z) == BlockType.None)
 			{
 				int chunkX = position.x >> 4;
 				int chunkZ = position.z >> 4;
 				int x = position.x & 0xf;
 				int y = position.y;
 				int z = position.z & 0xf;
-				Chunk chunk = obleTro_Map.GetChunk (chunkX, chunkZ);
+				Chunk chunk = map.GetChunk (chunkX, chunkZ);
 				chunk.SetBlockType (x, y, z, BlockType.FarmLand);
 				chunk.SetBlockMetaData (x, y, z, 0);
 				chunk.markedUpdate = true;
@@ -1217,7 +1217,7 @@ public class World : MonoInstance<World> {
 			return;
 		}
 		
-		if (obleTro_Man.IsInHurtState)
+		if (player.IsInHurtState)
 		{
 			MonoInstance<GameSceneController>.instance.uiMessage.ShowErrorMessage (GlobalStringManager.dict["error_sleep_hurt"]);
 			return;
@@ -1228,7 +1228,7 @@ public class World : MonoInstance<World> {
 			thread.Join ();
 		}
 		
-		obleTro_Map.chunksNeedToMesh.Clear ();
+		map.chunksNeedToMesh.Clear ();
 		timeTicks = MonoInstance<DayNightCycleController>.instance.SetToDayTime (timeTicks);
 		MonoInstance<DayNightCycleController>.instance.ForceSetTime (timeTicks);
 		NeedUpdateSkyLight = true;
@@ -1238,7 +1238,7 @@ public class World : MonoInstance<World> {
 	private void Start ()
 	{
 		Init ();
-		obleTro_Man.skillMgr_SM.RefreshExperience ();
+		player.skillMgr_SM.RefreshExperience ();
 	}
 	
 	public bool IsBackgroundThreadWorking
@@ -1312,12 +1312,12 @@ public class World : MonoInstance<World> {
 	private void TestDynamicCreateTearrain2 (object o)
 	{
 		DeltaData deltaData = (DeltaData) o;
-		int newChunkRectMinX = obleTro_Map.chunkRectMinX + deltaData.deltaX;
-		int newChunkRectMinZ = obleTro_Map.chunkRectMinZ + deltaData.deltaZ;
+		int newChunkRectMinX = map.chunkRectMinX + deltaData.deltaX;
+		int newChunkRectMinZ = map.chunkRectMinZ + deltaData.deltaZ;
 		
-		for (int i = 0; i < obleTro_Map.chunkRectWidthX; i++)
+		for (int i = 0; i < map.chunkRectWidthX; i++)
 		{
-			for (int j = 0; j < obleTro_Map.chunkRectWidthZ; j++)
+			for (int j = 0; j < map.chunkRectWidthZ; j++)
 			{
 				oldGridIntersectionFlags[i, j] = false;
 				newGridIntersectionFlags[i, j] = false;
@@ -1325,43 +1325,43 @@ public class World : MonoInstance<World> {
 		}
 		
 		int xStart = newChunkRectMinX;
-		int xEnd = obleTro_Map.chunkRectMaxX;
-		if (newChunkRectMinX < obleTro_Map.chunkRectMinX)
+		int xEnd = map.chunkRectMaxX;
+		if (newChunkRectMinX < map.chunkRectMinX)
 		{
-			xStart = obleTro_Map.chunkRectMinX;
-			xEnd = newChunkRectMinX + obleTro_Map.chunkRectWidthX;
+			xStart = map.chunkRectMinX;
+			xEnd = newChunkRectMinX + map.chunkRectWidthX;
 		}
 		
 		int zStart = newChunkRectMinZ;
-		int zEnd = obleTro_Map.chunkRectMaxZ;
-		if (newChunkRectMinZ < obleTro_Map.chunkRectMinZ)
+		int zEnd = map.chunkRectMaxZ;
+		if (newChunkRectMinZ < map.chunkRectMinZ)
 		{
-			zStart = obleTro_Map.chunkRectMinZ;
-			zEnd = newChunkRectMinZ + obleTro_Map.chunkRectWidthZ;
+			zStart = map.chunkRectMinZ;
+			zEnd = newChunkRectMinZ + map.chunkRectWidthZ;
 		}
 		
 		for (int x = xStart; x < xEnd; x++)
 		{
 			for (int z = zStart; z < zEnd; z++)
 			{
-				oldGridIntersectionFlags[x - obleTro_Map.chunkRectMinX, z - obleTro_Map.chunkRectMinZ] = true;
+				oldGridIntersectionFlags[x - map.chunkRectMinX, z - map.chunkRectMinZ] = true;
 				newGridIntersectionFlags[x - newChunkRectMinX, z - newChunkRectMinZ] = true;
 			}
 		}
 		
 		Queue<Chunk> chunksNeedRemove = new Queue<Chunk> ();
 		List<Chunk> chunksDontRemove = new List<Chunk> ();
-		for (int x = 0; x < obleTro_Map.chunkRectWidthX; x++)
+		for (int x = 0; x < map.chunkRectWidthX; x++)
 		{
-			for (int z = 0; z < obleTro_Map.chunkRectWidthZ; z++)
+			for (int z = 0; z < map.chunkRectWidthZ; z++)
 			{
 				if (oldGridIntersectionFlags[x, z] == false)
 				{
-					chunksNeedRemove.Enqueue (obleTro_Map.GetRectLocalChunk (x, z));
+					chunksNeedRemove.Enqueue (map.GetRectLocalChunk (x, z));
 				}
 				else
 				{
-					chunksDontRemove.Add (obleTro_Map.GetRectLocalChunk (x, z));
+					chunksDontRemove.Add (map.GetRectLocalChunk (x, z));
 				}
 			}
 		}
@@ -1369,25 +1369,25 @@ public class World : MonoInstance<World> {
 		for (int i = 0; i < chunksDontRemove.Count; i++)
 		{
 			Chunk chunk = chunksDontRemove [i];
-			obleTro_Map.SetRectLocalChunk (chunk, chunk.chunkX - newChunkRectMinX, chunk.chunkZ - newChunkRectMinZ);
+			map.SetRectLocalChunk (chunk, chunk.chunkX - newChunkRectMinX, chunk.chunkZ - newChunkRectMinZ);
 		}
 		
-		obleTro_Map.chunkRectMinX = newChunkRectMinX;
-		obleTro_Map.chunkRectMinZ = newChunkRectMinZ;
-		obleTro_Map.chunkRectMaxX = obleTro_Map.chunkRectMinX + obleTro_Map.chunkRectWidthX;
-		obleTro_Map.chunkRectMaxZ = obleTro_Map.chunkRectMinZ + obleTro_Map.chunkRectWidthZ;
+		map.chunkRectMinX = newChunkRectMinX;
+		map.chunkRectMinZ = newChunkRectMinZ;
+		map.chunkRectMaxX = map.chunkRectMinX + map.chunkRectWidthX;
+		map.chunkRectMaxZ = map.chunkRectMinZ + map.chunkRectWidthZ;
 		
-		obleTro_Map.chunkRectMinBlockX = obleTro_Map.chunkRectMinX << 4;
-		obleTro_Map.chunkRectMaxBlockX = obleTro_Map.chunkRectMaxX << 4;
-		obleTro_Map.chunkRectMinBlockZ = obleTro_Map.chunkRectMinZ << 4;
-		obleTro_Map.chunkRectMaxBlockZ = obleTro_Map.chunkRectMaxZ << 4;
+		map.chunkRectMinBlockX = map.chunkRectMinX << 4;
+		map.chunkRectMaxBlockX = map.chunkRectMaxX << 4;
+		map.chunkRectMinBlockZ = map.chunkRectMinZ << 4;
+		map.chunkRectMaxBlockZ = map.chunkRectMaxZ << 4;
 		
 		List<Chunk> newChunks = new List<Chunk> ();
 		List<Chunk> needGenMeshChunks = new List<Chunk> ();
 		List<Chunk> needSpreadLightChunks = new List<Chunk> ();
-		for (int z = obleTro_Map.chunkRectWidthZ - 1; z >= 0; z--)
+		for (int z = map.chunkRectWidthZ - 1; z >= 0; z--)
 		{
-			for (int x = 0; x < obleTro_Map.chunkRectWidthX; x++)
+			for (int x = 0; x < map.chunkRectWidthX; x++)
 			{
 				if (newGridIntersectionFlags[x, z] == false)
 				{
@@ -1395,20 +1395,20 @@ public class World : MonoInstance<World> {
 					newChunks.Add (chunk);
 					chunk.Unload ();
 					chunk.Reset ();
-					chunk.SetPos (x + obleTro_Map.chunkRectMinX, z + obleTro_Map.chunkRectMinZ);
-					obleTro_Map.SetRectLocalChunk (chunk, x, z);
+					chunk.SetPos (x + map.chunkRectMinX, z + map.chunkRectMinZ);
+					map.SetRectLocalChunk (chunk, x, z);
 					
 					chunk.chunkGameObject.newPos = new Vector3 ((chunk.chunkX << 4) - centerAxis.x, 0, (chunk.chunkZ << 4) - centerAxis.z);
-					if (x == 0 || z == 0 || x == obleTro_Map.chunkRectWidthX - 1 || z == obleTro_Map.chunkRectWidthZ - 1)
+					if (x == 0 || z == 0 || x == map.chunkRectWidthX - 1 || z == map.chunkRectWidthZ - 1)
 					{
 						chunk.needGenMesh = false;
 					}
 				}
 				else
 				{
-					if (x == 0 || z == 0 || x == obleTro_Map.chunkRectWidthX - 1 || z == obleTro_Map.chunkRectWidthZ - 1)
+					if (x == 0 || z == 0 || x == map.chunkRectWidthX - 1 || z == map.chunkRectWidthZ - 1)
 					{
-						Chunk chunk = obleTro_Map.GetRectLocalChunk (x, z);
+						Chunk chunk = map.GetRectLocalChunk (x, z);
 						if (chunk.isBlockDirty && ! isTutorial && ! isInBossStage)
 						{
 							MonoInstance<ChunkProvider>.instance.SaveChunk (chunk, false);
@@ -1416,13 +1416,13 @@ public class World : MonoInstance<World> {
 					}
 					else
 					{
-						Chunk chunk = obleTro_Map.GetRectLocalChunk (x, z);
+						Chunk chunk = map.GetRectLocalChunk (x, z);
 						if (chunk.isBlockDirty && ! isTutorial && ! isInBossStage)
 						{
 							MonoInstance<ChunkProvider>.instance.SaveChunk (chunk, false);
 						}
 
-						if (deltaData.deltaX > 0 && x == obleTro_Map.chunkRectWidthX - 1 - deltaData.deltaX || deltaData.deltaX < 0 && x == - deltaData.deltaX || deltaData.deltaZ > 0 && z == obleTro_Map.chunkRectWidthZ - 1 - deltaData.deltaZ || deltaData.deltaZ < 0 && z == - deltaData.deltaZ)
+						if (deltaData.deltaX > 0 && x == map.chunkRectWidthX - 1 - deltaData.deltaX || deltaData.deltaX < 0 && x == - deltaData.deltaX || deltaData.deltaZ > 0 && z == map.chunkRectWidthZ - 1 - deltaData.deltaZ || deltaData.deltaZ < 0 && z == - deltaData.deltaZ)
 						{
 							chunk.chunkGameObject.Reset ();
 							needGenMeshChunks.Add (chunk);
@@ -1435,7 +1435,7 @@ public class World : MonoInstance<World> {
 								chunk.needGenMesh = true;
 						}
 						
-						if (deltaData.deltaX > 0 && x == obleTro_Map.chunkRectWidthX - 1 - deltaData.deltaX - 1 || deltaData.deltaX < 0 && x == - deltaData.deltaX + 1 || deltaData.deltaZ > 0 && z == obleTro_Map.chunkRectWidthZ - 1 - deltaData.deltaZ - 1 || deltaData.deltaZ < 0 && z == - deltaData.deltaZ + 1 && ! deltaData.needUpdateLight)
+						if (deltaData.deltaX > 0 && x == map.chunkRectWidthX - 1 - deltaData.deltaX - 1 || deltaData.deltaX < 0 && x == - deltaData.deltaX + 1 || deltaData.deltaZ > 0 && z == map.chunkRectWidthZ - 1 - deltaData.deltaZ - 1 || deltaData.deltaZ < 0 && z == - deltaData.deltaZ + 1 && ! deltaData.needUpdateLight)
 						{
 							needSpreadLightChunks.Add (chunk);
 						}
@@ -1477,7 +1477,7 @@ public class World : MonoInstance<World> {
 						
 			if (!isInBossStage && !isTutorial)
 			{
-				UpdateChunkRectByPlayer (obleTro_Man.pos);
+				UpdateChunkRectByPlayer (player.pos);
 				bool shouldCreateMesh = true;
 				
 				if (isDynamicBuild)
@@ -1496,14 +1496,14 @@ public class World : MonoInstance<World> {
 					}
 				}
 				
-				if (shouldCreateMesh && !isLastFrameToMesh && obleTro_Map.chunksNeedToMesh.Count > 0)
+				if (shouldCreateMesh && !isLastFrameToMesh && map.chunksNeedToMesh.Count > 0)
 				{
 					isLastFrameToMesh = true;
 					
 					Chunk genChunk = null;
-					while (obleTro_Map.chunksNeedToMesh.Count > 0)
+					while (map.chunksNeedToMesh.Count > 0)
 					{
-						genChunk = obleTro_Map.chunksNeedToMesh.Dequeue ();
+						genChunk = map.chunksNeedToMesh.Dequeue ();
 						if(genChunk !=null && !genChunk.chunkGameObject.hasConvertToUnityMesh && !genChunk.needGenMesh)
 						{	
 							break;
@@ -1524,14 +1524,14 @@ public class World : MonoInstance<World> {
 			
 			if (MonoInstance<DayNightCycleController>.instance.IsAtNight ())
 			{
-				if (! isInBossStage || obleTro_BossEsse != null && ! obleTro_BossEsse.IsDead)
+				if (! isInBossStage || boss != null && ! boss.IsDead)
 				{
-					obleTro_Map.SpawnMonster (this);
+					map.SpawnMonster (this);
 				}
 			}
 			else if(!isInBossStage && !isTutorial)
 			{
-				obleTro_Map.RandomUpdateTick (this);
+				map.RandomUpdateTick (this);
 			}
 			
 			if (timeTicker.IsReady (Time.deltaTime))
@@ -1546,7 +1546,7 @@ public class World : MonoInstance<World> {
 				{
 					if(!isTutorial || MonoInstance<TutorialManager>.instance.EnableUpdate)
 					{ 
-						obleTro_Map.UpdateTick (this);
+						map.UpdateTick (this);
 					}
 				}
 				tamedEntityManager.UpdateTick ();
@@ -1556,12 +1556,12 @@ public class World : MonoInstance<World> {
 	
 	private void UpdateChunkRectByPlayer (Vector3 playerPos)
 	{
-		int playerMidX = obleTro_Map.chunkRectMinX + (obleTro_Map.chunkRectWidthX >> 1);
-		int playerMidZ = obleTro_Map.chunkRectMinZ + (obleTro_Map.chunkRectWidthZ >> 1);
-		obleTro_PlayerInChunkX = MathHelper.FastFloor (playerPos.x) + centerAxis.x >> 4;
-		obleTro_PlayerInChunkZ = MathHelper.FastFloor (playerPos.z) + centerAxis.z >> 4;
-		int deltaX = obleTro_PlayerInChunkX - playerMidX;
-		int deltaZ = obleTro_PlayerInChunkZ - playerMidZ;
+		int playerMidX = map.chunkRectMinX + (map.chunkRectWidthX >> 1);
+		int playerMidZ = map.chunkRectMinZ + (map.chunkRectWidthZ >> 1);
+		playerInChunkX = MathHelper.FastFloor (playerPos.x) + centerAxis.x >> 4;
+		playerInChunkZ = MathHelper.FastFloor (playerPos.z) + centerAxis.z >> 4;
+		int deltaX = playerInChunkX - playerMidX;
+		int deltaZ = playerInChunkZ - playerMidZ;
 		
 		TestAsnycDynamicCreateTearrain (new DeltaData (deltaX, deltaZ, NeedUpdateSkyLight));
 	}

@@ -29,14 +29,14 @@ public class CreatureTests : System.IDisposable
     {
         Random.InitState(7);
         MonoInstance<World>.instance = world;
-        world.obleTro_Map = map;
+        world.map = map;
         world.isLoaded = true;
         MonoInstance<AnimalCreator>.instance = TestGame.Inactive<AnimalCreator>();
         MonoInstance<TimeManager>.instance = TestGame.Inactive<TimeManager>();
         MonoInstance<DayNightCycleController>.instance = TestGame.Inactive<DayNightCycleController>();   // tick 0: day
         player = Make<S_EssePlayer>(16.5f, 24.5f, 0.6f, 0.6f, 1.8f, 3.0f);
         player.collideLayer = Entity.CollideLayer.Player;
-        world.obleTro_Man = player;
+        world.player = player;
     }
 
     public void Dispose()
@@ -237,13 +237,13 @@ public class CreatureGameTests : IClassFixture<TestGame>
         this.game = game;
         world = game.world;
         player = game.Player;
-        world.obleTro_Man.Dismount();
+        world.player.Dismount();
         creator.RecycleAllUnused();
         Vector3 p = player.pos;
         for (int x = -8; x <= 8; x++)
             for (int z = -8; z <= 8; z++)
                 for (int y = F; y < F + 6; y++)
-                    world.obleTro_Map.SetBlockType(MathHelper.FastFloor(p.x) + world.centerAxis.x + x, y, MathHelper.FastFloor(p.z) + world.centerAxis.z + z, y == F ? BlockType.Stone : BlockType.Air);
+                    world.map.SetBlockType(MathHelper.FastFloor(p.x) + world.centerAxis.x + x, y, MathHelper.FastFloor(p.z) + world.centerAxis.z + z, y == F ? BlockType.Stone : BlockType.Air);
         player.Transport(new Vector3(Mathf.Floor(p.x) + 0.5f, F + 1, Mathf.Floor(p.z) + 0.5f));
         player.OnRespawn();
         player.SetRotation(Quaternion.identity);
@@ -400,7 +400,7 @@ public class CreatureGameTests : IClassFixture<TestGame>
             dungeon.consumableItems.ForEach(item => world.itemPackage.AddItem(item.id, item.count, -1));
             world.EnterBossStage(new DungeonPortalInfo { dungeonInfo = dungeon }, 0);
             Program.RunUntilLoaded(world);
-            EntityBoss boss = world.obleTro_BossEsse;
+            EntityBoss boss = world.boss;
             Assert.Equal(dungeon.monsterID, (int)boss.animalType);
             Assert.Equal(boss.maxHealth, boss.health);
             Vector3 start = boss.pos;

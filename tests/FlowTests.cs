@@ -130,7 +130,7 @@ public class FlowTests : IClassFixture<TestGame>
     public void ABedAtNightSkipsToMorningBehindTheFade()
     {
         // on a stone floor high in the air, facing a bed
-        Map map = world.obleTro_Map;
+        Map map = world.map;
         int x = MathHelper.FastFloor(game.Player.pos.x) + world.centerAxis.x;
         int z = MathHelper.FastFloor(game.Player.pos.z) + world.centerAxis.z;
         for (int i = 0; i < 75; i++)
@@ -178,7 +178,7 @@ public class FlowTests : IClassFixture<TestGame>
     [Fact]
     public void ThePortalLeadsToADungeonAndItsExitPortalBackHome()
     {
-        Map map = world.obleTro_Map;
+        Map map = world.map;
         Vector3i portal = world.portalController.portals[0];
         game.Player.Transport(new Vector3(portal.x + 0.5f - world.centerAxis.x, portal.y + 1, portal.z + 0.5f - world.centerAxis.z));
         game.Run(0.3f);
@@ -198,7 +198,7 @@ public class FlowTests : IClassFixture<TestGame>
         Program.RunUntilLoaded(world);
         Assert.True(world.isInBossStage);
         Assert.Equal(BlockType.PortalBoss, map.GetBlockType(8, MyTerrainGenMethod.ARENA_HEIGHT, 8));
-        Assert.Equal(AnimalType.spider, world.obleTro_BossEsse.animalType);
+        Assert.Equal(AnimalType.spider, world.boss.animalType);
         Assert.True(hud.bossHealthFore.enabled);
         Assert.Equal(1f, hud.bossHealthFore.fillAmount);
 
@@ -210,7 +210,7 @@ public class FlowTests : IClassFixture<TestGame>
         Assert.False(world.isInBossStage);
         Assert.False(hud.bossHealthFore.enabled);
         Assert.Equal(BlockType.Portal, map.GetBlockType(portal.x, portal.y, portal.z));
-        Assert.Equal(world.obleTro_PlayerSpawnPosition.x, game.Player.pos.x + world.centerAxis.x, 2);
+        Assert.Equal(world.worldPlayerSpawnPosition.x, game.Player.pos.x + world.centerAxis.x, 2);
         // the world's portal was saved on the way in
         world.portalController.portals.Clear();
         SaveHelper.LoadTileEntities(new ItemConverterController(), world.portalController);
@@ -251,7 +251,7 @@ public class TutorialFlowTests
             World world = game.world;
             NewUIPlaying hud = MonoInstance<GameSceneController>.instance.uiPlaying;
             TutorialManager tutorial = MonoInstance<TutorialManager>.instance;
-            Assert.Equal(6, world.obleTro_MapSize);
+            Assert.Equal(6, world.mapSize);
             Assert.Equal(SaveHelper.TUTORIAL_SEED, GlobalData.seed);
             Assert.False(hud.objPlayerStatus.activeSelf || hud.shortPackage.activeSelf || hud.money.activeSelf
                 || hud.buttons.activeSelf || hud.btPause.activeSelf);
@@ -277,7 +277,7 @@ public class TutorialFlowTests
             hud.SetSelect(1);
             world.CancelDropItem();
             Vector3 feet = game.Player.pos + new Vector3(world.centerAxis.x, -1f, world.centerAxis.z);
-            world.obleTro_Map.SetBlockType(MathHelper.FastFloor(feet.x), MathHelper.FastFloor(feet.y), MathHelper.FastFloor(feet.z), BlockType.GrassLand);
+            world.map.SetBlockType(MathHelper.FastFloor(feet.x), MathHelper.FastFloor(feet.y), MathHelper.FastFloor(feet.z), BlockType.GrassLand);
             FlowTests.Press(90f, 0f);
             Assert.True(tutorial.IsPloughed);
         }

@@ -38,12 +38,12 @@ public class InteractionTests : IClassFixture<TestGame>
         for (int x = x0; x <= x1; x++)
             for (int y = y0; y <= y1; y++)
                 for (int z = z0; z <= z1; z++)
-                    world.obleTro_Map.SetBlockType(X(x), y, Z(z), type);
+                    world.map.SetBlockType(X(x), y, Z(z), type);
     }
 
     private BlockType Get(int x, int y, int z)
     {
-        return world.obleTro_Map.GetBlockType(X(x), y, Z(z));
+        return world.map.GetBlockType(X(x), y, Z(z));
     }
 
     private int X(int x)
@@ -110,7 +110,7 @@ public class InteractionTests : IClassFixture<TestGame>
     [Fact]
     public void TapWithABlockPlacesItOnTheFaceHit()
     {
-        world.obleTro_Map.SetBlockType(X(0), F + 2, Z(2), BlockType.Stone);
+        world.map.SetBlockType(X(0), F + 2, Z(2), BlockType.Stone);
         ItemPackageEntry dirt = Hold((int)BlockType.Dirt, 5);
         string key = "BLOCKS" + GlobalData.worldID;
         int placed = PlayerPrefs.GetInt(key, 0);
@@ -132,7 +132,7 @@ public class InteractionTests : IClassFixture<TestGame>
     [Fact]
     public void TapTakesATorchOff()
     {
-        world.obleTro_Map.SetBlockType(X(0), F + 2, Z(2), BlockType.Torch);
+        world.map.SetBlockType(X(0), F + 2, Z(2), BlockType.Torch);
         Hold((int)BlockType.Dirt, 5);
         Tap();
         Assert.Equal(BlockType.Air, Get(0, F + 2, 2));
@@ -142,7 +142,7 @@ public class InteractionTests : IClassFixture<TestGame>
     [Fact]
     public void HoldingOnABlockDigsItAndTheToolWears()
     {
-        world.obleTro_Map.SetBlockType(X(0), F + 2, Z(2), BlockType.Stone);
+        world.map.SetBlockType(X(0), F + 2, Z(2), BlockType.Stone);
         ItemPackageEntry pickaxe = Hold(Item.darkIronPickaxe.id, 1);
         int durability = pickaxe.durability;
         Touch(true);
@@ -158,7 +158,7 @@ public class InteractionTests : IClassFixture<TestGame>
     [Fact]
     public void TheRightToolDigsFaster()
     {
-        world.obleTro_Map.SetBlockType(X(0), F + 2, Z(2), BlockType.Stone);
+        world.map.SetBlockType(X(0), F + 2, Z(2), BlockType.Stone);
         Press(1.2f);   // the bare hand: 0.9 s of digging
         Assert.Equal(BlockType.Stone, Get(0, F + 2, 2));
         Hold(Item.woodSword.id, 1);
@@ -167,7 +167,7 @@ public class InteractionTests : IClassFixture<TestGame>
         Hold(Item.darkIronPickaxe.id, 1);
         Press(1.2f);
         Assert.Equal(BlockType.Air, Get(0, F + 2, 2));
-        world.obleTro_Map.SetBlockType(X(0), F + 2, Z(2), BlockType.Stone);
+        world.map.SetBlockType(X(0), F + 2, Z(2), BlockType.Stone);
         hud.SetSelect(-1);
         Press(3.5f);
         Assert.Equal(BlockType.Air, Get(0, F + 2, 2));
@@ -230,11 +230,11 @@ public class InteractionTests : IClassFixture<TestGame>
     [Fact]
     public void AVineIsDrawnOnTheWallItIsPlacedAgainst()
     {
-        world.obleTro_Map.SetBlockType(X(0), F + 2, Z(2), BlockType.Stone);
+        world.map.SetBlockType(X(0), F + 2, Z(2), BlockType.Stone);
         Hold((int)BlockType.Vine, 1);
         Tap();
         Assert.Equal(BlockType.Vine, Get(0, F + 2, 1));
-        Assert.Equal(1, world.obleTro_Map.GetBlockMetaData(X(0), F + 2, Z(1)));   // the side at +z, where the wall is
+        Assert.Equal(1, world.map.GetBlockMetaData(X(0), F + 2, Z(1)));   // the side at +z, where the wall is
     }
 
     [Fact]
@@ -243,8 +243,8 @@ public class InteractionTests : IClassFixture<TestGame>
         Hold(Item.indicator.id, 1);
         Look(58f);
         Tap();
-        Assert.Equal(X(0) + 0.5f, world.obleTro_PlayerSpawnPosition.x, 2);
-        Assert.Equal(Z(1) + 0.5f, world.obleTro_PlayerSpawnPosition.z, 2);
+        Assert.Equal(X(0) + 0.5f, world.worldPlayerSpawnPosition.x, 2);
+        Assert.Equal(Z(1) + 0.5f, world.worldPlayerSpawnPosition.z, 2);
         Assert.Equal(0, world.itemPackage.GetItemCount(Item.indicator.id));
 
         GameObject compass = MonoInstance<IndicatorManager>.instance.compass.gameObject;

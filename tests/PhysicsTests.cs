@@ -40,7 +40,7 @@ public class PhysicsTests
     {
         MonoInstance<World>.instance = world;
         MonoInstance<AnimalCreator>.instance = creator;
-        world.obleTro_Map = map;
+        world.map = map;
         world.isLoaded = true;
         creator.usingEntityTable = new List<EntityLiving>[0];
     }

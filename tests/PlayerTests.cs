@@ -24,7 +24,7 @@ public class PlayerTests : IClassFixture<TestGame>
         for (int x = x0; x <= x1; x++)
             for (int y = y0; y <= y1; y++)
                 for (int z = z0; z <= z1; z++)
-                    game.world.obleTro_Map.SetBlockType(cx + x, y, cz + z, type);
+                    game.world.map.SetBlockType(cx + x, y, cz + z, type);
     }
 
     // a revived player standing in an empty room on a stone floor, facing +z

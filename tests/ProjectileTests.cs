@@ -45,7 +45,7 @@ public class ProjectileTests : IClassFixture<TestGame>
             {
                 for (int z = z0; z <= z1; z++)
                 {
-                    game.world.obleTro_Map.SetBlockType(origin.x + x + axis.x, origin.y + y, origin.z + z + axis.z, type);
+                    game.world.map.SetBlockType(origin.x + x + axis.x, origin.y + y, origin.z + z + axis.z, type);
                 }
             }
         }
@@ -202,7 +202,7 @@ public class ProjectileTests : IClassFixture<TestGame>
     [Fact]
     public void ArrowLeavingTheLoadedMapIsRecycled()
     {
-        Map map = game.world.obleTro_Map;
+        Map map = game.world.map;
         float edge = map.chunkRectMaxBlockZ - game.world.centerAxis.z;
         EntityProjectile arrow = Shoot(ProjectileType.Arrow, new Vector3(origin.x + 0.5f, 120, edge - 3), Vector3.forward, Entity.CollideLayer.Animal);
         Fly(arrow);

@@ -28,7 +28,7 @@ public class SavedWorldFixture : IDisposable
         using (TestGame game = TestGame.Start(WorldID, false, dataPath))
         {
             World world = game.world;
-            Map map = world.obleTro_Map;
+            Map map = world.map;
             seed = GlobalData.seed;
             // a block placed on top of the column under the player, and the player moved a few blocks
             Vector3 position = game.Player.pos + world.centerAxis;
@@ -58,7 +58,7 @@ public class SavedWorldFixture : IDisposable
         using (TestGame tutorial = TestGame.Start(WorldID, true, dataPath))
         {
             tutorialPlayer = tutorial.Player.pos + tutorial.world.centerAxis;
-            tutorialSpawn = tutorial.world.obleTro_TutorialPlayerSpawnPosition;
+            tutorialSpawn = tutorial.world.worldTutorialPlayerSpawnPosition;
             tutorialArrows = tutorial.world.itemPackage.GetItemCount(Item.arrow.id);
             tutorialPortals = tutorial.world.portalController.portals.Count;
         }
@@ -85,8 +85,8 @@ public class SaveTests : IClassFixture<SavedWorldFixture>
     {
         World world = saved.reopened.world;
         Vector3i b = saved.changedBlock;
-        Assert.Equal(BlockType.RedBrick, world.obleTro_Map.GetBlockType(b.x, b.y, b.z));
-        Vector3 position = world.obleTro_Man.pos + world.centerAxis;
+        Assert.Equal(BlockType.RedBrick, world.map.GetBlockType(b.x, b.y, b.z));
+        Vector3 position = world.player.pos + world.centerAxis;
         Assert.Equal(saved.playerPosition.x, position.x, 2);
         Assert.Equal(saved.playerPosition.z, position.z, 2);
         Assert.Equal(7, world.itemPackage.GetItemCount(Item.arrow.id));
@@ -120,7 +120,7 @@ public class SaveTests : IClassFixture<SavedWorldFixture>
     public void ReopenedWorldKeepsItsSeedSoUnsavedChunksComeBackTheSame()
     {
         Assert.Equal(saved.seed, GlobalData.seed);
-        Chunk chunk = saved.reopened.world.obleTro_Map.GetChunk(saved.untouchedX, saved.untouchedZ);
+        Chunk chunk = saved.reopened.world.map.GetChunk(saved.untouchedX, saved.untouchedZ);
         Assert.Equal(saved.untouchedChunk, chunk.blockIds);
     }
 }

@@ -15,7 +15,7 @@ public class StartTests : IClassFixture<TestGame>
     {
         this.game = game;
         world = game.world;
-        map = world.obleTro_Map;
+        map = world.map;
     }
 
     [Fact]
@@ -84,7 +84,7 @@ public class StartTests : IClassFixture<TestGame>
     public void ABlockPlacedFarAwayIsKeptAcrossARespawnThatMovesTheWholeGrid()
     {
         // twenty chunks east of the spawn, a block on the ground
-        Vector3 spawn = world.obleTro_PlayerSpawnPosition;
+        Vector3 spawn = world.worldPlayerSpawnPosition;
         Vector3i b = new Vector3i(MathHelper.FastFloor(spawn.x) + 320, 0, MathHelper.FastFloor(spawn.z));
         world.TransportPlayer(new Vector3(b.x + 0.5f, 120f, b.z + 0.5f));
         Program.RunUntilLoaded(world);

@@ -67,7 +67,7 @@ public class TestGame : IDisposable
 
     public S_EssePlayer Player
     {
-        get { return world.obleTro_Man; }
+        get { return world.player; }
     }
 
     public void Run(float seconds)

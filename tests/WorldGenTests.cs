@@ -25,7 +25,7 @@ public class WorldGenTests
             world = SceneBuilder.Add<World>(SceneBuilder.CreateRoot(), "World");
         }
         MonoInstance<World>.instance = world;
-        world.obleTro_Map = map;
+        world.map = map;
         world.isInBossStage = bossStage;
         world.bossStageSeed = 7;
         return world;
@@ -247,14 +247,14 @@ public class WorldGenTests
         // world seed 1 grows a tree over the new player's column (8, 8), the spawn of the host's scene
         Map map = Generate(8, 1, false);
         World w = UseWorld(map, false);
-        w.obleTro_Man = TestGame.Inactive<S_EssePlayer>();
+        w.player = TestGame.Inactive<S_EssePlayer>();
         w.portalController = new PortalController(w, map);
-        w.obleTro_PlayerSpawnPosition = new Vector3(8.5f, 100f, 8.5f);
+        w.worldPlayerSpawnPosition = new Vector3(8.5f, 100f, 8.5f);
         Assert.Equal(BlockType.Leaves, map.GetBlockType(8, map.GetPrecipitationHeight(8, 8) - 1, 8));
-        new BaseCampGenerator(map, 1).GenerateBuildings(w.obleTro_PlayerSpawnPosition);
-        int y = (int) w.obleTro_PlayerSpawnPosition.y;
+        new BaseCampGenerator(map, 1).GenerateBuildings(w.worldPlayerSpawnPosition);
+        int y = (int) w.worldPlayerSpawnPosition.y;
         Assert.Equal(BlockType.GrassLand, map.GetBlockType(8, y - 1, 8));
-        Assert.Equal(y, (int) w.obleTro_Man.pos.y);
+        Assert.Equal(y, (int) w.player.pos.y);
         Vector3i portal = w.portalController.portals[0];
         // the portal, in the ground on the other side, is not over the air under a crown either
         Assert.Equal(BlockType.Dirt, map.GetBlockType(portal.x, portal.y - 1, portal.z));
