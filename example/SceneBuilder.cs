@@ -27,15 +27,15 @@ public static partial class SceneBuilder
         prefabs.SetActive(false);
 
         BuildBlockMaterialHolder(root);
-        var items = Add<cytarenClass_ItemMaterialHolder>(root, "ItemMaterialHolder");
-        items.obleTro_ItemUV_Index = new int[Item.ID_COUNT];
+        var items = Add<ItemMaterialHolder>(root, "ItemMaterialHolder");
+        items.itemUVIndex = new int[Item.ID_COUNT];
         var icons = Add<UIItemIconFactory>(root, "ItemIconFactory");
         icons.spriteNames = new string[Item.ID_COUNT];
         icons.prices = new int[Item.ID_COUNT];
         for (int id = 0; id < Item.ID_COUNT; id++)
         {
             // blocks are held as block meshes, items as icons of the item atlas
-            items.obleTro_ItemUV_Index[id] = id < 256 ? -1 : id - 256;
+            items.itemUVIndex[id] = id < 256 ? -1 : id - 256;
             icons.spriteNames[id] = "item_" + id;
             icons.prices[id] = 10;
         }
@@ -115,11 +115,11 @@ public static partial class SceneBuilder
     /// <summary>
     /// the block material holder with its 13 atlases of 8x8 tiles; its Awake fills blockMaterials
     /// </summary>
-    public static obleTro_BlockMaterialHolder BuildBlockMaterialHolder(GameObject root)
+    public static BlockMaterialHolder BuildBlockMaterialHolder(GameObject root)
     {
-        var holder = Add<obleTro_BlockMaterialHolder>(root, "BlockMaterialHolder");
-        holder.obleTro_Atlas_List = new AtlasTexture[AtlasCount];
-        holder.obleTro_Materials = new Material[AtlasCount];
+        var holder = Add<BlockMaterialHolder>(root, "BlockMaterialHolder");
+        holder.atlasList = new AtlasTexture[AtlasCount];
+        holder.materials = new Material[AtlasCount];
         for (int a = 0; a < AtlasCount; a++)
         {
             var atlas = new AtlasTexture();
@@ -128,10 +128,10 @@ public static partial class SceneBuilder
             {
                 atlas.uv[i] = new Rect((i % 8) / 8f, (i / 8) / 8f, 1 / 8f, 1 / 8f);
             }
-            holder.obleTro_Atlas_List[a] = atlas;
-            holder.obleTro_Materials[a] = new Material { name = "Atlas" + a };
+            holder.atlasList[a] = atlas;
+            holder.materials[a] = new Material { name = "Atlas" + a };
         }
-        holder.obleTro_Material_Count = AtlasCount;
+        holder.materialCount = AtlasCount;
         return holder;
     }
 

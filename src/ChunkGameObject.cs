@@ -19,7 +19,7 @@ public class ChunkGameObject : MonoBehaviour
     /// </summary>
     public void Init()
     {
-        Material[] materials = MonoInstance<obleTro_BlockMaterialHolder>.instance.obleTro_Materials;
+        Material[] materials = MonoInstance<BlockMaterialHolder>.instance.materials;
         meshFilters = new MeshFilter[materials.Length];
         for (int i = 0; i < materials.Length; i++)
         {

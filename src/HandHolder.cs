@@ -247,7 +247,7 @@ public class HandHolder : MonoBehaviour {
             state = handState;                                                  //为当前的手持物的类型进行状态切换
         }
 
-        if (id >= 0 && MonoInstance<cytarenClass_ItemMaterialHolder>.instance.obleTro_ItemUV_Index[id] >= 0)
+        if (id >= 0 && MonoInstance<ItemMaterialHolder>.instance.itemUVIndex[id] >= 0)
         {
             ojCurrentHold.SetActiveRecursively(false);
 			

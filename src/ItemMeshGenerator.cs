@@ -37,7 +37,7 @@ public class ItemMeshGenerator
     /// </summary>
     public void GenPlaneMesh(int itemId, MeshFilter meshFilter, PlaneType planeType)
     {
-        int index = MonoInstance<cytarenClass_ItemMaterialHolder>.instance.obleTro_ItemUV_Index[itemId];
+        int index = MonoInstance<ItemMaterialHolder>.instance.itemUVIndex[itemId];
         float tile = 1f / ITEM_ATLAS_TILES;
         Rect uv = new Rect((index % ITEM_ATLAS_TILES) * tile, (index / ITEM_ATLAS_TILES) * tile, tile, tile);
         float h = SMALL_PLANE_SIZE * 0.5f;
@@ -53,7 +53,7 @@ public class ItemMeshGenerator
     public void GenBlockMesh(BlockType blockType, MeshFilter meshFilter)
     {
         Mesh mesh = NewMesh(meshFilter);
-        BlockMaterial material = obleTro_BlockMaterialHolder.blockMaterials[(int)blockType];
+        BlockMaterial material = BlockMaterialHolder.blockMaterials[(int)blockType];
         if (material == null)
         {
             return;

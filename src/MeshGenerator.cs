@@ -569,7 +569,7 @@ public class MeshGenerator : IMeshGenerator
 
 	private void AddBlockFace(float x1, float y1, float z1, float x2, float y2, float z2, float x3, float y3, float z3, float x4, float y4, float z4, float faceLightFactor, Chunk chunk, BlockType blockType, BlockFace blockFace, byte blockLight, float stepAdd = 0.15f)
 	{
-		chunk.genTextureIndex = obleTro_BlockMaterialHolder.blockMaterials[(int)blockType].textureIndexs[0];
+		chunk.genTextureIndex = BlockMaterialHolder.blockMaterials[(int)blockType].textureIndexs[0];
 		int currentVerticeIndex = GetCurrentVerticeIndex(chunk);
 		float num = faceLightFactor * lightValue[blockLight];
 		BetterList<Vector3> vertices = GetVertices(chunk);
@@ -680,7 +680,7 @@ public class MeshGenerator : IMeshGenerator
 			indices.Add(currentVerticeIndex + 3);
 			indices.Add(currentVerticeIndex);
 		}
-		UnityEngine.Rect uVRect = obleTro_BlockMaterialHolder.GetUVRect(blockType, (byte)blockFace);
+		UnityEngine.Rect uVRect = BlockMaterialHolder.GetUVRect(blockType, (byte)blockFace);
 		BetterList<Vector2> uvs = GetUvs(chunk);
 		uvs.Add(new Vector2(uVRect.x + 0.001f, uVRect.y + 0.001f));
 		uvs.Add(new Vector2(uVRect.x + 0.001f, uVRect.y + uVRect.height - 0.001f));
@@ -691,7 +691,7 @@ public class MeshGenerator : IMeshGenerator
 
 	private void AddBlockFaceSimple(Vector3 pos1, Vector3 pos2, Vector3 pos3, Vector3 pos4, float color, Chunk chunk, BlockType blockType, int blockTextureIndex, byte blockLight, float offset = 0f)
 	{
-		chunk.genTextureIndex = obleTro_BlockMaterialHolder.blockMaterials[(int)blockType].textureIndexs[0];
+		chunk.genTextureIndex = BlockMaterialHolder.blockMaterials[(int)blockType].textureIndexs[0];
 		int currentVerticeIndex = GetCurrentVerticeIndex(chunk);
 		float num = color * lightValue[blockLight];
 		float num2 = 0.001f;
@@ -714,7 +714,7 @@ public class MeshGenerator : IMeshGenerator
 		indices.Add(currentVerticeIndex + 2);
 		indices.Add(currentVerticeIndex + 3);
 		indices.Add(currentVerticeIndex);
-		UnityEngine.Rect uVRect = obleTro_BlockMaterialHolder.GetUVRect(blockType, blockTextureIndex);
+		UnityEngine.Rect uVRect = BlockMaterialHolder.GetUVRect(blockType, blockTextureIndex);
 		BetterList<Vector2> uvs = GetUvs(chunk);
 		if (isSetUV)
 		{

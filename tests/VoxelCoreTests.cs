@@ -75,7 +75,7 @@ public class VoxelCoreTests
         for (int i = 0; i < shapes.Length; i++)
         {
             int x = 1 + 3 * (i % 5), z = 1 + 3 * (i / 5);
-            int atlas = obleTro_BlockMaterialHolder.blockMaterials[(int) shapes[i].type].textureIndexs[0];
+            int atlas = BlockMaterialHolder.blockMaterials[(int) shapes[i].type].textureIndexs[0];
             int quads = CountQuads(chunk, atlas, new Vector3(x - 0.6f, 1.4f, z - 0.6f), new Vector3(x + 1.6f, 3.6f, z + 1.6f));
             Assert.True(quads > 0, shapes[i].type + " emitted no face in atlas " + atlas);
         }

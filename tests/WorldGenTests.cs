@@ -85,7 +85,7 @@ public class WorldGenTests
     {
         Map map = Shared();
         var method = new MyTerrainGenMethod(Seed);
-        var materials = MonoInstance<obleTro_BlockMaterialHolder>.instance.obleTro_Materials;
+        var materials = MonoInstance<BlockMaterialHolder>.instance.materials;
 
         // the ring at the low x edge is never populated: plain terrain at the seed's heights
         for (int cz = 0; cz < 16; cz++)

@@ -1,17 +1,15 @@
 using System;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 /// <summary>
 /// 方块材质对象持有者
 /// </summary>
-public class obleTro_BlockMaterialHolder : MonoInstance<obleTro_BlockMaterialHolder>
+public class BlockMaterialHolder : MonoInstance<BlockMaterialHolder>
 {
     /// <summary>
     /// 图集列表，每个图集包含不同的图片信息
     /// </summary>
-    [FormerlySerializedAs("atlasList")]
-    public AtlasTexture[] obleTro_Atlas_List;
+    public AtlasTexture[] atlasList;
 
     /// <summary>
     /// 在图集中对应某一坐标单位（相当于一小块图片）的信息
@@ -21,14 +19,12 @@ public class obleTro_BlockMaterialHolder : MonoInstance<obleTro_BlockMaterialHol
     /// <summary>
     /// 始终开启的方块材质播放
     /// </summary>
-    [FormerlySerializedAs("materials")]
-    public Material[] obleTro_Materials;
+    public Material[] materials;
 
     /// <summary>
     /// 下落时的方块材质播放
     /// </summary>
-    [FormerlySerializedAs("fallMaterials")]
-    public Material[] obleTro_Fall_Materials;
+    public Material[] fallMaterials;
 
     /// <summary>
     /// 是否以及被初始化
@@ -38,14 +34,12 @@ public class obleTro_BlockMaterialHolder : MonoInstance<obleTro_BlockMaterialHol
     /// <summary>
     /// 材质的数目
     /// </summary>
-    [FormerlySerializedAs("materialCount")]
-    public int obleTro_Material_Count;
+    public int materialCount;
 
     /// <summary>
     /// 方块纹理打包器对象
     /// </summary>
-    [FormerlySerializedAs("texturePacker")]
-    public BlockTexturePacker obleTro_Texture_Packer;
+    public BlockTexturePacker texturePacker;
 
     /// <summary>
     /// System.random对象
@@ -83,7 +77,7 @@ public class obleTro_BlockMaterialHolder : MonoInstance<obleTro_BlockMaterialHol
             hasInit = true;
 
             System.Random ra = new System.Random();
-            obleTro_BlockMaterialHolder.rd = ra;
+            BlockMaterialHolder.rd = ra;
 
             //Top,Side,Bottom 顶部，侧面，底部
             int[] uvIndex = new int[] {3,4,11};
@@ -801,7 +795,7 @@ public class obleTro_BlockMaterialHolder : MonoInstance<obleTro_BlockMaterialHol
             bm.textureIndexs[i] = textureIndex;
         }
 
-        AtlasTexture[] atlasList = MonoInstance<obleTro_BlockMaterialHolder>.instance.obleTro_Atlas_List;
+        AtlasTexture[] atlasList = MonoInstance<BlockMaterialHolder>.instance.atlasList;
         for (int i = 0; i < bm.uvs.Length; ++i)
         {
             bm.uvs[i] = atlasList[bm.textureIndexs[i]].uv[uvIndexs[i]];
