@@ -67,7 +67,7 @@ public static partial class SceneBuilder
         var scene = Add<GameSceneController>(root, "GameSceneController");
         WireUi(scene);
         WireUi(scene.uiPlaying.objPlayerStatus.AddComponent<NewUIPlayerStatus>());
-        WireButtons(scene.uiPlaying, player.handHolder_hh);
+        WireButtons(scene.uiPlaying, player.handHolder);
         WirePackageScreen(scene);
 
         BuildCreaturePrefabs(root, prefabs);
@@ -83,7 +83,7 @@ public static partial class SceneBuilder
         world.worldTutorialPlayerSpawnPosition = new Vector3(8.5f, new MyTerrainGenMethod(SaveHelper.TUTORIAL_SEED).GetHeight(8, 8) + 1, 8.5f);
         world.playerSpawnPositionInBossStage = new Vector3(8.5f, 34f, 8.5f);
         world.bossSpawnPosition = new Vector3(8.5f, 34f, 20.5f);
-        world.handHolder = player.handHolder_hh;
+        world.handHolder = player.handHolder;
         return root;
     }
 
@@ -138,9 +138,9 @@ public static partial class SceneBuilder
     /// <summary>
     /// the player: its box, the camera at eye height, the hand with its 14 tool models
     /// </summary>
-    private static S_EssePlayer BuildPlayer(GameObject root)
+    private static EntityPlayer BuildPlayer(GameObject root)
     {
-        var player = Add<S_EssePlayer>(root, "Player");
+        var player = Add<EntityPlayer>(root, "Player");
         player.collideLayer = Entity.CollideLayer.Player;
         player.isGravity = true;
         player.length = 0.6f;
@@ -166,7 +166,7 @@ public static partial class SceneBuilder
         }
         // raised after the hand is in place, so that the hand sits at the eye
         camera.transform.localPosition = new Vector3(0, 1.6f, 0);
-        player.handHolder_hh = hand;
+        player.handHolder = hand;
         return player;
     }
 

@@ -13,7 +13,7 @@ public abstract class AnimalBehavior_Base : BevNodeTerminal
     {
     }
 
-    protected static S_EssePlayer Player
+    protected static EntityPlayer Player
     {
         get { return MonoInstance<World>.instance.player; }
     }
@@ -54,7 +54,7 @@ public abstract class AnimalBehavior_Base : BevNodeTerminal
 
     protected static bool IsAlive(Entity target)
     {
-        S_EssePlayer player = target as S_EssePlayer;
+        EntityPlayer player = target as EntityPlayer;
         return target != null && (player == null || !player.IsDead);
     }
 }

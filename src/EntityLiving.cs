@@ -97,7 +97,7 @@ public class EntityLiving : Entity
             return;
         }
 
-        S_EssePlayer rider = MonoInstance<World>.instance.player;
+        EntityPlayer rider = MonoInstance<World>.instance.player;
         if (rider != null && rider.isRiding && rider.ridingEntity == this)
         {
             // the rider steers at this mount's speed and sits on its back; the tree rests
@@ -249,7 +249,7 @@ public class EntityLiving : Entity
     /// </summary>
     public override void Recycle(bool removeFromChunk = false)
     {
-        S_EssePlayer rider = MonoInstance<World>.instance.player;
+        EntityPlayer rider = MonoInstance<World>.instance.player;
         if (rider != null && rider.isRiding && rider.ridingEntity == this)
         {
             rider.Dismount();

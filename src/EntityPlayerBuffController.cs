@@ -3,13 +3,13 @@ using UnityEngine;
 public class EntityPlayerBuffController
 {
     public GainType buffType;
-    S_EssePlayer player;
+    EntityPlayer player;
     float lastBuffChangeTime;
 
     public float buffAddition;
     public float buffDuration;
 
-    public EntityPlayerBuffController(S_EssePlayer player)
+    public EntityPlayerBuffController(EntityPlayer player)
     {
         this.player = player;
         buffType = GainType.None;

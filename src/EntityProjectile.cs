@@ -137,7 +137,7 @@ public class EntityProjectile : Entity
                     OnPostHit();
                 }else
                 {
-                    S_EssePlayer player = hittedInfo.blockEntityUnion.entity as S_EssePlayer;
+                    EntityPlayer player = hittedInfo.blockEntityUnion.entity as EntityPlayer;
                     if(player != null)
                     {
                         player.OnDamage(DamageType.Entity, damage);

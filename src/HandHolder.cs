@@ -8,7 +8,7 @@ public class HandHolder : MonoBehaviour {
 	public PlayerAnimationController animationController;
 	public Transform arrowSpawnPos;
 	public Transform magicSpawnPos;
-	public S_EssePlayer player;
+	public EntityPlayer player;
 
     public GameObject ojHand;               //手持物体对象
 
@@ -77,7 +77,7 @@ public class HandHolder : MonoBehaviour {
                 ChangeItemMaterial changeItemMaterial = ojCurrentHold.GetComponent<ChangeItemMaterial>();
                 if (changeItemMaterial != null && toolProperty.toolType == ToolType.Sword)
                 {
-                    changeItemMaterial.SetMaterial(toolProperty.itemMaterial, player.skillMgr_SM.enchantType);
+                    changeItemMaterial.SetMaterial(toolProperty.itemMaterial, player.skillMgr.enchantType);
                 }
             }
         }
@@ -123,31 +123,31 @@ public class HandHolder : MonoBehaviour {
 
     public void OnShootMagic()
     {
-		if(player.skillMgr_SM.magicType != ProjectileType.Fireball &&
-			player.skillMgr_SM.magicType != ProjectileType.IceLance &&
-			player.skillMgr_SM.magicType != ProjectileType.Arcana)
+		if(player.skillMgr.magicType != ProjectileType.Fireball &&
+			player.skillMgr.magicType != ProjectileType.IceLance &&
+			player.skillMgr.magicType != ProjectileType.Arcana)
 		{
 			MonoInstance<GameSceneController>.instance.uiMessage.ShowErrorMessage(GlobalStringManager.dict["error_not_learn"]);
 		}
-		else if(MonoInstance<TimeManager>.instance.time - lastShootTime < player.skillMgr_SM.MagicCoolTime)
+		else if(MonoInstance<TimeManager>.instance.time - lastShootTime < player.skillMgr.MagicCoolTime)
 		{
 		}
-		else if(player.skillMgr_SM.UseMagic(player.skillMgr_SM.MagicCost))
+		else if(player.skillMgr.UseMagic(player.skillMgr.MagicCost))
 		{
 			animationController.PlayFireAnimation();                    //放技能
 					
-			MonoInstance<ProjectileFactory>.instance.Create(player.skillMgr_SM.magicType,
+			MonoInstance<ProjectileFactory>.instance.Create(player.skillMgr.magicType,
 				magicSpawnPos.position + player.velocity * Time.deltaTime, 	//位置
 				magicSpawnPos.rotation, 									//自身方位
 				Camera.main.transform.rotation, 							//目标方位
-				player.skillMgr_SM.MagicSpeed, 								//技能速度
-				player.skillMgr_SM.MagicDamage,								//技能伤害
+				player.skillMgr.MagicSpeed, 								//技能速度
+				player.skillMgr.MagicDamage,								//技能伤害
 				Entity.CollideLayer.Animal,									//碰撞层
 				player.pos,													//玩家位置
-				player.skillMgr_SM.MagicLevel								//技能光线强度
+				player.skillMgr.MagicLevel								//技能光线强度
 			);
 			
-			MonoInstance<AudioManager>.instance.PlayMagicAudio(player.skillMgr_SM.magicType);
+			MonoInstance<AudioManager>.instance.PlayMagicAudio(player.skillMgr.magicType);
 			lastShootTime=MonoInstance<TimeManager>.instance.time;
 			player.OnActionComplete(PlayerAction.MagicAttack, 1f);
 		}
@@ -155,28 +155,28 @@ public class HandHolder : MonoBehaviour {
 	
 	public void OnStartGainMagic()
 	{
-		if(player.skillMgr_SM.gainType == GainType.None)
+		if(player.skillMgr.gainType == GainType.None)
 		{
 			MonoInstance<GameSceneController>.instance.uiMessage.ShowErrorMessage(GlobalStringManager.dict["error_not_learn"]);
 		}
-		else if(MonoInstance<TimeManager>.instance.time - lastGainTime < player.skillMgr_SM.GainCoolTime)
+		else if(MonoInstance<TimeManager>.instance.time - lastGainTime < player.skillMgr.GainCoolTime)
 		{
 		}
-		else if(player.skillMgr_SM.UseMagic(player.skillMgr_SM.GainCost))
+		else if(player.skillMgr.UseMagic(player.skillMgr.GainCost))
 		{
-			MonoInstance<GameSceneController>.instance.uiGainMagic.PlayAnimScreenEffect(player.skillMgr_SM.gainType);
+			MonoInstance<GameSceneController>.instance.uiGainMagic.PlayAnimScreenEffect(player.skillMgr.gainType);
 			
-			if(player.skillMgr_SM.gainType == GainType.Heal)
+			if(player.skillMgr.gainType == GainType.Heal)
 			{
-				player.buffMgr.SetBuff(GainType.Heal, player.skillMgr_SM.GainAddition, player.skillMgr_SM.GainDuration);
+				player.buffMgr.SetBuff(GainType.Heal, player.skillMgr.GainAddition, player.skillMgr.GainDuration);
 			}
-			else if(player.skillMgr_SM.gainType == GainType.Defence)
+			else if(player.skillMgr.gainType == GainType.Defence)
 			{
-				player.buffMgr.SetBuff(GainType.Defence, player.skillMgr_SM.GainAddition, player.skillMgr_SM.GainDuration);
+				player.buffMgr.SetBuff(GainType.Defence, player.skillMgr.GainAddition, player.skillMgr.GainDuration);
 			}
-			else if(player.skillMgr_SM.gainType == GainType.Hypnosis)
+			else if(player.skillMgr.gainType == GainType.Hypnosis)
 			{
-				float hypnosisSqrRadis = player.skillMgr_SM.GainAddition;
+				float hypnosisSqrRadis = player.skillMgr.GainAddition;
 				hypnosisSqrRadis *= hypnosisSqrRadis;
 				
 				for(int i = 0; i < MonoInstance<AnimalCreator>.instance.usingEntityTable.Length; i++)
@@ -186,13 +186,13 @@ public class HandHolder : MonoBehaviour {
 						EntityLiving entity = MonoInstance<AnimalCreator>.instance.usingEntityTable[i][j];
 						if((player.pos - entity.pos).sqrMagnitude < hypnosisSqrRadis)
 						{
-							entity.buffController.SetBuff(BuffType.Sleep, player.skillMgr_SM.GainLevel);
+							entity.buffController.SetBuff(BuffType.Sleep, player.skillMgr.GainLevel);
 						}
 					}
 				}				
 			}
 			
-			MonoInstance<AudioManager>.instance.PlayMagicAudio(player.skillMgr_SM.gainType);
+			MonoInstance<AudioManager>.instance.PlayMagicAudio(player.skillMgr.gainType);
 			lastGainTime=MonoInstance<TimeManager>.instance.time;
 		}
 	}
@@ -278,7 +278,7 @@ public class HandHolder : MonoBehaviour {
 					{
 						if (toolProperty.toolType == ToolType.Sword)
 						{
-							changeItemMaterial.SetMaterial(toolProperty.itemMaterial, player.skillMgr_SM.enchantType);
+							changeItemMaterial.SetMaterial(toolProperty.itemMaterial, player.skillMgr.enchantType);
 						}
 						else
 						{
@@ -346,7 +346,7 @@ public class HandHolder : MonoBehaviour {
 	public float GainCoolTime
 	{
 		get{
-			float gainTime=player.skillMgr_SM.GainCoolTime;
+			float gainTime=player.skillMgr.GainCoolTime;
 			if(gainTime>0f && MonoInstance<TimeManager>.instance.time-lastGainTime<gainTime){
 				return MonoInstance<TimeManager>.instance.time-lastGainTime;
 			}
@@ -361,7 +361,7 @@ public class HandHolder : MonoBehaviour {
 	public float GainCoolTimeRatio
 	{
 		get{
-			float gainTime=player.skillMgr_SM.GainCoolTime;
+			float gainTime=player.skillMgr.GainCoolTime;
 			if(gainTime>0f && MonoInstance<TimeManager>.instance.time-lastGainTime<gainTime){
 				return (MonoInstance<TimeManager>.instance.time-lastGainTime)/gainTime;
 			}
@@ -381,7 +381,7 @@ public class HandHolder : MonoBehaviour {
 	public float MagicCoolTime
 	{
 		get{
-			float magicTime=player.skillMgr_SM.MagicCoolTime;
+			float magicTime=player.skillMgr.MagicCoolTime;
 			if(magicTime>0f && MonoInstance<TimeManager>.instance.time-lastShootTime<magicTime){
 				return MonoInstance<TimeManager>.instance.time-lastShootTime;
 			}
@@ -396,7 +396,7 @@ public class HandHolder : MonoBehaviour {
 	public float MagicCoolTimeRatio
 	{
 		get{
-			float magicTime=player.skillMgr_SM.MagicCoolTime;
+			float magicTime=player.skillMgr.MagicCoolTime;
 			if(magicTime>0f && MonoInstance<TimeManager>.instance.time-lastShootTime<magicTime){
 				return (MonoInstance<TimeManager>.instance.time-lastShootTime)/magicTime;
 			}

@@ -21,7 +21,7 @@ public abstract class HandState
 	public static HandState holdCompass;				//指南针
 	
 	protected static HandHolder handHolder;				//持物管理
-	protected static S_EssePlayer player;						//玩家协助
+	protected static EntityPlayer player;						//玩家协助
 	protected float rayCastDistance=8f;					//射线光线方法/开采
 	protected float rayCastEntityDistance=4f;			//光线方法/攻击
 	

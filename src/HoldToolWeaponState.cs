@@ -12,7 +12,7 @@ public class HoldToolWeaponState : HandState
     {
         if (toolProperty.toolType == ToolType.Sword)
         {
-            return toolProperty.damage + player.skillMgr_SM.EnchantDamage;
+            return toolProperty.damage + player.skillMgr.EnchantDamage;
         }
         else
         {
@@ -79,12 +79,12 @@ public class HoldToolWeaponState : HandState
                     DamageType dmgType = DamageType.Entity;
                     if (toolProperty.toolType == ToolType.Sword) {
                         int fireAend = 0;
-                        if (player.skillMgr_SM.enchantType == EnchantType.Fire) {
+                        if (player.skillMgr.enchantType == EnchantType.Fire) {
                             dmgType |= DamageType.Burning;
-                            fireAend = player.skillMgr_SM.EnchantLevel;
-                        } else if (player.skillMgr_SM.enchantType == EnchantType.Ice) {
+                            fireAend = player.skillMgr.EnchantLevel;
+                        } else if (player.skillMgr.enchantType == EnchantType.Ice) {
                             dmgType |= DamageType.Frozen;
-                            fireAend = player.skillMgr_SM.EnchantLevel;
+                            fireAend = player.skillMgr.EnchantLevel;
                         }
                         hitInfo.blockEntityUnion.entity.OnDamage(dmgType, player.GetDamage(), fireAend);
                     }

@@ -16,10 +16,10 @@ public class HungerManager
     public float saturationLevel = 5f;
     public float exhaustion;
 
-    private S_EssePlayer player;
+    private EntityPlayer player;
     private float starveTime;
 
-    public HungerManager(S_EssePlayer player)
+    public HungerManager(EntityPlayer player)
     {
         this.player = player;
     }

@@ -20,7 +20,7 @@ public class JoyStick : MonoBehaviour
     /// </summary>
     private void Update()
     {
-        S_EssePlayer player = MonoInstance<World>.instance.player;
+        EntityPlayer player = MonoInstance<World>.instance.player;
         Vector3 direction = new Vector3(Input.GetAxis("Horizontal"), 0f, Input.GetAxis("Vertical"));
         if (direction.sqrMagnitude > 1f)
         {

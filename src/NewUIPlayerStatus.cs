@@ -59,10 +59,10 @@ public class NewUIPlayerStatus : MonoBehaviour
 
 	public void SetOxygen(int oxygen)
 	{
-		bool flag = oxygen < MonoInstance<World>.instance.player.skillMgr_SM.MaxOxygenLevel;
+		bool flag = oxygen < MonoInstance<World>.instance.player.skillMgr.MaxOxygenLevel;
 		this.oxygenLevel.enabled = flag;
 		this.oxygenBack.enabled = flag;
-		this.oxygenLevel.fillAmount = (float)oxygen / (float)MonoInstance<World>.instance.player.skillMgr_SM.MaxOxygenLevel;
+		this.oxygenLevel.fillAmount = (float)oxygen / (float)MonoInstance<World>.instance.player.skillMgr.MaxOxygenLevel;
 	}
 
 	public NewUIPlayerStatus extraPlayerStatus;

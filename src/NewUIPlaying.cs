@@ -121,7 +121,7 @@ public class NewUIPlaying : NewUIBase
 
 	private void RefreshButtonState()
 	{
-		if (MonoInstance<World>.instance.player.skillMgr_SM.CanUseShootMagic())
+		if (MonoInstance<World>.instance.player.skillMgr.CanUseShootMagic())
 		{
 			this.btShoot.defaultColor = Color.white;
 			this.btShoot.hover = Color.white;
@@ -135,7 +135,7 @@ public class NewUIPlaying : NewUIBase
 			this.btShoot.pressed = new Color(0.25f, 0.25f, 0.25f, 1f);
 			this.btShoot.UpdateColor(true, true);
 		}
-		if (MonoInstance<World>.instance.player.skillMgr_SM.CanUseGainMagic())
+		if (MonoInstance<World>.instance.player.skillMgr.CanUseGainMagic())
 		{
 			this.btGain.defaultColor = Color.white;
 			this.btGain.hover = Color.white;
@@ -149,7 +149,7 @@ public class NewUIPlaying : NewUIBase
 			this.btGain.pressed = new Color(0.25f, 0.25f, 0.25f, 1f);
 			this.btGain.UpdateColor(true, true);
 		}
-		if (!MonoInstance<World>.instance.isInBossStage && MonoInstance<World>.instance.player.skillMgr_SM.CanUseMount() && MonoInstance<World>.instance.tamedEntityManager.selectedEntity >= 0)
+		if (!MonoInstance<World>.instance.isInBossStage && MonoInstance<World>.instance.player.skillMgr.CanUseMount() && MonoInstance<World>.instance.tamedEntityManager.selectedEntity >= 0)
 		{
 			foreach (UIButton uibutton in this.btMountGroup)
 			{
@@ -173,7 +173,7 @@ public class NewUIPlaying : NewUIBase
 
 	public void RefreshMagicButton()
 	{
-		float magicCoolTimeRatio = MonoInstance<World>.instance.player.handHolder_hh.MagicCoolTimeRatio;
+		float magicCoolTimeRatio = MonoInstance<World>.instance.player.handHolder.MagicCoolTimeRatio;
 		if (magicCoolTimeRatio >= 1f)
 		{
 			if (!this.btShoot.isEnabled)
@@ -192,7 +192,7 @@ public class NewUIPlaying : NewUIBase
 			this.btShootMask.enabled = true;
 			this.btShootMask.fillAmount = 1f - magicCoolTimeRatio;
 		}
-		magicCoolTimeRatio = MonoInstance<World>.instance.player.handHolder_hh.GainCoolTimeRatio;
+		magicCoolTimeRatio = MonoInstance<World>.instance.player.handHolder.GainCoolTimeRatio;
 		if (magicCoolTimeRatio >= 1f)
 		{
 			if (!this.btGain.isEnabled)
@@ -276,12 +276,12 @@ public class NewUIPlaying : NewUIBase
 		bool flag2 = false;
 		for (int i = 1; i < 4; i++)
 		{
-			this.imgShootMagic[i].enabled = (i == (int)MonoInstance<World>.instance.player.skillMgr_SM.magicType);
+			this.imgShootMagic[i].enabled = (i == (int)MonoInstance<World>.instance.player.skillMgr.magicType);
 			if (this.imgShootMagic[i].enabled)
 			{
 				flag = true;
 			}
-			this.imgGainMagic[i].enabled = (i == (int)MonoInstance<World>.instance.player.skillMgr_SM.gainType);
+			this.imgGainMagic[i].enabled = (i == (int)MonoInstance<World>.instance.player.skillMgr.gainType);
 			if (this.imgGainMagic[i].enabled)
 			{
 				flag2 = true;

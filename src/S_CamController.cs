@@ -17,7 +17,7 @@ public class S_CamController : MonoInstance<S_CamController>
         if (Input.GetMouseButton(0) && !Input.GetMouseButtonDown(0) && !InputHandler.IsUi)
         {
             Vector3 delta = mousePosition - lastMousePosition;
-            S_EssePlayer player = MonoInstance<World>.instance.player;
+            EntityPlayer player = MonoInstance<World>.instance.player;
             player.SetRotation(Quaternion.Euler(0f, delta.x * sensitivity, 0f) * player.transform.rotation);
             pitch = Mathf.Clamp(pitch - delta.y * sensitivity, -89f, 89f);
             Camera.main.transform.localRotation = Quaternion.Euler(pitch, 0f, 0f);

@@ -74,7 +74,7 @@ public static class SaveHelper
     /// the main package and the player: where the player stands (World.playerSpawnPosition, absolute), health, food,
     /// skills, and the mount ridden, which World.InitPlayerPos mounts again
     /// </summary>
-    public static void LoadPlayerData(S_EssePlayer player, ItemPackage package)
+    public static void LoadPlayerData(EntityPlayer player, ItemPackage package)
     {
         NbtCompound root = LoadPackage("player.dat", package);
         if (root == null)
@@ -87,7 +87,7 @@ public static class SaveHelper
         player.health = root.Get<NbtFloat>("health").Value;
         player.hungerMgr.foodLevel = root.Get<NbtInt>("food").Value;
         player.hungerMgr.saturationLevel = root.Get<NbtFloat>("saturation").Value;
-        player.skillMgr_SM.SetNbtData(root.Get<NbtCompound>("skills"));
+        player.skillMgr.SetNbtData(root.Get<NbtCompound>("skills"));
         player.isRiding = root.Get<NbtInt>("riding").Value != 0;
         if (player.isRiding)
         {
@@ -96,34 +96,34 @@ public static class SaveHelper
         }
     }
 
-    public static void LoadPlayerData(S_EssePlayer player, FurnaturePackage package)
+    public static void LoadPlayerData(EntityPlayer player, FurnaturePackage package)
     {
         LoadPackage("furniture.dat", package);
     }
 
-    public static void LoadPlayerData(S_EssePlayer player, FlowerPackage package)
+    public static void LoadPlayerData(EntityPlayer player, FlowerPackage package)
     {
         LoadPackage("flower.dat", package);
     }
 
-    public static void LoadPlayerData(S_EssePlayer player, ToolPackage package)
+    public static void LoadPlayerData(EntityPlayer player, ToolPackage package)
     {
         LoadPackage("tool.dat", package);
     }
 
-    public static void LoadPlayerData(S_EssePlayer player, FoodPackage package)
+    public static void LoadPlayerData(EntityPlayer player, FoodPackage package)
     {
         LoadPackage("food.dat", package);
     }
 
-    public static void SavePlayerData(S_EssePlayer player, ItemPackage package)
+    public static void SavePlayerData(EntityPlayer player, ItemPackage package)
     {
         NbtCompound root = GetPackageCompound(package);
         AddVector(root, "pos", player.pos + MonoInstance<World>.instance.centerAxis);
         root.Tags.Add(new NbtFloat("health", player.health));
         root.Tags.Add(new NbtInt("food", player.hungerMgr.foodLevel));
         root.Tags.Add(new NbtFloat("saturation", player.hungerMgr.saturationLevel));
-        root.Tags.Add(player.skillMgr_SM.GetNbtData());
+        root.Tags.Add(player.skillMgr.GetNbtData());
         // the mount is saved with the player, not in its chunk (ChunkProvider leaves it out)
         NbtCompound mount = player.isRiding && player.ridingEntity != null ? player.ridingEntity.GetNbtData() : null;
         root.Tags.Add(new NbtInt("riding", mount != null ? 1 : 0));
@@ -135,22 +135,22 @@ public static class SaveHelper
         Save("player.dat", root);
     }
 
-    public static void SavePlayerData(S_EssePlayer player, FurnaturePackage package)
+    public static void SavePlayerData(EntityPlayer player, FurnaturePackage package)
     {
         Save("furniture.dat", GetPackageCompound(package));
     }
 
-    public static void SavePlayerData(S_EssePlayer player, FlowerPackage package)
+    public static void SavePlayerData(EntityPlayer player, FlowerPackage package)
     {
         Save("flower.dat", GetPackageCompound(package));
     }
 
-    public static void SavePlayerData(S_EssePlayer player, ToolPackage package)
+    public static void SavePlayerData(EntityPlayer player, ToolPackage package)
     {
         Save("tool.dat", GetPackageCompound(package));
     }
 
-    public static void SavePlayerData(S_EssePlayer player, FoodPackage package)
+    public static void SavePlayerData(EntityPlayer player, FoodPackage package)
     {
         Save("food.dat", GetPackageCompound(package));
     }

@@ -65,7 +65,7 @@ public class TamedEntityManager
     /// </summary>
     public virtual void OnMountButton()
     {
-        S_EssePlayer player = MonoInstance<World>.instance.player;
+        EntityPlayer player = MonoInstance<World>.instance.player;
         if (player.isRiding)
         {
             player.Dismount();

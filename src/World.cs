@@ -12,7 +12,7 @@ public class World : MonoInstance<World> {
 	public Transform chunksParent;
 	
 	public List<Entity> entities;
-	public S_EssePlayer player;
+	public EntityPlayer player;
 	public EntityBoss boss;
 	
 	public Vector3 worldPlayerSpawnPosition; 
@@ -830,7 +830,7 @@ public class World : MonoInstance<World> {
 		tamedEntityManager.ResetUnlock ();
 		
 		player.hungerMgr.Init();
-		player.handHolder_hh.ResetStates();
+		player.handHolder.ResetStates();
 
 		SaveHelper.LoadTileEntities (itemConverterCtrl, portalController);
 		
@@ -1238,7 +1238,7 @@ public class World : MonoInstance<World> {
 	private void Start ()
 	{
 		Init ();
-		player.skillMgr_SM.RefreshExperience ();
+		player.skillMgr.RefreshExperience ();
 	}
 	
 	public bool IsBackgroundThreadWorking

@@ -11,7 +11,7 @@ public class CreatureTests : System.IDisposable
 {
     private static readonly Map map = BuildMap();
     private readonly World world = TestGame.Inactive<World>();
-    private readonly S_EssePlayer player;
+    private readonly EntityPlayer player;
     private readonly List<GameObject> made = new List<GameObject>();
 
     private static Map BuildMap()
@@ -34,7 +34,7 @@ public class CreatureTests : System.IDisposable
         MonoInstance<AnimalCreator>.instance = TestGame.Inactive<AnimalCreator>();
         MonoInstance<TimeManager>.instance = TestGame.Inactive<TimeManager>();
         MonoInstance<DayNightCycleController>.instance = TestGame.Inactive<DayNightCycleController>();   // tick 0: day
-        player = Make<S_EssePlayer>(16.5f, 24.5f, 0.6f, 0.6f, 1.8f, 3.0f);
+        player = Make<EntityPlayer>(16.5f, 24.5f, 0.6f, 0.6f, 1.8f, 3.0f);
         player.collideLayer = Entity.CollideLayer.Player;
         world.player = player;
     }
@@ -119,17 +119,17 @@ public class CreatureTests : System.IDisposable
     {
         MonoInstance<DayNightCycleController>.instance.SetTime(900);
         EntityMummy mummy = Make<EntityMummy>(16.5f, 14.5f, 0.6f, 0.6f, 1.9f, 2.5f);
-        for (int i = 0; i < 100 && player.health == S_EssePlayer.MAX_HEALTH; i++)
+        for (int i = 0; i < 100 && player.health == EntityPlayer.MAX_HEALTH; i++)
         {
             Run(0.05f);
         }
-        Assert.Equal(S_EssePlayer.MAX_HEALTH - 3.0f, player.health);
+        Assert.Equal(EntityPlayer.MAX_HEALTH - 3.0f, player.health);
         Assert.True((mummy.pos - player.pos).magnitude < 2.5f);
         Run(0.4f);
         Assert.True(mummy.IsCoolingDown);
         Assert.Equal(0.0f, Speed(mummy));
         Run(2.0f);
-        Assert.Equal(S_EssePlayer.MAX_HEALTH - 6.0f, player.health);
+        Assert.Equal(EntityPlayer.MAX_HEALTH - 6.0f, player.health);
     }
 
     [Fact]
@@ -229,7 +229,7 @@ public class CreatureGameTests : IClassFixture<TestGame>
     private const int F = 110;   // the floor
     private readonly TestGame game;
     private readonly World world;
-    private readonly S_EssePlayer player;
+    private readonly EntityPlayer player;
     private readonly AnimalCreator creator = MonoInstance<AnimalCreator>.instance;
 
     public CreatureGameTests(TestGame game)
@@ -378,7 +378,7 @@ public class CreatureGameTests : IClassFixture<TestGame>
     {
         EntityLiving near = Place(1, 3f, false);
         EntityLiving far = Place(1, 7.5f, false);
-        SkillManager skills = player.skillMgr_SM;
+        SkillManager skills = player.skillMgr;
         skills.gainType = GainType.Hypnosis;
         skills.GainAddition = 5f;
         skills.GainCost = 0f;

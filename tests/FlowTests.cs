@@ -50,7 +50,7 @@ public class FlowTests : IClassFixture<TestGame>
         sword.durability = sword.maxDurability / 2;
         ItemPackageEntry stone = PutInSlot(1, (int)BlockType.Stone);
         GlobalData.coins = 42;
-        SkillManager skills = game.Player.skillMgr_SM;
+        SkillManager skills = game.Player.skillMgr;
         skills.magicType = ProjectileType.Fireball;
         skills.MagicCoolTime = 10f;
         skills.magic = 10f;

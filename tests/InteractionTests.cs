@@ -18,7 +18,7 @@ public class InteractionTests : IClassFixture<TestGame>
         this.game = game;
         world = game.world;
         hud = MonoInstance<GameSceneController>.instance.uiPlaying;
-        S_EssePlayer player = game.Player;
+        EntityPlayer player = game.Player;
         if (player.IsDead)
         {
             EventDelegate.Execute(MonoInstance<GameSceneController>.instance.uiRevive.btRevive.onClick);
@@ -292,7 +292,7 @@ public class InteractionTests : IClassFixture<TestGame>
     [Fact]
     public void TheMagicButtonsCastWhatIsLearned()
     {
-        SkillManager skills = game.Player.skillMgr_SM;
+        SkillManager skills = game.Player.skillMgr;
         skills.magicType = ProjectileType.None;
         EventDelegate.Execute(hud.btShoot.onClick);
         Assert.Equal(GlobalStringManager.dict["error_not_learn"], MonoInstance<GameSceneController>.instance.uiMessage.txtMessage.text);
@@ -308,7 +308,7 @@ public class InteractionTests : IClassFixture<TestGame>
     [Fact]
     public void AGainCastsAgainOnlyAfterItsCoolTime()
     {
-        SkillManager skills = game.Player.skillMgr_SM;
+        SkillManager skills = game.Player.skillMgr;
         skills.gainType = GainType.Defence;
         skills.GainCoolTime = 1f;
         skills.GainCost = 2f;

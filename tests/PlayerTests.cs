@@ -8,7 +8,7 @@ public class PlayerTests : IClassFixture<TestGame>
 {
     private const int Floor = 110;   // the test arena floats above the terrain
     private readonly TestGame game;
-    private readonly S_EssePlayer player;
+    private readonly EntityPlayer player;
 
     public PlayerTests(TestGame game)
     {
@@ -151,7 +151,7 @@ public class PlayerTests : IClassFixture<TestGame>
     public void HealAndDefenceBuffsRunTheirCourse()
     {
         Stand();
-        SkillManager skills = player.skillMgr_SM;
+        SkillManager skills = player.skillMgr;
         skills.gainType = GainType.Heal;
         skills.GainAddition = 2f;
         skills.GainDuration = 2f;
@@ -196,13 +196,13 @@ public class PlayerTests : IClassFixture<TestGame>
         player.hungerMgr.foodLevel = 5;
         player.hungerMgr.OnRecovery(5, 2f);
         Assert.Equal(10 / 20f, status.foodLevel.fillAmount);
-        player.skillMgr_SM.magic = 20f;
-        Assert.True(player.skillMgr_SM.UseMagic(10f));
+        player.skillMgr.magic = 20f;
+        Assert.True(player.skillMgr.UseMagic(10f));
         Assert.Equal(10 / 20f, status.magicValue.fillAmount, 2);
         game.Run(2f);
         Assert.Equal(11 / 20f, status.magicValue.fillAmount, 2);
         player.OnActionComplete(PlayerAction.Dig, 1f);
-        Assert.Equal(player.skillMgr_SM.experience / player.skillMgr_SM.ExperienceToNextLevel, status.expLevel.fillAmount);
+        Assert.Equal(player.skillMgr.experience / player.skillMgr.ExperienceToNextLevel, status.expLevel.fillAmount);
         player.oxygen = 4f;
         game.Run(0.1f);
         Assert.True(status.oxygenLevel.enabled);
@@ -213,7 +213,7 @@ public class PlayerTests : IClassFixture<TestGame>
     [Fact]
     public void ExperienceReachesTheNextLevel()
     {
-        SkillManager skills = player.skillMgr_SM;
+        SkillManager skills = player.skillMgr;
         int level = skills.level;
         float need = skills.ExperienceToNextLevel - skills.experience;
         player.OnActionComplete(PlayerAction.Attack, need - 0.5f);

@@ -40,7 +40,7 @@ public class SavedWorldFixture : IDisposable
             playerPosition = game.Player.pos + world.centerAxis;
             world.itemPackage.AddItem(Item.arrow.id, 7, -1);
             // level 2 with 5 experience towards 3, a learnt fire magic, some mana spent
-            SkillManager skills = game.Player.skillMgr_SM;
+            SkillManager skills = game.Player.skillMgr;
             skills.AddExperience(35f);
             skills.magicType = ProjectileType.Fireball;
             skills.MagicLevel = 3;
@@ -107,7 +107,7 @@ public class SaveTests : IClassFixture<SavedWorldFixture>
     [Fact]
     public void ReopenedWorldGivesThePlayerBackItsLevelExperienceMagicAndSkills()
     {
-        SkillManager skills = saved.reopened.Player.skillMgr_SM;
+        SkillManager skills = saved.reopened.Player.skillMgr;
         Assert.Equal(2, skills.level);
         Assert.Equal(5f, skills.experience);
         Assert.InRange(skills.magic, 12f, 19f);

@@ -65,7 +65,7 @@ public class TestGame : IDisposable
         return map;
     }
 
-    public S_EssePlayer Player
+    public EntityPlayer Player
     {
         get { return world.player; }
     }

@@ -247,7 +247,7 @@ public class WorldGenTests
         // world seed 1 grows a tree over the new player's column (8, 8), the spawn of the host's scene
         Map map = Generate(8, 1, false);
         World w = UseWorld(map, false);
-        w.player = TestGame.Inactive<S_EssePlayer>();
+        w.player = TestGame.Inactive<EntityPlayer>();
         w.portalController = new PortalController(w, map);
         w.worldPlayerSpawnPosition = new Vector3(8.5f, 100f, 8.5f);
         Assert.Equal(BlockType.Leaves, map.GetBlockType(8, map.GetPrecipitationHeight(8, 8) - 1, 8));

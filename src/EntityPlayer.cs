@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// the player entity (obfuscated name). Not an EntityLiving: the code tells the two apart.
+/// the player entity. Not an EntityLiving: the code tells the two apart.
 /// </summary>
-public class S_EssePlayer : Entity
+public class EntityPlayer : Entity
 {
     public const float MAX_HEALTH = 20f;
     private const float HURT_STATE_TIME = 5f;         // recently hurt for this long
@@ -13,10 +13,10 @@ public class S_EssePlayer : Entity
     private const float OXYGEN_REGAIN = 5f;           // oxygen per second out of water
     private const float DROWN_DAMAGE = 2f;            // each second without oxygen
 
-    public HandHolder handHolder_hh;
+    public HandHolder handHolder;
 
     [HideInInspector]
-    public SkillManager skillMgr_SM;
+    public SkillManager skillMgr;
     [HideInInspector]
     public HungerManager hungerMgr;
     [HideInInspector]
@@ -51,10 +51,10 @@ public class S_EssePlayer : Entity
     protected override void AwakeInternal()
     {
         base.AwakeInternal();
-        skillMgr_SM = new SkillManager();
+        skillMgr = new SkillManager();
         hungerMgr = new HungerManager(this);
         buffMgr = new EntityPlayerBuffController(this);
-        oxygen = skillMgr_SM.MaxOxygenLevel;
+        oxygen = skillMgr.MaxOxygenLevel;
     }
 
     protected override void UpdateInternal()
@@ -102,7 +102,7 @@ public class S_EssePlayer : Entity
             OnActionComplete(isInWater ? PlayerAction.Swing : PlayerAction.Move, walked);
         }
         hungerMgr.Update(dt);
-        skillMgr_SM.Update(dt);
+        skillMgr.Update(dt);
 
         // breath: runs out under water, then drowning hurts each second
         float lastOxygen = oxygen;
@@ -117,7 +117,7 @@ public class S_EssePlayer : Entity
         }
         else
         {
-            oxygen = Mathf.Min(oxygen + OXYGEN_REGAIN * dt, skillMgr_SM.MaxOxygenLevel);
+            oxygen = Mathf.Min(oxygen + OXYGEN_REGAIN * dt, skillMgr.MaxOxygenLevel);
         }
         if (OxygenLevel(oxygen) != OxygenLevel(lastOxygen))
         {
@@ -145,8 +145,8 @@ public class S_EssePlayer : Entity
     {
         SetHealthStatus();
         hungerMgr.Init();
-        skillMgr_SM.RefreshExperience();
-        skillMgr_SM.RefreshMagic();
+        skillMgr.RefreshExperience();
+        skillMgr.RefreshMagic();
         SetOxygenStatus();
     }
 
@@ -168,7 +168,7 @@ public class S_EssePlayer : Entity
             return;
         }
         float speed = moveSpeed;
-        if (handHolder_hh.state.NeedReduceSpeed())
+        if (handHolder.state.NeedReduceSpeed())
         {
             speed *= DRAWING_SPEED_REDUCE;
         }
@@ -235,7 +235,7 @@ public class S_EssePlayer : Entity
     /// </summary>
     public float GetDamage()
     {
-        return damage + handHolder_hh.state.GetAdditionDamage();
+        return damage + handHolder.state.GetAdditionDamage();
     }
 
     /// <summary>
@@ -245,11 +245,11 @@ public class S_EssePlayer : Entity
     {
         if (action == PlayerAction.Attack || action == PlayerAction.Dig)
         {
-            handHolder_hh.ReduceToolDurability();
+            handHolder.ReduceToolDurability();
         }
         if (action == PlayerAction.Attack || action == PlayerAction.Dig || action == PlayerAction.MagicAttack)
         {
-            skillMgr_SM.AddExperience(amount);
+            skillMgr.AddExperience(amount);
         }
         hungerMgr.AddExhaustion(action, amount);
     }
@@ -290,7 +290,7 @@ public class S_EssePlayer : Entity
     public void OnStartDie()
     {
         StopMove();
-        handHolder_hh.state.InterruptCurrentAction();
+        handHolder.state.InterruptCurrentAction();
     }
 
     public void OnRespawn()
@@ -299,7 +299,7 @@ public class S_EssePlayer : Entity
         lastHurtTime = -1000f;
         velocity = Vector3.zero;
         hungerMgr = new HungerManager(this);   // a full stomach
-        oxygen = skillMgr_SM.MaxOxygenLevel;
+        oxygen = skillMgr.MaxOxygenLevel;
         RefreshStatus();
     }
 
