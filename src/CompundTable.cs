@@ -1,10 +1,10 @@
 /// <summary>
-/// The crafting recipes (spelling kept).
+/// The crafting recipes.
 /// </summary>
 public static class CompundTable
 {
     /// <summary>
-    /// builds the table; it holds no recipes yet
+    /// builds the table; it holds no recipes
     /// </summary>
     public static void Init()
     {

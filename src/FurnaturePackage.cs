@@ -1,5 +1,5 @@
 /// <summary>
-/// the furniture's own package (spelling kept); saved apart from the main package
+/// the furniture's own package; saved apart from the main package
 /// </summary>
 public class FurnaturePackage : ItemPackage
 {

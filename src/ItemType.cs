@@ -13,8 +13,7 @@ public enum ItemType
     // the tool category under the name HandHolder and HandState use
     Tool = ToolWeapons,
 
-    // Item ids (World.cs compares them with item ids). Numbers from World.cs's comments; the
-    // others are the ids Item.Init gives. Ids below 256 are block ids (BlockType values).
+    // Item ids (World.cs compares them with item ids). Ids below 256 are block ids (BlockType values).
     // flowers
     HongSeBaiHe = 42,
     JinSeHuaHe = 8,

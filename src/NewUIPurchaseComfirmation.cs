@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// the coin shop's confirmation dialog (spelling kept): offers an item for coins. Confirming pays with
+/// the coin shop's confirmation dialog: offers an item for coins. Confirming pays with
 /// GlobalData.coins when there are enough; otherwise it opens the in-app purchase of coins and keeps the offer.
 /// </summary>
 public class NewUIPurchaseComfirmation : NewUIBase
