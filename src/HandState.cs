@@ -267,7 +267,7 @@ public class HoldBlockState : HandState
 			{	//攻击
 				EntityLiving entity= hitInfo.blockEntityUnion.entity as EntityLiving;
 				if(entity!=null && entity.isTamed){
-					player.Mount(hitInfo.blockEntityUnion.entity as EntityLiving, true);
+					player.Mount(entity, true);
 				}
 				else{
 					hitInfo.blockEntityUnion.entity.OnDamage(DamageType.Entity,player.GetDamage());
@@ -323,7 +323,7 @@ public class HoldBowState : HandState
 			{
 				EntityLiving entity= hitInfo.blockEntityUnion.entity as EntityLiving;
 				if(entity!=null && entity.isTamed){
-					player.Mount(hitInfo.blockEntityUnion.entity as EntityLiving, true);
+					player.Mount(entity, true);
 				}
 			}	
 		}
@@ -433,7 +433,7 @@ public class HoldEmptyBucketState:HandState
 			{	//攻击
 				EntityLiving entity= hitInfo.blockEntityUnion.entity as EntityLiving;
 				if(entity!=null && entity.isTamed){
-					player.Mount(hitInfo.blockEntityUnion.entity as EntityLiving, true);
+					player.Mount(entity, true);
 				}
 				else{
 					hitInfo.blockEntityUnion.entity.OnDamage(DamageType.Entity,player.GetDamage());
@@ -475,7 +475,7 @@ public class HoldFoodBlockState:HoldFoodState
 							}
 						}
 					}else if(entity.isTamed){
-						player.Mount(hitInfo.blockEntityUnion.entity as EntityLiving, true);
+						player.Mount(entity, true);
 					}
 					else{
 						hitInfo.blockEntityUnion.entity.OnDamage(DamageType.Entity,player.GetDamage());

@@ -39,7 +39,7 @@ public class HoldItemState : HandState
                 EntityLiving entity = hitInfo.blockEntityUnion.entity as EntityLiving;
                 if (entity != null && entity.isTamed)
                 {
-                    player.Mount(hitInfo.blockEntityUnion.entity as EntityLiving);
+                    player.Mount(entity);
                 }
                 // Get milk from cow
                 else if (MonoInstance<World>.instance.handHolder.currentHoldItemId == Item.emptyBottle.id)

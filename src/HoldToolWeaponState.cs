@@ -37,7 +37,7 @@ public class HoldToolWeaponState : HandState
                 {
                     if (toolProperty.toolType == ToolType.Hoe)
                     {
-                        if (hitInfo.blockEntityUnion.id == 22 || hitInfo.blockEntityUnion.id == 1)
+                        if (hitInfo.blockEntityUnion.id == (int)BlockType.GrassLand || hitInfo.blockEntityUnion.id == (int)BlockType.Dirt)
                         {
                             MonoInstance<World>.instance.SetDirtToFarmland((Vector3i)(hitInfo.point + ray.direction.normalized * 0.01f));
                             player.OnActionComplete(PlayerAction.Dig, 1.0f);
@@ -52,7 +52,7 @@ public class HoldToolWeaponState : HandState
                 EntityLiving entity = hitInfo.blockEntityUnion.entity as EntityLiving;
                 if (entity != null && entity.isTamed)
                 {
-                    player.Mount(hitInfo.blockEntityUnion.entity as EntityLiving);
+                    player.Mount(entity);
                 }
                 // shears wool from sheep
                 else if (toolProperty.toolType == ToolType.Shears)
@@ -78,15 +78,15 @@ public class HoldToolWeaponState : HandState
                 {
                     DamageType dmgType = DamageType.Entity;
                     if (toolProperty.toolType == ToolType.Sword) {
-                        int fireAend = 0;
+                        int enchantLevel = 0;
                         if (player.skillMgr.enchantType == EnchantType.Fire) {
                             dmgType |= DamageType.Burning;
-                            fireAend = player.skillMgr.EnchantLevel;
+                            enchantLevel = player.skillMgr.EnchantLevel;
                         } else if (player.skillMgr.enchantType == EnchantType.Ice) {
                             dmgType |= DamageType.Frozen;
-                            fireAend = player.skillMgr.EnchantLevel;
+                            enchantLevel = player.skillMgr.EnchantLevel;
                         }
-                        hitInfo.blockEntityUnion.entity.OnDamage(dmgType, player.GetDamage(), fireAend);
+                        hitInfo.blockEntityUnion.entity.OnDamage(dmgType, player.GetDamage(), enchantLevel);
                     }
                     else
                         hitInfo.blockEntityUnion.entity.OnDamage(dmgType, player.GetDamage());

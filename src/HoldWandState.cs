@@ -22,7 +22,7 @@ public class HoldWandState : HoldToolWeaponState
                 EntityLiving entity = hitInfo.blockEntityUnion.entity as EntityLiving;
                 if (entity != null && entity.isTamed)
                 {
-                    player.Mount(hitInfo.blockEntityUnion.entity as EntityLiving);
+                    player.Mount(entity);
                     return;
                 }
             }

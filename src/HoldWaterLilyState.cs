@@ -25,7 +25,7 @@ public class HoldWaterLilyState : HandState
                 EntityLiving entity = hitInfo.blockEntityUnion.entity as EntityLiving;
                 if (entity != null && entity.isTamed)
                 {
-                    player.Mount(hitInfo.blockEntityUnion.entity as EntityLiving);
+                    player.Mount(entity);
                 }
                 else
                 {
