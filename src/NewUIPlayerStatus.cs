@@ -28,7 +28,7 @@ public class NewUIPlayerStatus : MonoBehaviour
 
 	public void SetFoodLevel(int food)
 	{
-		this.foodLevel.fillAmount = (float)food / this.MAX_HEALTH_LEVEL;
+		this.foodLevel.fillAmount = (float)food / this.MAX_FOOD_LEVEL;
 		if (this.extraPlayerStatus != null)
 		{
 			this.extraPlayerStatus.SetFoodLevel(food);
@@ -37,7 +37,7 @@ public class NewUIPlayerStatus : MonoBehaviour
 
 	public void SetHealthLevel(int health)
 	{
-		this.healthLevel.fillAmount = (float)health / this.MAX_FOOD_LEVEL;
+		this.healthLevel.fillAmount = (float)health / this.MAX_HEALTH_LEVEL;
 		if (this.HealthValue != null)
 		{
 			this.HealthValue.text = string.Empty + this.healthLevel.fillAmount * 100f;
@@ -59,9 +59,9 @@ public class NewUIPlayerStatus : MonoBehaviour
 
 	public void SetOxygen(int oxygen)
 	{
-		bool flag = oxygen < MonoInstance<World>.instance.player.skillMgr.MaxOxygenLevel;
-		this.oxygenLevel.enabled = flag;
-		this.oxygenBack.enabled = flag;
+		bool showOxygen = oxygen < MonoInstance<World>.instance.player.skillMgr.MaxOxygenLevel;
+		this.oxygenLevel.enabled = showOxygen;
+		this.oxygenBack.enabled = showOxygen;
 		this.oxygenLevel.fillAmount = (float)oxygen / (float)MonoInstance<World>.instance.player.skillMgr.MaxOxygenLevel;
 	}
 

@@ -5,8 +5,8 @@ public class NewUIPlaying : NewUIBase
 	private void Start()
 	{
 		NewUIPlaying._instance = this;
-		this.uiInput.onChange.Add(new EventDelegate(new EventDelegate.Callback(this.OnInputFinished)));
-		if (GlobalData.GameModel == 1)
+		this.uiInput.onChange.Add(new EventDelegate(this.OnInputFinished));
+		if (GlobalData.GameModel == GameModel.Survival)
 		{
 			this.money.SetActive(true);
 			this.mountBt.SetActive(false);
@@ -161,12 +161,12 @@ public class NewUIPlaying : NewUIBase
 		}
 		else
 		{
-			foreach (UIButton uibutton2 in this.btMountGroup)
+			foreach (UIButton uibutton in this.btMountGroup)
 			{
-				uibutton2.defaultColor = Color.grey;
-				uibutton2.hover = Color.grey;
-				uibutton2.pressed = new Color(0.25f, 0.25f, 0.25f, 1f);
-				uibutton2.UpdateColor(true, true);
+				uibutton.defaultColor = Color.grey;
+				uibutton.hover = Color.grey;
+				uibutton.pressed = new Color(0.25f, 0.25f, 0.25f, 1f);
+				uibutton.UpdateColor(true, true);
 			}
 		}
 	}
@@ -236,7 +236,7 @@ public class NewUIPlaying : NewUIBase
 			else if (!string.IsNullOrEmpty(MonoInstance<UIItemIconFactory>.instance.spriteNames[itemPackageEntry.id]))
 			{
 				this.itemEntrys[i].Show();
-				if (GlobalData.GameModel == 0)
+				if (GlobalData.GameModel == GameModel.Creative)
 				{
 					this.itemEntrys[i].txtNum.transform.gameObject.SetActive(false);
 				}
@@ -272,23 +272,23 @@ public class NewUIPlaying : NewUIBase
 
 	private void ResetMagicButtons()
 	{
-		bool flag = false;
-		bool flag2 = false;
+		bool shootMagicShown = false;
+		bool gainMagicShown = false;
 		for (int i = 1; i < 4; i++)
 		{
 			this.imgShootMagic[i].enabled = (i == (int)MonoInstance<World>.instance.player.skillMgr.magicType);
 			if (this.imgShootMagic[i].enabled)
 			{
-				flag = true;
+				shootMagicShown = true;
 			}
 			this.imgGainMagic[i].enabled = (i == (int)MonoInstance<World>.instance.player.skillMgr.gainType);
 			if (this.imgGainMagic[i].enabled)
 			{
-				flag2 = true;
+				gainMagicShown = true;
 			}
 		}
-		this.imgShootMagic[0].enabled = !flag;
-		this.imgGainMagic[0].enabled = !flag2;
+		this.imgShootMagic[0].enabled = !shootMagicShown;
+		this.imgGainMagic[0].enabled = !gainMagicShown;
 	}
 
 	public void ResetSelectItem()
@@ -297,16 +297,15 @@ public class NewUIPlaying : NewUIBase
 		MonoInstance<World>.instance.CancelDropItem();
 	}
 
-	public void SetBossHealth(float radio)
+	public void SetBossHealth(float ratio)
 	{
-		this.bossHealthFore.fillAmount = radio;
+		this.bossHealthFore.fillAmount = ratio;
 	}
 
-	public void SetBossHealthVisibility(bool visiable)
+	public void SetBossHealthVisibility(bool visible)
 	{
-		bool flag = visiable;
-		this.bossHealthFore.enabled = flag;
-		this.bossHealthBack.enabled = flag;
+		this.bossHealthFore.enabled = visible;
+		this.bossHealthBack.enabled = visible;
 	}
 
 	public void SetMountButton(NewUIPlaying.MountState state)
@@ -369,9 +368,9 @@ public class NewUIPlaying : NewUIBase
 		MonoInstance<GameSceneController>.instance.adDisplayManager.ShowFullScreenAd(false);
 		this.RefreshButtonState();
 		this.ResetMagicButtons();
-		string @string = PlayerPrefs.GetString("VILLAGE_G" + GlobalData.worldID, "");
-		Debug.Log("temp name is==============" + @string);
-		this.uiInput.value = @string;
+		string savedName = PlayerPrefs.GetString("VILLAGE_G" + GlobalData.worldID, "");
+		Debug.Log("temp name is==============" + savedName);
+		this.uiInput.value = savedName;
 	}
 
 	public void ShowDropPercentage(float fillAmount)
