@@ -114,7 +114,7 @@ public class AnimalCreator : MonoInstance<AnimalCreator>
     /// <summary>
     /// the boss of a dungeon: its kind's stats, scaled by the dungeon's ratios, and the dungeon's drops
     /// </summary>
-    public EntityBoss SpawnBoss(int monsterID, Vector3 position, List<DungeonItem> dropoutItems, float healthRadio, float damageRadio, float defenseRadio)
+    public EntityBoss SpawnBoss(int monsterID, Vector3 position, List<DungeonItem> dropoutItems, float healthRatio, float damageRatio, float defenseRatio)
     {
         for (int i = 0; i < bossPrefabs.Length; i++)
         {
@@ -122,7 +122,7 @@ public class AnimalCreator : MonoInstance<AnimalCreator>
             {
                 // Spawn resets the stats first, so that the ratios never compound
                 EntityBoss boss = (EntityBoss)Spawn(animalPrefabs.Length + monsterPrefabs.Length + i, position);
-                boss.ResetByRadio(healthRadio, damageRadio, defenseRadio);
+                boss.ResetByRatio(healthRatio, damageRatio, defenseRatio);
                 boss.dropoutItems = dropoutItems;
                 return boss;
             }

@@ -40,9 +40,9 @@ public static class DataReader
                 {
                     var dungeon = new DungeonInfo();
                     dungeon.monsterID = (int)(AnimalType)Enum.Parse(typeof(AnimalType), words[1]);
-                    dungeon.healthRadio = Number(words[2]);
-                    dungeon.damageRadio = Number(words[3]);
-                    dungeon.defenseRadio = Number(words[4]);
+                    dungeon.healthRatio = Number(words[2]);
+                    dungeon.damageRatio = Number(words[3]);
+                    dungeon.defenseRatio = Number(words[4]);
                     dungeon.coinRewards = int.Parse(words[5]);
                     dungeon.consumableItems = Items(words[6]);
                     dungeon.dropoutItems = Items(words[7]);

@@ -8,8 +8,8 @@ public class DungeonInfo
     public List<DungeonItem> consumableItems;
     public int monsterID;
     public List<DungeonItem> dropoutItems;
-    public float healthRadio;
-    public float damageRadio;
-    public float defenseRadio;
+    public float healthRatio;
+    public float damageRatio;
+    public float defenseRatio;
     public int coinRewards;
 }

@@ -39,11 +39,11 @@ public class EntityBoss : EntityLiving
         }
     }
 
-    public void ResetByRadio(float healthRadio, float damageRadio, float defenseRadio)
+    public void ResetByRatio(float healthRatio, float damageRatio, float defenseRatio)
     {
-        maxHealth = (int)(maxHealth * healthRadio);
-        damage = damage * damageRadio;
-        defense = defense * defenseRadio;
+        maxHealth = (int)(maxHealth * healthRatio);
+        damage = damage * damageRatio;
+        defense = defense * defenseRatio;
         health = maxHealth;
     }
 
