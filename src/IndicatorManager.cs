@@ -10,7 +10,7 @@ public class IndicatorManager : MonoInstance<IndicatorManager>
     public Compass compass;
     public Indicator[] indicatorList;
 
-    public LibNbt.Tags.NbtList GetNbtCompound()
+    public LibNbt.Tags.NbtList GetNbtList()
     {
         LibNbt.Tags.NbtList nbtIndicatorList = new LibNbt.Tags.NbtList("indicator",  new LibNbt.Tags.NbtCompound[0], LibNbt.Tags.NbtTagType.TAG_Compound) ;
         for (int i = 0; i < indicatorList.Length; i++)
@@ -72,7 +72,7 @@ public class IndicatorManager : MonoInstance<IndicatorManager>
         }
     }
 
-    public void SetNbtCompound(LibNbt.Tags.NbtList nbtIndicatorList)
+    public void SetNbtList(LibNbt.Tags.NbtList nbtIndicatorList)
     {
         int length = Mathf.Min(nbtIndicatorList.Tags.Count, indicatorList.Length);
         for (int i = 0; i < length; i++)

@@ -56,7 +56,7 @@ public static class SaveHelper
         world.worldPlayerSpawnPosition = GetVector(root, "spawn");
         world.isBaseCampGenerated = root.Get<NbtInt>("baseCamp").Value != 0;
         // the green indicator moves the spawn position too
-        MonoInstance<IndicatorManager>.instance.SetNbtCompound(root.Get<NbtList>("indicator"));
+        MonoInstance<IndicatorManager>.instance.SetNbtList(root.Get<NbtList>("indicator"));
     }
 
     public static void SaveWorldData(World world)
@@ -66,7 +66,7 @@ public static class SaveHelper
         root.Tags.Add(new NbtInt("time", world.timeTicks));
         AddVector(root, "spawn", world.worldPlayerSpawnPosition);
         root.Tags.Add(new NbtInt("baseCamp", world.isBaseCampGenerated ? 1 : 0));
-        root.Tags.Add(MonoInstance<IndicatorManager>.instance.GetNbtCompound());
+        root.Tags.Add(MonoInstance<IndicatorManager>.instance.GetNbtList());
         Save("world.dat", root);
     }
 
