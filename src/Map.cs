@@ -31,7 +31,7 @@ public class Map
     public ChunkQueue chunksNeedToMesh = new ChunkQueue();
 
     // the boss arena reaches this many chunks from chunk (0, 0): 9 x 9 chunks with the ring, 7 x 7 shown
-    // (a plain size chosen here, smaller than the 16 x 16 grid; World sets render level 3 in the arena)
+    // (smaller than the 16 x 16 grid; World sets render level 3 in the arena)
     private const int BOSS_STAGE_RADIUS = 4;
 
     private Chunk[,] grid;

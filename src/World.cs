@@ -5,7 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 public class World : MonoInstance<World> {
-	public const int AXIS_INTERNAL = 512;
+	public const int AXIS_INTERVAL = 512;
 	
 	public int mapSize = 16;
 	public Transform chunkPrefab;
@@ -95,42 +95,42 @@ public class World : MonoInstance<World> {
 					{
 						if(isFurnaturePack(currentHoldItemId))
 						{
-							int num1 = PlayerPrefs.GetInt("FurnaturePack"+currentHoldItemId+GlobalData.worldID,0);
-							num1 = num1+1;
-							PlayerPrefs.SetInt("FurnaturePack"+currentHoldItemId+GlobalData.worldID,num1);
+							int furnitureCount = PlayerPrefs.GetInt("FurnaturePack"+currentHoldItemId+GlobalData.worldID,0);
+							furnitureCount = furnitureCount+1;
+							PlayerPrefs.SetInt("FurnaturePack"+currentHoldItemId+GlobalData.worldID,furnitureCount);
 							Debug.Log("FurnaturePack === "+PlayerPrefs.GetInt("FurnaturePack"+currentHoldItemId+GlobalData.worldID,0));
 						}
 						else if(isFoodPack(currentHoldItemId))
 						{
-							int num2 = PlayerPrefs.GetInt("FoodPack"+currentHoldItemId+GlobalData.worldID,0);
-							num2 = num2+1;
-							PlayerPrefs.SetInt("FoodPack"+currentHoldItemId+GlobalData.worldID,num2);
+							int foodCount = PlayerPrefs.GetInt("FoodPack"+currentHoldItemId+GlobalData.worldID,0);
+							foodCount = foodCount+1;
+							PlayerPrefs.SetInt("FoodPack"+currentHoldItemId+GlobalData.worldID,foodCount);
 							Debug.Log("FoodPack === "+PlayerPrefs.GetInt("FoodPack"+currentHoldItemId+GlobalData.worldID,0));
 						}
 						else if(isFlowerPack(currentHoldItemId))
 						{
-							int num3 = PlayerPrefs.GetInt("FlowerPack"+GlobalData.worldID,0);
-							num3 = num3+1;
-							PlayerPrefs.SetInt("FlowerPack"+GlobalData.worldID,num3);
+							int flowerCount = PlayerPrefs.GetInt("FlowerPack"+GlobalData.worldID,0);
+							flowerCount = flowerCount+1;
+							PlayerPrefs.SetInt("FlowerPack"+GlobalData.worldID,flowerCount);
 							Debug.Log("FlowerPack === "+PlayerPrefs.GetInt("FlowerPack"+GlobalData.worldID,0));
 							
-							int num4 = PlayerPrefs.GetInt("FlowerPack"+currentHoldItemId+GlobalData.worldID,0);
-							num4 = num4+1;
-							PlayerPrefs.SetInt("FlowerPack"+currentHoldItemId+GlobalData.worldID,num4);
+							int flowerItemCount = PlayerPrefs.GetInt("FlowerPack"+currentHoldItemId+GlobalData.worldID,0);
+							flowerItemCount = flowerItemCount+1;
+							PlayerPrefs.SetInt("FlowerPack"+currentHoldItemId+GlobalData.worldID,flowerItemCount);
 							Debug.Log("FlowerPack === "+PlayerPrefs.GetInt("FlowerPack"+currentHoldItemId+GlobalData.worldID,0));
 						}
 						
 					}
 					else
 					{
-						int num5 = PlayerPrefs.GetInt("BLOCKS"+GlobalData.worldID,0);
-						num5 = num5+1;
-						PlayerPrefs.SetInt("BLOCKS"+GlobalData.worldID,num5);
+						int blockCount = PlayerPrefs.GetInt("BLOCKS"+GlobalData.worldID,0);
+						blockCount = blockCount+1;
+						PlayerPrefs.SetInt("BLOCKS"+GlobalData.worldID,blockCount);
 						Debug.Log("BLOCKS === "+PlayerPrefs.GetInt("BLOCKS"+GlobalData.worldID,0));
 						
-						int num6 = PlayerPrefs.GetInt("BLOCKS"+currentHoldItemId+GlobalData.worldID,0);
-						num6 = num6+1;
-						PlayerPrefs.SetInt("BLOCKS"+currentHoldItemId+GlobalData.worldID,num6);
+						int blockItemCount = PlayerPrefs.GetInt("BLOCKS"+currentHoldItemId+GlobalData.worldID,0);
+						blockItemCount = blockItemCount+1;
+						PlayerPrefs.SetInt("BLOCKS"+currentHoldItemId+GlobalData.worldID,blockItemCount);
 						Debug.Log("BLOCKS === "+PlayerPrefs.GetInt("BLOCKS"+currentHoldItemId+GlobalData.worldID,0));
 					}
 					
@@ -418,12 +418,12 @@ public class World : MonoInstance<World> {
 		}
 		tamedEntityManager.Initialize ();
 		
-		var _LayerCullDistances = new float[32];
-		_LayerCullDistances[LayerMask.NameToLayer("Particle_TorchFire")] = 30f;
-		_LayerCullDistances[LayerMask.NameToLayer("Living")] = 45f;
-		_LayerCullDistances[LayerMask.NameToLayer("Cutout")] = 40f;	
+		var layerCullDistances = new float[32];
+		layerCullDistances[LayerMask.NameToLayer("Particle_TorchFire")] = 30f;
+		layerCullDistances[LayerMask.NameToLayer("Living")] = 45f;
+		layerCullDistances[LayerMask.NameToLayer("Cutout")] = 40f;	
 		
-		Camera.main.layerCullDistances = _LayerCullDistances;
+		Camera.main.layerCullDistances = layerCullDistances;
 		
 		itemMeshGenerator = new ItemMeshGenerator();
 		
@@ -445,11 +445,9 @@ public class World : MonoInstance<World> {
 	private int ChunksComparedByDistanceFromMapCenter (Chunk firstChunk, Chunk secondChunk)
 	{
 		//  Middle Position of "New Terrain Rectangle"
-		Vector3 mapCenter = new Vector3 ((float) map.GetChunkRectCenterX (), (float) map.GetChunkRectCenterZ (), 0);
+		Vector3 mapCenter = new Vector3 (map.GetChunkRectCenterX (), map.GetChunkRectCenterZ (), 0);
 		
-		int distance = Vector3.Distance (new Vector3 (firstChunk.chunkX, firstChunk.chunkZ, 0), mapCenter).CompareTo (Vector3.Distance (new Vector3 (secondChunk.chunkX, secondChunk.chunkZ, 0), mapCenter));
-		
-		return  distance;
+		return Vector3.Distance (new Vector3 (firstChunk.chunkX, firstChunk.chunkZ, 0), mapCenter).CompareTo (Vector3.Distance (new Vector3 (secondChunk.chunkX, secondChunk.chunkZ, 0), mapCenter));
 	}	
 	
 	private void CreateChunkPrefabs ()	//Initalize
@@ -528,7 +526,7 @@ public class World : MonoInstance<World> {
 			NeedUpdateSkyLight = false;
 		}
 	}
-	public void dleayPro()
+	public void DelayedHideProgress()
 	{
 		MonoInstance<GameSceneController>.instance.HideProgress ();
 	}
@@ -547,8 +545,7 @@ public class World : MonoInstance<World> {
 				for (int i=0; i<dungeonInfo.consumableItems.Count; i++)
 				{
 					var need = dungeonInfo.consumableItems[i];
-					var use =  dungeonInfo.consumableItems[i];
-					itemPackage.RemoveItem (need.id, use.count);
+					itemPackage.RemoveItem (need.id, need.count);
 				}
 				
 				if (IsBackgroundThreadWorking)
@@ -585,7 +582,7 @@ public class World : MonoInstance<World> {
 				
 				MonoInstance<GameSceneController>.instance.ShowProgress ();
 				StartCoroutine (GenerateBossStageWorld ());
-				boss = MonoInstance<AnimalCreator>.instance.SpawnBoss (dungeonInfo.monsterID, bossSpawnPosition, dungeonInfo.dropoutItems, dungeonInfo.healthRadio, dungeonInfo.damageRadio, dungeonInfo.defenseRadio);
+				boss = MonoInstance<AnimalCreator>.instance.SpawnBoss (dungeonInfo.monsterID, bossSpawnPosition, dungeonInfo.dropoutItems, dungeonInfo.healthRatio, dungeonInfo.damageRatio, dungeonInfo.defenseRatio);
 			}
 		}
 	}
@@ -804,7 +801,7 @@ public class World : MonoInstance<World> {
 			MonoInstance<GameSceneController>.instance.uiPlaying.money.SetActive(false);
 			MonoInstance<GameSceneController>.instance.uiPlaying.buttons.SetActive(false);
 			MonoInstance<GameSceneController>.instance.uiPlaying.btPause.SetActive(false);
-			HandHolder._instance.ojTools[1].SetActive(false);
+			HandHolder._instance.ojTools[(int)ToolType.Pickaxe].SetActive(false);
 			
 		}else{
 			playerSpawnPosition = worldPlayerSpawnPosition;
@@ -844,10 +841,10 @@ public class World : MonoInstance<World> {
 		if(isTutorial)
 		{
 			MonoInstance<DayNightCycleController>.instance.moon.renderer.enabled = false;
-			HandHolder._instance.ojTools[1].SetActive(false);
+			HandHolder._instance.ojTools[(int)ToolType.Pickaxe].SetActive(false);
 		}
 		
-		Invoke("dleayPro",3.0f);
+		Invoke("DelayedHideProgress",3.0f);
 		
 		
 	}
@@ -1113,16 +1110,16 @@ public class World : MonoInstance<World> {
 		Vector3 oldPosition = player.pos + centerAxis;
 		float largeDeltaXZ = Mathf.Max (Mathf.Abs (oldPosition.x - position.x), Mathf.Abs (oldPosition.z - position.z));
 		
-		if (largeDeltaXZ >= AXIS_INTERNAL)
+		if (largeDeltaXZ >= AXIS_INTERVAL)
 		{
-			centerAxis = new Vector3i (MathHelper.FastFloor (position.x) / AXIS_INTERNAL * AXIS_INTERNAL, 0, MathHelper.FastFloor (position.z) / AXIS_INTERNAL * AXIS_INTERNAL);
+			centerAxis = new Vector3i (MathHelper.FastFloor (position.x) / AXIS_INTERVAL * AXIS_INTERVAL, 0, MathHelper.FastFloor (position.z) / AXIS_INTERVAL * AXIS_INTERVAL);
 			MonoInstance<IndicatorManager>.instance.ResetPositionByCenterAxis ();
 		}
 	}
 	
 	private void ResetCenterAxisOnStart (Vector3 position)
 	{
-		diffAxis = new Vector3i (MathHelper.FastFloor (position.x) / AXIS_INTERNAL * AXIS_INTERNAL, 0, MathHelper.FastFloor (position.z) / AXIS_INTERNAL * AXIS_INTERNAL);
+		diffAxis = new Vector3i (MathHelper.FastFloor (position.x) / AXIS_INTERVAL * AXIS_INTERVAL, 0, MathHelper.FastFloor (position.z) / AXIS_INTERVAL * AXIS_INTERVAL);
 		centerAxis.x += diffAxis.x;
 		centerAxis.z += diffAxis.z;
 		MonoInstance<IndicatorManager>.instance.ResetPositionByCenterAxis ();
@@ -1268,7 +1265,7 @@ public class World : MonoInstance<World> {
 	private float timeFlag = 0f;
 	private float genTimeFlag = 0f;
 	private AutoResetEvent chunkRectMoved = new AutoResetEvent (false);	// the thread has moved the chunk rect and slots
-	public void TestAsnycDynamicCreateTearrain (DeltaData deltaData)
+	public void AsyncDynamicCreateTerrain (DeltaData deltaData)
 	{
 		if (deltaData.needUpdateLight || deltaData.deltaX != 0 || deltaData.deltaZ != 0)
 		{
@@ -1289,7 +1286,7 @@ public class World : MonoInstance<World> {
 					}
 				}
 				
-				thread = new Thread (TestDynamicCreateTearrain2);
+				thread = new Thread (DynamicCreateTerrain);
 				thread.IsBackground = true;
 				thread.Start (deltaData);
 				chunkRectMoved.WaitOne ();
@@ -1309,7 +1306,7 @@ public class World : MonoInstance<World> {
 		}
 	}
 	
-	private void TestDynamicCreateTearrain2 (object o)
+	private void DynamicCreateTerrain (object o)
 	{
 		DeltaData deltaData = (DeltaData) o;
 		int newChunkRectMinX = map.chunkRectMinX + deltaData.deltaX;
@@ -1563,6 +1560,6 @@ public class World : MonoInstance<World> {
 		int deltaX = playerInChunkX - playerMidX;
 		int deltaZ = playerInChunkZ - playerMidZ;
 		
-		TestAsnycDynamicCreateTearrain (new DeltaData (deltaX, deltaZ, NeedUpdateSkyLight));
+		AsyncDynamicCreateTerrain (new DeltaData (deltaX, deltaZ, NeedUpdateSkyLight));
 	}
 }
