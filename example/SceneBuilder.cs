@@ -46,7 +46,7 @@ public static partial class SceneBuilder
         cycle.moon = WithRenderer(root, "Moon");
         foreach (var singleton in new[] { typeof(AudioManager), typeof(AnimalCreator), typeof(ProjectileFactory), typeof(FallObjectController),
             typeof(ParticleController), typeof(SimpleEffectPool), typeof(ChunkProvider), typeof(MissionController), typeof(AABBWireFrame),
-            typeof(S_CamController), typeof(HomeKey), typeof(InputHandler) })
+            typeof(CamController), typeof(HomeKey), typeof(InputHandler) })
         {
             AddComponent(root, singleton.Name, singleton);
         }

@@ -56,7 +56,7 @@ public class NewUIPlaying : NewUIBase
 		this.joyStick.Hide();
 		MonoInstance<World>.instance.player.StopMove();
 		base.Hide();
-		MonoInstance<S_CamController>.instance.enabled = false;
+		MonoInstance<CamController>.instance.enabled = false;
 		MonoInstance<World>.instance.CancelDropItem();
 		if (MonoInstance<World>.instance.isTutorial)
 		{
@@ -361,7 +361,7 @@ public class NewUIPlaying : NewUIBase
 			this.buttonMask.active = false;
 		}
 		this.RefreshShortPackage();
-		MonoInstance<S_CamController>.instance.enabled = true;
+		MonoInstance<CamController>.instance.enabled = true;
 		this.joyStick.Show();
 		this.RefreshMagicButton();
 		this.RefreshMoney();

@@ -4,7 +4,7 @@ using UnityEngine;
 /// The camera look control; the playing UI turns it on and off through enabled.
 /// Dragging the pointer (not over the HUD) turns the player left and right and tilts the camera up and down.
 /// </summary>
-public class S_CamController : MonoInstance<S_CamController>
+public class CamController : MonoInstance<CamController>
 {
     public float sensitivity = 0.2f;   // degrees per pixel dragged
 
