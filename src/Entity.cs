@@ -602,23 +602,23 @@ public abstract class Entity : MonoBehaviour
 				bool isInFlow = false;
 				Vector3 flowDirection = Vector3.zero;
 
-                int posX_ = MathHelper.FastFloor(pos.x) + World.instance.centerAxis.x;
-                int posY_ = MathHelper.FastFloor(pos.y);
-                int posZ_ = MathHelper.FastFloor(pos.z) + World.instance.centerAxis.z;
+                int posX = MathHelper.FastFloor(pos.x) + World.instance.centerAxis.x;
+                int posY = MathHelper.FastFloor(pos.y);
+                int posZ = MathHelper.FastFloor(pos.z) + World.instance.centerAxis.z;
 
-                if (World.instance.map.IsBlockExist(posX_, posY_, posZ_))
+                if (World.instance.map.IsBlockExist(posX, posY, posZ))
 				{
-                    Block step_block = World.instance.map.GetBlock(posX_, posY_, posZ_);
+                    Block footBlock = World.instance.map.GetBlock(posX, posY, posZ);
 
-                    isInFlow = step_block.type == BlockType.WaterFlow;
+                    isInFlow = footBlock.type == BlockType.WaterFlow;
 
-					if(step_block.IsWater())
+					if(footBlock.IsWater())
                     {
 						isOnWater = true;
 
-                        if (World.instance.map.IsBlockExist(posX_, posY_ + 1, posZ_))
+                        if (World.instance.map.IsBlockExist(posX, posY + 1, posZ))
                         {
-                            isInWater = World.instance.map.GetBlock(posX_, posY_ + 1, posZ_).IsWater();
+                            isInWater = World.instance.map.GetBlock(posX, posY + 1, posZ).IsWater();
                         }
                         else
                         {
@@ -639,7 +639,7 @@ public abstract class Entity : MonoBehaviour
 
 				if(isInFlow)
 				{
-					flowDirection = Block.waterFlow.GetFlowDirection(World.instance.map, posX_, posY_, posZ_);
+					flowDirection = Block.waterFlow.GetFlowDirection(World.instance.map, posX, posY, posZ);
 				}
 
 				//Phisic演算
@@ -696,21 +696,21 @@ public abstract class Entity : MonoBehaviour
         if (!isRecycled && !World.instance.isInBossStage)
         {
             //if this entity is not going to be removed from the world, make sure its chunk knows about it
-            int tempX = (MathHelper.FastFloor(pos.x) + World.instance.centerAxis.x) / 16;
-            int tempZ = (MathHelper.FastFloor(pos.z) + World.instance.centerAxis.z) / 16;
-            if (World.instance.map.IsChunkExist(tempX, tempZ))
+            int chunkX = (MathHelper.FastFloor(pos.x) + World.instance.centerAxis.x) / 16;
+            int chunkZ = (MathHelper.FastFloor(pos.z) + World.instance.centerAxis.z) / 16;
+            if (World.instance.map.IsChunkExist(chunkX, chunkZ))
             {
                 if (!this.savedInChunk)
                 {
-                    World.instance.map.GetChunk(tempX, tempZ).AddEntity(this);
+                    World.instance.map.GetChunk(chunkX, chunkZ).AddEntity(this);
                 }
                 else if (World.instance.map.IsChunkExist(savedChunkX, savedChunkZ))
                 {
-                    if (tempX != savedChunkX || tempZ != savedChunkZ)
+                    if (chunkX != savedChunkX || chunkZ != savedChunkZ)
                     {
                         //remove old saving and add it to the new one
                         World.instance.map.GetChunk(savedChunkX, savedChunkZ).RemoveEntity(this);
-                        World.instance.map.GetChunk(tempX, tempZ).AddEntity(this);
+                        World.instance.map.GetChunk(chunkX, chunkZ).AddEntity(this);
                     }
                 }
             }

@@ -7,22 +7,22 @@ public class EntityArrow : EntityProjectile{
     public int id;   //the corresponding item ID Id
 
     private bool hasCollected;
-    private float gravitySpeedAcculate = 0.0f;
+    private float gravitySpeedAccumulated = 0.0f;
     private Entity entityPlayer;
     Quaternion finalRot; 
 
     public override void Create(NbtCompound entityCompound)
     {
         Vector3 pos = new Vector3(entityCompound.Get<NbtFloat>("x").Value, entityCompound.Get<NbtFloat>("y").Value, entityCompound.Get<NbtFloat>("z").Value);
-        Vector3i chunk = Vector3i.Zero;
-        try{chunk = new Vector3i(entityCompound.Get<NbtInt>("cx").Value, 0, entityCompound.Get<NbtInt>("cz").Value);}catch{}
+        Vector3i savedCenterAxis = Vector3i.Zero;
+        try{savedCenterAxis = new Vector3i(entityCompound.Get<NbtInt>("cx").Value, 0, entityCompound.Get<NbtInt>("cz").Value);}catch{}
 
         Quaternion rot = new Quaternion(entityCompound.Get<NbtFloat>("rotX").Value,
                                         entityCompound.Get<NbtFloat>("rotY").Value,
                                         entityCompound.Get<NbtFloat>("rotZ").Value,
                                         entityCompound.Get<NbtFloat>("rotW").Value);
       
-        Vector3 scale = new Vector3(entityCompound.Get<NbtFloat>("sX").Value,
+        Vector3 shooterPos = new Vector3(entityCompound.Get<NbtFloat>("sX").Value,
                           entityCompound.Get<NbtFloat>("sY").Value,
                           entityCompound.Get<NbtFloat>("sZ").Value);
 
@@ -32,8 +32,8 @@ public class EntityArrow : EntityProjectile{
                                                 entityCompound.Get<NbtFloat>("speed").Value,
                                                 entityCompound.Get<NbtFloat>("damage").Value,
                                                 (CollideLayer)entityCompound.Get<NbtInt>("layer").Value,
-                                                scale,
-                                                chunk));
+                                                shooterPos,
+                                                savedCenterAxis));
     }
 
 	public override void Recycle(bool removeFromChunk = false) 
@@ -49,7 +49,7 @@ public class EntityArrow : EntityProjectile{
     public override void Reset()
     {
         hasCollected = false;
-        gravitySpeedAcculate = 0;
+        gravitySpeedAccumulated = 0;
         if (World.instance != null)
         {
             entityPlayer = World.instance.player;
@@ -77,10 +77,10 @@ public class EntityArrow : EntityProjectile{
             dt = 0.06f;
         }
 
-		Vector3i tempVec = (Vector3i)pos;
-		tempVec.x += World.instance.centerAxis.x;
-		tempVec.z += World.instance.centerAxis.z;
-		if(!World.instance.map.IsBlockExist(tempVec.x, tempVec.y, tempVec.z))
+		Vector3i centerBlockPos = (Vector3i)pos;
+		centerBlockPos.x += World.instance.centerAxis.x;
+		centerBlockPos.z += World.instance.centerAxis.z;
+		if(!World.instance.map.IsBlockExist(centerBlockPos.x, centerBlockPos.y, centerBlockPos.z))
 		{
 			Recycle(true);
             return;
@@ -122,8 +122,8 @@ public class EntityArrow : EntityProjectile{
             velocity = transform.forward * moveSpeed;
 
             //update gravity
-            gravitySpeedAcculate -= 0.98f * dt * 2;
-            velocity.y += gravitySpeedAcculate;
+            gravitySpeedAccumulated -= 0.98f * dt * 2;
+            velocity.y += gravitySpeedAccumulated;
 
             base.Update();
         }

@@ -15,9 +15,9 @@ public class EntityCow : EntityLiving
         BevNodeLoopSelector loopSelector = new BevNodeLoopSelector(bevRoot,3, true);
         bevRoot.AddChildNode(loopSelector);
 
-        // add chase node
-        BevNode escalateNode = new AnimalBehavior_Escape(loopSelector);
-        loopSelector.AddChildNode(escalateNode);
+        // add escape node
+        BevNode escapeNode = new AnimalBehavior_Escape(loopSelector);
+        loopSelector.AddChildNode(escapeNode);
 
         // add normal behavior
         BevNodeWeightedRandomSelector weightedRandomNode = new BevNodeWeightedRandomSelector(bevRoot);
@@ -32,7 +32,6 @@ public class EntityCow : EntityLiving
 
     protected override void SpawnFavorParticle()
     {
-        SimpleEffectPool simpleEffectPool = MonoInstance<SimpleEffectPool>.instance;
-        simpleEffectPool.CreateSimple(SimpleEffectType.Love, particleSpawnPos);
+        MonoInstance<SimpleEffectPool>.instance.CreateSimple(SimpleEffectType.Love, particleSpawnPos);
     }
 }

@@ -15,9 +15,9 @@ public class EntityDuck : EntityLiving
         BevNodeLoopSelector loopSelector = new BevNodeLoopSelector(bevRoot,3, true);
         bevRoot.AddChildNode(loopSelector);
 
-        // add chase node
-        BevNode escalateNode = new AnimalBehavior_Escape(loopSelector);
-        loopSelector.AddChildNode(escalateNode);
+        // add escape node
+        BevNode escapeNode = new AnimalBehavior_Escape(loopSelector);
+        loopSelector.AddChildNode(escapeNode);
 
         // add normal behavior
         BevNodeWeightedRandomSelector weightedRandomNode = new BevNodeWeightedRandomSelector(bevRoot);

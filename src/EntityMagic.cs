@@ -10,12 +10,12 @@ public class EntityMagic : EntityProjectile
 
     public override void Create(NbtCompound entityCompound)
     {
-        var sPos = new Vector3(entityCompound.Get<NbtFloat>("x").Value, entityCompound.Get<NbtFloat>("y").Value, entityCompound.Get<NbtFloat>("z").Value);
-        Vector3i worldPos = Vector3i.Zero;
+        var position = new Vector3(entityCompound.Get<NbtFloat>("x").Value, entityCompound.Get<NbtFloat>("y").Value, entityCompound.Get<NbtFloat>("z").Value);
+        Vector3i savedCenterAxis = Vector3i.Zero;
 
         try
         {
-            worldPos = new Vector3i(
+            savedCenterAxis = new Vector3i(
                 entityCompound.Get<NbtInt>("cx").Value,
                 0,
                 entityCompound.Get<NbtInt>("cz").Value
@@ -24,16 +24,16 @@ public class EntityMagic : EntityProjectile
         catch { }
 
         var rot = new Quaternion(entityCompound.Get<NbtFloat>("rotX").Value, entityCompound.Get<NbtFloat>("rotY").Value, entityCompound.Get<NbtFloat>("rotZ").Value, entityCompound.Get<NbtFloat>("rotW").Value);
-        var sPos2 = new Vector3(entityCompound.Get<NbtFloat>("sX").Value, entityCompound.Get<NbtFloat>("sY").Value, entityCompound.Get<NbtFloat>("sZ").Value);
+        var shooterPos = new Vector3(entityCompound.Get<NbtFloat>("sX").Value, entityCompound.Get<NbtFloat>("sY").Value, entityCompound.Get<NbtFloat>("sZ").Value);
         MonoInstance<ProjectileFactory>.instance.AddCreateRequest(new ProjectileCreateRequest(
             projectileType,
-            sPos,
+            position,
             rot,
             entityCompound.Get<NbtFloat>("speed").Value,
             entityCompound.Get<NbtFloat>("damage").Value,
             (Entity.CollideLayer)entityCompound.Get<NbtInt>("layer").Value,
-            sPos2,
-            worldPos,
+            shooterPos,
+            savedCenterAxis,
             entityCompound.Get<NbtInt>("buffLevel").Value
             ));
     }

@@ -20,7 +20,6 @@ public class EntityProjectile : Entity
 
     public float GetDistanceFromPlayer()
     {
-        var pos = this.pos;
         return Mathf.Max(Mathf.Abs(pos.x - MonoInstance<World>.instance.player.pos.x), Mathf.Abs(this.pos.z - MonoInstance<World>.instance.player.pos.z));
     }
 
