@@ -69,7 +69,7 @@ public class ProjectileTests : IClassFixture<TestGame>
     {
         EntityLiving cow = MonoInstance<AnimalCreator>.instance.Spawn(0, At(x, 0, 0.5f));
         cow.eulerAngle = Vector3.zero;
-        game.Run(1 / 30f);
+        game.Run(Program.FrameTime);
         cow.enabled = false;
         return cow;
     }
@@ -90,7 +90,7 @@ public class ProjectileTests : IClassFixture<TestGame>
         for (int i = 0; i < 60 && factory.usingProjectiles.Contains(projectile); i++)
         {
             heights.Add(projectile.pos.y);
-            game.Run(1 / 30f);
+            game.Run(Program.FrameTime);
         }
         return heights;
     }
@@ -114,7 +114,7 @@ public class ProjectileTests : IClassFixture<TestGame>
     [Fact]
     public void ArrowSticksInABlockAndThePlayerWalkingUpPicksItBack()
     {
-        int arrows = game.world.itemPackage.GetItemCount(258);
+        int arrows = game.world.itemPackage.GetItemCount(Item.arrow.id);
         EntityProjectile arrow = Shoot(ProjectileType.Arrow, At(1.5f, 1.8f, 0.5f), Vector3.right, Entity.CollideLayer.Animal);
         game.Run(1.5f);
         Assert.True(arrow.gameObject.activeSelf);
@@ -123,11 +123,11 @@ public class ProjectileTests : IClassFixture<TestGame>
         for (float x = 1.5f; x < WALL - 1 && arrow.gameObject.activeSelf; x += 0.2f)
         {
             game.Player.Transport(At(x, 0, 0.5f));
-            game.Run(1 / 30f);
+            game.Run(Program.FrameTime);
         }
         game.Run(1);
         Assert.False(arrow.gameObject.activeSelf);
-        Assert.Equal(arrows + 1, game.world.itemPackage.GetItemCount(258));
+        Assert.Equal(arrows + 1, game.world.itemPackage.GetItemCount(Item.arrow.id));
     }
 
     [Fact]
@@ -174,8 +174,8 @@ public class ProjectileTests : IClassFixture<TestGame>
     public void DroppedStackFallsToTheGroundAndIsCollectedWhenThePlayerComesNear()
     {
         FallObjectController controller = MonoInstance<FallObjectController>.instance;
-        int count = game.world.itemPackage.GetItemCount(267);
-        controller.CreateFallObject(At(6.5f, 3.5f, 0.5f), 267, 3, -1, false);
+        int count = game.world.itemPackage.GetItemCount(Item.wool.id);
+        controller.CreateFallObject(At(6.5f, 3.5f, 0.5f), Item.wool.id, 3, -1, false);
         EntityFallObject stack = controller.usingObjects[controller.usingObjects.Count - 1];
         game.Run(2);
         Assert.Equal(origin.y, stack.pos.y, 3);
@@ -184,7 +184,7 @@ public class ProjectileTests : IClassFixture<TestGame>
         game.Player.Transport(At(5.0f, 0, 0.5f));
         game.Run(1);
         Assert.False(stack.gameObject.activeSelf);
-        Assert.Equal(count + 3, game.world.itemPackage.GetItemCount(267));
+        Assert.Equal(count + 3, game.world.itemPackage.GetItemCount(Item.wool.id));
     }
 
     [Fact]
@@ -193,7 +193,7 @@ public class ProjectileTests : IClassFixture<TestGame>
         EntityProjectile arrow = Shoot(ProjectileType.Arrow, At(1.5f, 1.8f, 0.5f), Vector3.right, Entity.CollideLayer.Animal);
         arrow.Recycle(true);
         arrow.Recycle(true);
-        game.Run(1 / 30f);
+        game.Run(Program.FrameTime);
         EntityProjectile first = Shoot(ProjectileType.Arrow, At(1.5f, 1.8f, 0.5f), Vector3.right, Entity.CollideLayer.Animal);
         EntityProjectile second = Shoot(ProjectileType.Arrow, At(1.5f, 1.8f, 1.5f), Vector3.right, Entity.CollideLayer.Animal);
         Assert.NotSame(first, second);
