@@ -53,7 +53,7 @@ public class MeshGenerator : IMeshGenerator
 		Vector3i.Left
 	};
 
-	private Vector3i[] aroundDirections2 = new Vector3i[4]
+	private Vector3i[] cornerOffsets = new Vector3i[4]
 	{
 		Vector3i.Zero,
 		Vector3i.Forward,
@@ -160,253 +160,223 @@ public class MeshGenerator : IMeshGenerator
 
 	public MeshGenerator(IBatchProcessor<Chunk> batchProcessor, Map worldData)
 	{
-		Vector3i[][] array = new Vector3i[6][];
-		Vector3i[] obj = new Vector3i[4]
+		blockOffset = new Vector3i[6][];
+		blockOffset[0] = new Vector3i[4]
 		{
 			Vector3i.Zero,
 			Vector3i.Up,
 			Vector3i.Right + Vector3i.Up,
 			Vector3i.Right
 		};
-		Vector3i[] obj2 = new Vector3i[4]
+		blockOffset[1] = new Vector3i[4]
 		{
 			Vector3i.Right,
 			Vector3i.Right + Vector3i.Up,
 			Vector3i.Up,
 			Vector3i.Zero
 		};
-		Vector3i[] obj3 = new Vector3i[4]
+		blockOffset[2] = new Vector3i[4]
 		{
 			Vector3i.Forward,
 			Vector3i.Up + Vector3i.Forward,
 			Vector3i.Up,
 			Vector3i.Zero
 		};
-		Vector3i[] obj4 = new Vector3i[4]
+		blockOffset[3] = new Vector3i[4]
 		{
 			Vector3i.Zero,
 			Vector3i.Up,
 			Vector3i.Up + Vector3i.Forward,
 			Vector3i.Forward
 		};
-		Vector3i[] obj5 = new Vector3i[4]
+		blockOffset[4] = new Vector3i[4]
 		{
 			Vector3i.Right,
 			Vector3i.Forward + Vector3i.Right,
 			Vector3i.Forward,
 			Vector3i.Zero
 		};
-		array[0] = obj;
-		array[1] = obj2;
-		array[2] = obj3;
-		array[3] = obj4;
-		array[4] = obj5;
-		array[5] = new Vector3i[4]
+		blockOffset[5] = new Vector3i[4]
 		{
 			Vector3i.Zero,
 			Vector3i.Forward,
 			Vector3i.Right + Vector3i.Forward,
 			Vector3i.Right
 		};
-		blockOffset = array;
-		Vector3i[][] array2 = new Vector3i[6][];
-		Vector3i[] obj6 = new Vector3i[4]
+		blockOffsetAroundPoint = new Vector3i[6][];
+		blockOffsetAroundPoint[0] = new Vector3i[4]
 		{
 			Vector3i.Zero,
 			Vector3i.Down,
 			Vector3i.Left + Vector3i.Down,
 			Vector3i.Left
 		};
-		Vector3i[] obj7 = new Vector3i[4]
+		blockOffsetAroundPoint[1] = new Vector3i[4]
 		{
 			Vector3i.Zero,
 			Vector3i.Down,
 			Vector3i.Left + Vector3i.Down,
 			Vector3i.Left
 		};
-		Vector3i[] obj8 = new Vector3i[4]
+		blockOffsetAroundPoint[2] = new Vector3i[4]
 		{
 			Vector3i.Zero,
 			Vector3i.Back,
 			Vector3i.Down + Vector3i.Back,
 			Vector3i.Down
 		};
-		Vector3i[] obj9 = new Vector3i[4]
+		blockOffsetAroundPoint[3] = new Vector3i[4]
 		{
 			Vector3i.Zero,
 			Vector3i.Back,
 			Vector3i.Down + Vector3i.Back,
 			Vector3i.Down
 		};
-		Vector3i[] obj10 = new Vector3i[4]
+		blockOffsetAroundPoint[4] = new Vector3i[4]
 		{
 			Vector3i.Zero,
 			Vector3i.Back,
 			Vector3i.Left + Vector3i.Back,
 			Vector3i.Left
 		};
-		array2[0] = obj6;
-		array2[1] = obj7;
-		array2[2] = obj8;
-		array2[3] = obj9;
-		array2[4] = obj10;
-		array2[5] = new Vector3i[4]
+		blockOffsetAroundPoint[5] = new Vector3i[4]
 		{
 			Vector3i.Zero,
 			Vector3i.Back,
 			Vector3i.Left + Vector3i.Back,
 			Vector3i.Left
 		};
-		blockOffsetAroundPoint = array2;
 		frontFaceMetaData = new int[6] { 2, 1, 4, 3, -1, -1 };
 		backFaceMetaData = new int[6] { 1, 2, 3, 4, -1, -1 };
-		Vector3i[][] array3 = new Vector3i[6][];
-		Vector3i[] obj11 = new Vector3i[4]
+		sideAOOffset = new Vector3i[6][];
+		sideAOOffset[0] = new Vector3i[4]
 		{
 			Vector3i.Left,
 			Vector3i.Up,
 			Vector3i.Right,
 			Vector3i.Down
 		};
-		Vector3i[] obj12 = new Vector3i[4]
+		sideAOOffset[1] = new Vector3i[4]
 		{
 			Vector3i.Right,
 			Vector3i.Up,
 			Vector3i.Left,
 			Vector3i.Down
 		};
-		Vector3i[] obj13 = new Vector3i[4]
+		sideAOOffset[2] = new Vector3i[4]
 		{
 			Vector3i.Forward,
 			Vector3i.Up,
 			Vector3i.Back,
 			Vector3i.Down
 		};
-		Vector3i[] obj14 = new Vector3i[4]
+		sideAOOffset[3] = new Vector3i[4]
 		{
 			Vector3i.Back,
 			Vector3i.Up,
 			Vector3i.Forward,
 			Vector3i.Down
 		};
-		Vector3i[] obj15 = new Vector3i[4]
+		sideAOOffset[4] = new Vector3i[4]
 		{
 			Vector3i.Right,
 			Vector3i.Forward,
 			Vector3i.Left,
 			Vector3i.Back
 		};
-		array3[0] = obj11;
-		array3[1] = obj12;
-		array3[2] = obj13;
-		array3[3] = obj14;
-		array3[4] = obj15;
-		array3[5] = new Vector3i[4]
+		sideAOOffset[5] = new Vector3i[4]
 		{
 			Vector3i.Left,
 			Vector3i.Forward,
 			Vector3i.Right,
 			Vector3i.Back
 		};
-		sideAOOffset = array3;
-		Vector3i[][] array4 = new Vector3i[6][];
-		Vector3i[] obj16 = new Vector3i[4]
+		cornerAOOffset = new Vector3i[6][];
+		cornerAOOffset[0] = new Vector3i[4]
 		{
 			Vector3i.Left + Vector3i.Down,
 			Vector3i.Left + Vector3i.Up,
 			Vector3i.Right + Vector3i.Up,
 			Vector3i.Right + Vector3i.Down
 		};
-		Vector3i[] obj17 = new Vector3i[4]
+		cornerAOOffset[1] = new Vector3i[4]
 		{
 			Vector3i.Right + Vector3i.Down,
 			Vector3i.Right + Vector3i.Up,
 			Vector3i.Left + Vector3i.Up,
 			Vector3i.Left + Vector3i.Down
 		};
-		Vector3i[] obj18 = new Vector3i[4]
+		cornerAOOffset[2] = new Vector3i[4]
 		{
 			Vector3i.Down + Vector3i.Forward,
 			Vector3i.Up + Vector3i.Forward,
 			Vector3i.Up + Vector3i.Back,
 			Vector3i.Down + Vector3i.Back
 		};
-		Vector3i[] obj19 = new Vector3i[4]
+		cornerAOOffset[3] = new Vector3i[4]
 		{
 			Vector3i.Down + Vector3i.Back,
 			Vector3i.Up + Vector3i.Back,
 			Vector3i.Up + Vector3i.Forward,
 			Vector3i.Down + Vector3i.Forward
 		};
-		Vector3i[] obj20 = new Vector3i[4]
+		cornerAOOffset[4] = new Vector3i[4]
 		{
 			Vector3i.Right + Vector3i.Back,
 			Vector3i.Right + Vector3i.Forward,
 			Vector3i.Left + Vector3i.Forward,
 			Vector3i.Left + Vector3i.Back
 		};
-		array4[0] = obj16;
-		array4[1] = obj17;
-		array4[2] = obj18;
-		array4[3] = obj19;
-		array4[4] = obj20;
-		array4[5] = new Vector3i[4]
+		cornerAOOffset[5] = new Vector3i[4]
 		{
 			Vector3i.Left + Vector3i.Back,
 			Vector3i.Left + Vector3i.Forward,
 			Vector3i.Right + Vector3i.Forward,
 			Vector3i.Right + Vector3i.Back
 		};
-		cornerAOOffset = array4;
-		Vector3i[][] array5 = new Vector3i[6][];
-		Vector3i[] obj21 = new Vector3i[4]
+		pointOffset = new Vector3i[6][];
+		pointOffset[0] = new Vector3i[4]
 		{
 			Vector3i.Forward,
 			Vector3i.Up + Vector3i.Forward,
 			Vector3i.Right + Vector3i.Up + Vector3i.Forward,
 			Vector3i.Right + Vector3i.Forward
 		};
-		Vector3i[] obj22 = new Vector3i[4]
+		pointOffset[1] = new Vector3i[4]
 		{
 			Vector3i.Right,
 			Vector3i.Right + Vector3i.Up,
 			Vector3i.Up,
 			Vector3i.Zero
 		};
-		Vector3i[] obj23 = new Vector3i[4]
+		pointOffset[2] = new Vector3i[4]
 		{
 			Vector3i.Right + Vector3i.Forward,
 			Vector3i.Right + Vector3i.Up + Vector3i.Forward,
 			Vector3i.Right + Vector3i.Up,
 			Vector3i.Right
 		};
-		Vector3i[] obj24 = new Vector3i[4]
+		pointOffset[3] = new Vector3i[4]
 		{
 			Vector3i.Zero,
 			Vector3i.Up,
 			Vector3i.Up + Vector3i.Forward,
 			Vector3i.Forward
 		};
-		Vector3i[] obj25 = new Vector3i[4]
+		pointOffset[4] = new Vector3i[4]
 		{
 			Vector3i.Right + Vector3i.Up,
 			Vector3i.Right + Vector3i.Up + Vector3i.Forward,
 			Vector3i.Up + Vector3i.Forward,
 			Vector3i.Up
 		};
-		array5[0] = obj21;
-		array5[1] = obj22;
-		array5[2] = obj23;
-		array5[3] = obj24;
-		array5[4] = obj25;
-		array5[5] = new Vector3i[4]
+		pointOffset[5] = new Vector3i[4]
 		{
 			Vector3i.Zero,
 			Vector3i.Forward,
 			Vector3i.Right + Vector3i.Forward,
 			Vector3i.Right
 		};
-		pointOffset = array5;
 		faceColorRatio = new float[6] { 0.9f, 0.5f, 0.9f, 0.8f, 0.99f, 1f };
 		blockColorMultiplier = Color.white;
 		pointAOList = new float[4];
@@ -534,7 +504,7 @@ public class MeshGenerator : IMeshGenerator
 			AddBlockFaceSimple(blockPosList[0] + offset, blockPosList[1] + offset, blockPosList[2] + offset, blockPosList[3] + offset, 1f, chunk, type, (byte)face, blockLight);
 		}
 		isReverseUV_U = false;
-		offset.y = (float)y + 0.06f;
+		offset.y = y + 0.06f;
 		switch (blockMetaData)
 		{
 		case 1:
@@ -558,7 +528,7 @@ public class MeshGenerator : IMeshGenerator
 			break;
 		}
 		}
-		offset.y = (float)y + 0.64f;
+		offset.y = y + 0.64f;
 		AddBlockFaceSimple(blockPosList[4] + offset, blockPosList[0] + offset, blockPosList[3] + offset, blockPosList[7] + offset, 1f, chunk, BlockType.Fence, 1, blockLight);
 	}
 
@@ -680,33 +650,33 @@ public class MeshGenerator : IMeshGenerator
 			indices.Add(currentVerticeIndex + 3);
 			indices.Add(currentVerticeIndex);
 		}
-		UnityEngine.Rect uVRect = BlockMaterialHolder.GetUVRect(blockType, (byte)blockFace);
+		Rect uvRect = BlockMaterialHolder.GetUVRect(blockType, (byte)blockFace);
 		BetterList<Vector2> uvs = GetUvs(chunk);
-		uvs.Add(new Vector2(uVRect.x + 0.001f, uVRect.y + 0.001f));
-		uvs.Add(new Vector2(uVRect.x + 0.001f, uVRect.y + uVRect.height - 0.001f));
-		uvs.Add(new Vector2(uVRect.x + uVRect.width - 0.001f, uVRect.y + uVRect.height - 0.001f));
-		uvs.Add(new Vector2(uVRect.x + uVRect.width - 0.001f, uVRect.y + 0.001f));
+		uvs.Add(new Vector2(uvRect.x + 0.001f, uvRect.y + 0.001f));
+		uvs.Add(new Vector2(uvRect.x + 0.001f, uvRect.y + uvRect.height - 0.001f));
+		uvs.Add(new Vector2(uvRect.x + uvRect.width - 0.001f, uvRect.y + uvRect.height - 0.001f));
+		uvs.Add(new Vector2(uvRect.x + uvRect.width - 0.001f, uvRect.y + 0.001f));
 		AddVerticeIndex(chunk);
 	}
 
-	private void AddBlockFaceSimple(Vector3 pos1, Vector3 pos2, Vector3 pos3, Vector3 pos4, float color, Chunk chunk, BlockType blockType, int blockTextureIndex, byte blockLight, float offset = 0f)
+	private void AddBlockFaceSimple(Vector3 pos1, Vector3 pos2, Vector3 pos3, Vector3 pos4, float faceLightFactor, Chunk chunk, BlockType blockType, int uvIndex, byte blockLight, float offset = 0f)
 	{
 		chunk.genTextureIndex = BlockMaterialHolder.blockMaterials[(int)blockType].textureIndexs[0];
 		int currentVerticeIndex = GetCurrentVerticeIndex(chunk);
-		float num = color * lightValue[blockLight];
+		float num = faceLightFactor * lightValue[blockLight];
 		float num2 = 0.001f;
 		BetterList<Vector3> vertices = GetVertices(chunk);
 		vertices.Add(pos1);
 		vertices.Add(pos2);
 		vertices.Add(pos3);
 		vertices.Add(pos4);
-		Color color2 = blockColorMultiplier;
-		color2.a = num;
+		Color color = blockColorMultiplier;
+		color.a = num;
 		BetterList<Color32> colors = GetColors(chunk);
-		colors.Add(color2);
-		colors.Add(color2);
-		colors.Add(color2);
-		colors.Add(color2);
+		colors.Add(color);
+		colors.Add(color);
+		colors.Add(color);
+		colors.Add(color);
 		BetterList<int> indices = GetIndices(chunk);
 		indices.Add(currentVerticeIndex);
 		indices.Add(currentVerticeIndex + 1);
@@ -714,7 +684,7 @@ public class MeshGenerator : IMeshGenerator
 		indices.Add(currentVerticeIndex + 2);
 		indices.Add(currentVerticeIndex + 3);
 		indices.Add(currentVerticeIndex);
-		UnityEngine.Rect uVRect = BlockMaterialHolder.GetUVRect(blockType, blockTextureIndex);
+		Rect uvRect = BlockMaterialHolder.GetUVRect(blockType, uvIndex);
 		BetterList<Vector2> uvs = GetUvs(chunk);
 		if (isSetUV)
 		{
@@ -725,21 +695,21 @@ public class MeshGenerator : IMeshGenerator
 		}
 		else if (isReverseUV_U)
 		{
-			offset = uVRect.width * offset;
+			offset = uvRect.width * offset;
 			num2 += offset;
-			uvs.Add(new Vector2(uVRect.x + uVRect.width - num2, uVRect.y + num2));
-			uvs.Add(new Vector2(uVRect.x + uVRect.width - num2, uVRect.y + uVRect.height - num2));
-			uvs.Add(new Vector2(uVRect.x + num2, uVRect.y + uVRect.height - num2));
-			uvs.Add(new Vector2(uVRect.x + num2, uVRect.y + num2));
+			uvs.Add(new Vector2(uvRect.x + uvRect.width - num2, uvRect.y + num2));
+			uvs.Add(new Vector2(uvRect.x + uvRect.width - num2, uvRect.y + uvRect.height - num2));
+			uvs.Add(new Vector2(uvRect.x + num2, uvRect.y + uvRect.height - num2));
+			uvs.Add(new Vector2(uvRect.x + num2, uvRect.y + num2));
 		}
 		else
 		{
-			offset = uVRect.width * offset;
+			offset = uvRect.width * offset;
 			num2 += offset;
-			uvs.Add(new Vector2(uVRect.x + num2, uVRect.y + num2));
-			uvs.Add(new Vector2(uVRect.x + num2, uVRect.y + uVRect.height - num2));
-			uvs.Add(new Vector2(uVRect.x + uVRect.width - num2, uVRect.y + uVRect.height - num2));
-			uvs.Add(new Vector2(uVRect.x + uVRect.width - num2, uVRect.y + num2));
+			uvs.Add(new Vector2(uvRect.x + num2, uvRect.y + num2));
+			uvs.Add(new Vector2(uvRect.x + num2, uvRect.y + uvRect.height - num2));
+			uvs.Add(new Vector2(uvRect.x + uvRect.width - num2, uvRect.y + uvRect.height - num2));
+			uvs.Add(new Vector2(uvRect.x + uvRect.width - num2, uvRect.y + num2));
 		}
 		AddVerticeIndex(chunk);
 	}
@@ -800,12 +770,8 @@ public class MeshGenerator : IMeshGenerator
 	public void AddClock(Chunk chunk, int blockX, int blockY, int blockZ, int x, int y, int z, byte blockLight)
 	{
 		Vector3 centerPos = new Vector3(x, y, z);
-		float num = 0.6f;
-		float num2 = 0.6f;
-		float num3 = 0.15f;
-		Vector3 v = new Vector3(num, num2, num3);
-		Vector3 vector = centerPos;
-		centerPos.x = vector.x - 0.25f;
+		Vector3 v = new Vector3(0.6f, 0.6f, 0.15f);
+		centerPos.x -= 0.25f;
 		AddBlockFaceSimple(Vector3.Scale(blockPosList[7], v) + centerPos, Vector3.Scale(blockPosList[6], v) + centerPos, Vector3.Scale(blockPosList[5], v) + centerPos, Vector3.Scale(blockPosList[4], v) + centerPos, 1f, chunk, BlockType.Clock, 1, blockLight);
 		AddBlockFaceSimple(Vector3.Scale(blockPosList[0], v) + centerPos, Vector3.Scale(blockPosList[1], v) + centerPos, Vector3.Scale(blockPosList[2], v) + centerPos, Vector3.Scale(blockPosList[3], v) + centerPos, 1f, chunk, BlockType.Clock, 1, blockLight);
 		AddBlockFaceSimple(Vector3.Scale(blockPosList[4], v) + centerPos, Vector3.Scale(blockPosList[5], v) + centerPos, Vector3.Scale(blockPosList[1], v) + centerPos, Vector3.Scale(blockPosList[0], v) + centerPos, 1f, chunk, BlockType.Clock, 1, blockLight);
@@ -834,19 +800,19 @@ public class MeshGenerator : IMeshGenerator
 	public void AddDoor(Chunk chunk, BlockType blockType, int blockX, int blockY, int blockZ, int x, int y, int z, byte blockLight)
 	{
 		int blockMetaData = chunk.GetBlockMetaData(x, y, z);
-		int num = blockMetaData;
-		if (num > 4)
+		int side = blockMetaData;
+		if (side > 4)
 		{
-			num -= 4;
+			side -= 4;
 		}
-		Vector3 lhs = new Vector3(x, y, z);
+		Vector3 offset = new Vector3(x, y, z);
 		for (int i = 0; i < 8; i++)
 		{
-			doorVerticlePos[i] = blockVerticlePos[i] + lhs;
+			doorVerticlePos[i] = blockVerticlePos[i] + offset;
 		}
-		bool flag = blockType == BlockType.WoodDoor || blockType == BlockType.IronDoor;
-		bool flag2 = !flag;
-		switch (num)
+		bool isLowerHalf = blockType == BlockType.WoodDoor || blockType == BlockType.IronDoor;
+		bool isUpperHalf = !isLowerHalf;
+		switch (side)
 		{
 		case 1:
 			doorVerticlePos[0].z += 0.9f;
@@ -875,28 +841,28 @@ public class MeshGenerator : IMeshGenerator
 		default:
 			return;
 		}
-		switch (num)
+		switch (side)
 		{
 		case 1:
 		case 2:
-			if (flag)
+			if (isLowerHalf)
 			{
 				AddBlockFaceSimple(doorVerticlePos[0], doorVerticlePos[1], doorVerticlePos[3], doorVerticlePos[2], 1f, chunk, blockType, 2, blockLight);
 			}
 			isReverseUV_U = false;
-			if (flag2)
+			if (isUpperHalf)
 			{
 				AddBlockFaceSimple(doorVerticlePos[6], doorVerticlePos[7], doorVerticlePos[5], doorVerticlePos[4], 1f, chunk, blockType, 0, blockLight);
 			}
 			isReverseUV_U = false;
 			break;
 		default:
-			if (flag)
+			if (isLowerHalf)
 			{
 				AddBlockFaceSimple(doorVerticlePos[1], doorVerticlePos[3], doorVerticlePos[2], doorVerticlePos[0], 1f, chunk, blockType, 2, blockLight);
 			}
 			isReverseUV_U = false;
-			if (flag2)
+			if (isUpperHalf)
 			{
 				AddBlockFaceSimple(doorVerticlePos[4], doorVerticlePos[6], doorVerticlePos[7], doorVerticlePos[5], 1f, chunk, blockType, 0, blockLight);
 			}
@@ -911,7 +877,7 @@ public class MeshGenerator : IMeshGenerator
 			isReverseUV_U = true;
 			break;
 		}
-		if (num == 1 || num == 2)
+		if (side == 1 || side == 2)
 		{
 			face = BlockFace.Top;
 		}
@@ -922,7 +888,7 @@ public class MeshGenerator : IMeshGenerator
 		{
 			isReverseUV_U = true;
 		}
-		if (num == 1 || num == 2)
+		if (side == 1 || side == 2)
 		{
 			face = BlockFace.Top;
 		}
@@ -933,7 +899,7 @@ public class MeshGenerator : IMeshGenerator
 		{
 			isReverseUV_U = true;
 		}
-		if (num == 3 || num == 4)
+		if (side == 3 || side == 4)
 		{
 			face = BlockFace.Top;
 		}
@@ -944,7 +910,7 @@ public class MeshGenerator : IMeshGenerator
 		{
 			isReverseUV_U = true;
 		}
-		if (num == 3 || num == 4)
+		if (side == 3 || side == 4)
 		{
 			face = BlockFace.Top;
 		}
@@ -1028,7 +994,7 @@ public class MeshGenerator : IMeshGenerator
 
 	public void AddFenceGate(Chunk chunk, int blockX, int blockY, int blockZ, int x, int y, int z, byte blockLight)
 	{
-		Vector3 centerPos = new Vector3((float)x, (float)y, (float)z) + new Vector3(0.5f, 0.5f, 0.5f);
+		Vector3 centerPos = new Vector3(x, y, z) + new Vector3(0.5f, 0.5f, 0.5f);
 		float num = 0.15f;
 		float num2 = 0.8f;
 		Vector3 v = new Vector3(num, num2, num);
@@ -1100,7 +1066,7 @@ public class MeshGenerator : IMeshGenerator
 			v = new Vector3(0.1f, 0.5f, 0.5f);
 			for (int i = 0; i < 2; i++)
 			{
-				centerPos.x += 0.85f * (float)i;
+				centerPos.x += 0.85f * i;
 				AddBlockFaceSimple(Vector3.Scale(blockPosList[4], v) + centerPos, Vector3.Scale(blockPosList[5], v) + centerPos, Vector3.Scale(blockPosList[1], v) + centerPos, Vector3.Scale(blockPosList[0], v) + centerPos, 1f, chunk, BlockType.Fence, 1, blockLight);
 				AddBlockFaceSimple(Vector3.Scale(blockPosList[3], v) + centerPos, Vector3.Scale(blockPosList[2], v) + centerPos, Vector3.Scale(blockPosList[6], v) + centerPos, Vector3.Scale(blockPosList[7], v) + centerPos, 1f, chunk, BlockType.Fence, 1, blockLight);
 				AddBlockFaceSimple(Vector3.Scale(blockPosList[1], v) + centerPos, Vector3.Scale(blockPosList[5], v) + centerPos, Vector3.Scale(blockPosList[6], v) + centerPos, Vector3.Scale(blockPosList[2], v) + centerPos, 1f, chunk, BlockType.Fence, 0, blockLight, 0.2f);
@@ -1114,7 +1080,7 @@ public class MeshGenerator : IMeshGenerator
 			v = new Vector3(0.1f, 0.5f, 0.5f);
 			for (int j = 0; j < 2; j++)
 			{
-				centerPos.x += 0.85f * (float)j;
+				centerPos.x += 0.85f * j;
 				AddBlockFaceSimple(Vector3.Scale(blockPosList[4], v) + centerPos, Vector3.Scale(blockPosList[5], v) + centerPos, Vector3.Scale(blockPosList[1], v) + centerPos, Vector3.Scale(blockPosList[0], v) + centerPos, 1f, chunk, BlockType.Fence, 1, blockLight);
 				AddBlockFaceSimple(Vector3.Scale(blockPosList[3], v) + centerPos, Vector3.Scale(blockPosList[2], v) + centerPos, Vector3.Scale(blockPosList[6], v) + centerPos, Vector3.Scale(blockPosList[7], v) + centerPos, 1f, chunk, BlockType.Fence, 1, blockLight);
 				AddBlockFaceSimple(Vector3.Scale(blockPosList[1], v) + centerPos, Vector3.Scale(blockPosList[5], v) + centerPos, Vector3.Scale(blockPosList[6], v) + centerPos, Vector3.Scale(blockPosList[2], v) + centerPos, 1f, chunk, BlockType.Fence, 0, blockLight, 0.2f);
@@ -1128,7 +1094,7 @@ public class MeshGenerator : IMeshGenerator
 			v = new Vector3(0.5f, 0.5f, 0.1f);
 			for (int k = 0; k < 2; k++)
 			{
-				centerPos.z += 0.85f * (float)k;
+				centerPos.z += 0.85f * k;
 				AddBlockFaceSimple(Vector3.Scale(blockPosList[4], v) + centerPos, Vector3.Scale(blockPosList[5], v) + centerPos, Vector3.Scale(blockPosList[1], v) + centerPos, Vector3.Scale(blockPosList[0], v) + centerPos, 1f, chunk, BlockType.Fence, 1, blockLight);
 				AddBlockFaceSimple(Vector3.Scale(blockPosList[1], v) + centerPos, Vector3.Scale(blockPosList[5], v) + centerPos, Vector3.Scale(blockPosList[6], v) + centerPos, Vector3.Scale(blockPosList[2], v) + centerPos, 1f, chunk, BlockType.Fence, 0, blockLight, 0.2f);
 				AddBlockFaceSimple(Vector3.Scale(blockPosList[4], v) + centerPos, Vector3.Scale(blockPosList[0], v) + centerPos, Vector3.Scale(blockPosList[3], v) + centerPos, Vector3.Scale(blockPosList[7], v) + centerPos, 1f, chunk, BlockType.Fence, 2, blockLight, 0.2f);
@@ -1146,7 +1112,7 @@ public class MeshGenerator : IMeshGenerator
 			v = new Vector3(0.5f, 0.5f, 0.1f);
 			for (int l = 0; l < 2; l++)
 			{
-				centerPos.z += 0.85f * (float)l;
+				centerPos.z += 0.85f * l;
 				AddBlockFaceSimple(Vector3.Scale(blockPosList[3], v) + centerPos, Vector3.Scale(blockPosList[2], v) + centerPos, Vector3.Scale(blockPosList[6], v) + centerPos, Vector3.Scale(blockPosList[7], v) + centerPos, 1f, chunk, BlockType.Fence, 1, blockLight);
 				AddBlockFaceSimple(Vector3.Scale(blockPosList[1], v) + centerPos, Vector3.Scale(blockPosList[5], v) + centerPos, Vector3.Scale(blockPosList[6], v) + centerPos, Vector3.Scale(blockPosList[2], v) + centerPos, 1f, chunk, BlockType.Fence, 0, blockLight, 0.2f);
 				AddBlockFaceSimple(Vector3.Scale(blockPosList[4], v) + centerPos, Vector3.Scale(blockPosList[0], v) + centerPos, Vector3.Scale(blockPosList[3], v) + centerPos, Vector3.Scale(blockPosList[7], v) + centerPos, 1f, chunk, BlockType.Fence, 2, blockLight, 0.2f);
@@ -1278,36 +1244,36 @@ public class MeshGenerator : IMeshGenerator
 		{
 			num = 8;
 		}
-		Vector3 lhs = new Vector3(x, y, z) + new Vector3(0.5f, 0f, 0.5f);
+		Vector3 offset = new Vector3(x, y, z) + new Vector3(0.5f, 0f, 0.5f);
 		Vector3 v = new Vector3(1f, 1f, 1f);
 		isSetUV = true;
 		Vector3 flowDirection = Block.lavaFlow.GetFlowDirection(map, blockX, blockY, blockZ);
 		setUV = new Vector2(flowDirection.x, flowDirection.z);
 		if (!map.IsBlockExist(blockX, blockY - 1, blockZ) || map.GetBlockType(blockX, blockY - 1, blockZ) != BlockType.LavaFlow)
 		{
-			AddBlockFaceSimple(Vector3.Scale(waterFlowPosList[0 + num], v) + lhs, Vector3.Scale(waterFlowPosList[1 + num], v) + lhs, Vector3.Scale(waterFlowPosList[2 + num], v) + lhs, Vector3.Scale(waterFlowPosList[3 + num], v) + lhs, 1f, chunk, BlockType.LavaFlow, 0, blockLight);
+			AddBlockFaceSimple(Vector3.Scale(waterFlowPosList[0 + num], v) + offset, Vector3.Scale(waterFlowPosList[1 + num], v) + offset, Vector3.Scale(waterFlowPosList[2 + num], v) + offset, Vector3.Scale(waterFlowPosList[3 + num], v) + offset, 1f, chunk, BlockType.LavaFlow, 0, blockLight);
 		}
 		if (!map.IsBlockExist(blockX, blockY + 1, blockZ) || map.GetBlockType(blockX, blockY + 1, blockZ) != BlockType.LavaFlow)
 		{
-			AddBlockFaceSimple(Vector3.Scale(waterFlowPosList[4], v) + lhs, Vector3.Scale(waterFlowPosList[5], v) + lhs, Vector3.Scale(waterFlowPosList[6], v) + lhs, Vector3.Scale(waterFlowPosList[7], v) + lhs, 1f, chunk, BlockType.LavaFlow, 0, blockLight);
+			AddBlockFaceSimple(Vector3.Scale(waterFlowPosList[4], v) + offset, Vector3.Scale(waterFlowPosList[5], v) + offset, Vector3.Scale(waterFlowPosList[6], v) + offset, Vector3.Scale(waterFlowPosList[7], v) + offset, 1f, chunk, BlockType.LavaFlow, 0, blockLight);
 		}
 		setUV = Vector2.up;
 		if (!map.IsBlockExist(blockX, blockY, blockZ + 1) || map.GetBlockType(blockX, blockY, blockZ + 1) != BlockType.LavaFlow)
 		{
-			AddBlockFaceSimple(Vector3.Scale(waterFlowPosList[2 + num], v) + lhs, Vector3.Scale(waterFlowPosList[6], v) + lhs, Vector3.Scale(waterFlowPosList[5], v) + lhs, Vector3.Scale(waterFlowPosList[3 + num], v) + lhs, 1f, chunk, BlockType.LavaFlow, 0, blockLight);
+			AddBlockFaceSimple(Vector3.Scale(waterFlowPosList[2 + num], v) + offset, Vector3.Scale(waterFlowPosList[6], v) + offset, Vector3.Scale(waterFlowPosList[5], v) + offset, Vector3.Scale(waterFlowPosList[3 + num], v) + offset, 1f, chunk, BlockType.LavaFlow, 0, blockLight);
 		}
 		if (!map.IsBlockExist(blockX, blockY, blockZ - 1) || map.GetBlockType(blockX, blockY, blockZ - 1) != BlockType.LavaFlow)
 		{
-			AddBlockFaceSimple(Vector3.Scale(waterFlowPosList[0 + num], v) + lhs, Vector3.Scale(waterFlowPosList[4], v) + lhs, Vector3.Scale(waterFlowPosList[7], v) + lhs, Vector3.Scale(waterFlowPosList[1 + num], v) + lhs, 1f, chunk, BlockType.LavaFlow, 0, blockLight);
+			AddBlockFaceSimple(Vector3.Scale(waterFlowPosList[0 + num], v) + offset, Vector3.Scale(waterFlowPosList[4], v) + offset, Vector3.Scale(waterFlowPosList[7], v) + offset, Vector3.Scale(waterFlowPosList[1 + num], v) + offset, 1f, chunk, BlockType.LavaFlow, 0, blockLight);
 		}
 		setUV = Vector2.right;
 		if (!map.IsBlockExist(blockX - 1, blockY, blockZ) || map.GetBlockType(blockX - 1, blockY, blockZ) != BlockType.LavaFlow)
 		{
-			AddBlockFaceSimple(Vector3.Scale(waterFlowPosList[3 + num], v) + lhs, Vector3.Scale(waterFlowPosList[5], v) + lhs, Vector3.Scale(waterFlowPosList[4], v) + lhs, Vector3.Scale(waterFlowPosList[0 + num], v) + lhs, 1f, chunk, BlockType.LavaFlow, 0, blockLight);
+			AddBlockFaceSimple(Vector3.Scale(waterFlowPosList[3 + num], v) + offset, Vector3.Scale(waterFlowPosList[5], v) + offset, Vector3.Scale(waterFlowPosList[4], v) + offset, Vector3.Scale(waterFlowPosList[0 + num], v) + offset, 1f, chunk, BlockType.LavaFlow, 0, blockLight);
 		}
 		if (!map.IsBlockExist(blockX + 1, blockY, blockZ) || map.GetBlockType(blockX + 1, blockY, blockZ) != BlockType.LavaFlow)
 		{
-			AddBlockFaceSimple(Vector3.Scale(waterFlowPosList[1 + num], v) + lhs, Vector3.Scale(waterFlowPosList[7], v) + lhs, Vector3.Scale(waterFlowPosList[6], v) + lhs, Vector3.Scale(waterFlowPosList[2 + num], v) + lhs, 1f, chunk, BlockType.LavaFlow, 0, blockLight);
+			AddBlockFaceSimple(Vector3.Scale(waterFlowPosList[1 + num], v) + offset, Vector3.Scale(waterFlowPosList[7], v) + offset, Vector3.Scale(waterFlowPosList[6], v) + offset, Vector3.Scale(waterFlowPosList[2 + num], v) + offset, 1f, chunk, BlockType.LavaFlow, 0, blockLight);
 		}
 		isSetUV = false;
 	}
@@ -1336,7 +1302,7 @@ public class MeshGenerator : IMeshGenerator
 	{
 		if (chunk.GetBlockType(x, y + 1, z) != BlockType.Water)
 		{
-			Vector3 offset = new Vector3((float)x + 0.5f, (float)y + 0.8f, (float)z + 0.5f);
+			Vector3 offset = new Vector3(x + 0.5f, y + 0.8f, z + 0.5f);
 			AddBlockFaceSimple(blockFacePosList_Y[3] + offset, blockFacePosList_Y[2] + offset, blockFacePosList_Y[1] + offset, blockFacePosList_Y[0] + offset, 1f, chunk, type, 0, blockLight);
 			AddBlockFaceSimple(blockFacePosList_Y[0] + offset, blockFacePosList_Y[1] + offset, blockFacePosList_Y[2] + offset, blockFacePosList_Y[3] + offset, 1f, chunk, type, 2, blockLight);
 		}
@@ -1366,55 +1332,54 @@ public class MeshGenerator : IMeshGenerator
 
 	public void AddPlane(Chunk chunk, int blockX, int blockY, int blockZ, int x, int y, int z, BlockType blockType, float heightOffset, bool addBottomFace, byte blockLight)
 	{
-		Vector3 lhs = new Vector3(x, y, z) + new Vector3(0.5f, heightOffset, 0.5f);
-		AddBlockFaceSimple(blockBottomPosList[3] + lhs, blockBottomPosList[2] + lhs, blockBottomPosList[1] + lhs, blockBottomPosList[0] + lhs, 1f, chunk, blockType, 0, blockLight);
+		Vector3 offset = new Vector3(x, y, z) + new Vector3(0.5f, heightOffset, 0.5f);
+		AddBlockFaceSimple(blockBottomPosList[3] + offset, blockBottomPosList[2] + offset, blockBottomPosList[1] + offset, blockBottomPosList[0] + offset, 1f, chunk, blockType, 0, blockLight);
 		if (addBottomFace)
 		{
-			AddBlockFaceSimple(blockBottomPosList[0] + lhs, blockBottomPosList[1] + lhs, blockBottomPosList[2] + lhs, blockBottomPosList[3] + lhs, 1f, chunk, blockType, 0, blockLight);
+			AddBlockFaceSimple(blockBottomPosList[0] + offset, blockBottomPosList[1] + offset, blockBottomPosList[2] + offset, blockBottomPosList[3] + offset, 1f, chunk, blockType, 0, blockLight);
 		}
 	}
 
 	public void AddStairs(Chunk chunk, int blockX, int blockY, int blockZ, int x, int y, int z, byte blockLight, BlockType blockType)
 	{
-		Vector3 vector = new Vector3(0.5f, 0.25f, 0.5f);
-		Vector3 lhs = new Vector3(x, y, z) + vector;
+		Vector3 offset = new Vector3(x, y, z) + new Vector3(0.5f, 0.25f, 0.5f);
 		float num = 1f;
 		float num2 = 0.5f;
 		Vector3 v = new Vector3(num, num2, num);
-		AddBlockFaceSimple(Vector3.Scale(blockPosList[7], v) + lhs, Vector3.Scale(blockPosList[6], v) + lhs, Vector3.Scale(blockPosList[5], v) + lhs, Vector3.Scale(blockPosList[4], v) + lhs, 1f, chunk, blockType, 1, blockLight);
-		AddBlockFaceSimple(Vector3.Scale(blockPosList[0], v) + lhs, Vector3.Scale(blockPosList[1], v) + lhs, Vector3.Scale(blockPosList[2], v) + lhs, Vector3.Scale(blockPosList[3], v) + lhs, 1f, chunk, blockType, 1, blockLight);
-		AddBlockFaceSimple(Vector3.Scale(blockPosList[4], v) + lhs, Vector3.Scale(blockPosList[5], v) + lhs, Vector3.Scale(blockPosList[1], v) + lhs, Vector3.Scale(blockPosList[0], v) + lhs, 1f, chunk, blockType, 1, blockLight);
-		AddBlockFaceSimple(Vector3.Scale(blockPosList[3], v) + lhs, Vector3.Scale(blockPosList[2], v) + lhs, Vector3.Scale(blockPosList[6], v) + lhs, Vector3.Scale(blockPosList[7], v) + lhs, 1f, chunk, blockType, 1, blockLight);
-		AddBlockFaceSimple(Vector3.Scale(blockPosList[1], v) + lhs, Vector3.Scale(blockPosList[5], v) + lhs, Vector3.Scale(blockPosList[6], v) + lhs, Vector3.Scale(blockPosList[2], v) + lhs, 1f, chunk, blockType, 0, blockLight);
-		AddBlockFaceSimple(Vector3.Scale(blockPosList[4], v) + lhs, Vector3.Scale(blockPosList[0], v) + lhs, Vector3.Scale(blockPosList[3], v) + lhs, Vector3.Scale(blockPosList[7], v) + lhs, 1f, chunk, blockType, 2, blockLight);
+		AddBlockFaceSimple(Vector3.Scale(blockPosList[7], v) + offset, Vector3.Scale(blockPosList[6], v) + offset, Vector3.Scale(blockPosList[5], v) + offset, Vector3.Scale(blockPosList[4], v) + offset, 1f, chunk, blockType, 1, blockLight);
+		AddBlockFaceSimple(Vector3.Scale(blockPosList[0], v) + offset, Vector3.Scale(blockPosList[1], v) + offset, Vector3.Scale(blockPosList[2], v) + offset, Vector3.Scale(blockPosList[3], v) + offset, 1f, chunk, blockType, 1, blockLight);
+		AddBlockFaceSimple(Vector3.Scale(blockPosList[4], v) + offset, Vector3.Scale(blockPosList[5], v) + offset, Vector3.Scale(blockPosList[1], v) + offset, Vector3.Scale(blockPosList[0], v) + offset, 1f, chunk, blockType, 1, blockLight);
+		AddBlockFaceSimple(Vector3.Scale(blockPosList[3], v) + offset, Vector3.Scale(blockPosList[2], v) + offset, Vector3.Scale(blockPosList[6], v) + offset, Vector3.Scale(blockPosList[7], v) + offset, 1f, chunk, blockType, 1, blockLight);
+		AddBlockFaceSimple(Vector3.Scale(blockPosList[1], v) + offset, Vector3.Scale(blockPosList[5], v) + offset, Vector3.Scale(blockPosList[6], v) + offset, Vector3.Scale(blockPosList[2], v) + offset, 1f, chunk, blockType, 0, blockLight);
+		AddBlockFaceSimple(Vector3.Scale(blockPosList[4], v) + offset, Vector3.Scale(blockPosList[0], v) + offset, Vector3.Scale(blockPosList[3], v) + offset, Vector3.Scale(blockPosList[7], v) + offset, 1f, chunk, blockType, 2, blockLight);
 		int blockMetaData = chunk.GetBlockMetaData(x, y, z);
 		num = 0.5f;
 		switch (blockMetaData)
 		{
 		case 1:
 			v = new Vector3(1f, num, 0.5f);
-			lhs = new Vector3(x, y, z) + new Vector3(0.5f, 0.4f, 0.25f);
+			offset = new Vector3(x, y, z) + new Vector3(0.5f, 0.4f, 0.25f);
 			break;
 		case 2:
 			v = new Vector3(1f, num, 0.5f);
-			lhs = new Vector3(x, y, z) + new Vector3(0.5f, 0.4f, 0.75f);
+			offset = new Vector3(x, y, z) + new Vector3(0.5f, 0.4f, 0.75f);
 			break;
 		case 3:
 			v = new Vector3(0.5f, num, 1f);
-			lhs = new Vector3(x, y, z) + new Vector3(0.25f, 0.4f, 0.5f);
+			offset = new Vector3(x, y, z) + new Vector3(0.25f, 0.4f, 0.5f);
 			break;
 		case 4:
 			v = new Vector3(0.5f, num, 1f);
-			lhs = new Vector3(x, y, z) + new Vector3(0.75f, 0.4f, 0.5f);
+			offset = new Vector3(x, y, z) + new Vector3(0.75f, 0.4f, 0.5f);
 			break;
 		}
-		lhs.y += 0.35f;
-		AddBlockFaceSimple(Vector3.Scale(blockPosList[7], v) + lhs, Vector3.Scale(blockPosList[6], v) + lhs, Vector3.Scale(blockPosList[5], v) + lhs, Vector3.Scale(blockPosList[4], v) + lhs, 1f, chunk, blockType, 1, blockLight);
-		AddBlockFaceSimple(Vector3.Scale(blockPosList[0], v) + lhs, Vector3.Scale(blockPosList[1], v) + lhs, Vector3.Scale(blockPosList[2], v) + lhs, Vector3.Scale(blockPosList[3], v) + lhs, 1f, chunk, blockType, 1, blockLight);
-		AddBlockFaceSimple(Vector3.Scale(blockPosList[4], v) + lhs, Vector3.Scale(blockPosList[5], v) + lhs, Vector3.Scale(blockPosList[1], v) + lhs, Vector3.Scale(blockPosList[0], v) + lhs, 1f, chunk, blockType, 1, blockLight);
-		AddBlockFaceSimple(Vector3.Scale(blockPosList[3], v) + lhs, Vector3.Scale(blockPosList[2], v) + lhs, Vector3.Scale(blockPosList[6], v) + lhs, Vector3.Scale(blockPosList[7], v) + lhs, 1f, chunk, blockType, 1, blockLight);
-		AddBlockFaceSimple(Vector3.Scale(blockPosList[1], v) + lhs, Vector3.Scale(blockPosList[5], v) + lhs, Vector3.Scale(blockPosList[6], v) + lhs, Vector3.Scale(blockPosList[2], v) + lhs, 1f, chunk, blockType, 0, blockLight);
-		AddBlockFaceSimple(Vector3.Scale(blockPosList[4], v) + lhs, Vector3.Scale(blockPosList[0], v) + lhs, Vector3.Scale(blockPosList[3], v) + lhs, Vector3.Scale(blockPosList[7], v) + lhs, 1f, chunk, blockType, 2, blockLight);
+		offset.y += 0.35f;
+		AddBlockFaceSimple(Vector3.Scale(blockPosList[7], v) + offset, Vector3.Scale(blockPosList[6], v) + offset, Vector3.Scale(blockPosList[5], v) + offset, Vector3.Scale(blockPosList[4], v) + offset, 1f, chunk, blockType, 1, blockLight);
+		AddBlockFaceSimple(Vector3.Scale(blockPosList[0], v) + offset, Vector3.Scale(blockPosList[1], v) + offset, Vector3.Scale(blockPosList[2], v) + offset, Vector3.Scale(blockPosList[3], v) + offset, 1f, chunk, blockType, 1, blockLight);
+		AddBlockFaceSimple(Vector3.Scale(blockPosList[4], v) + offset, Vector3.Scale(blockPosList[5], v) + offset, Vector3.Scale(blockPosList[1], v) + offset, Vector3.Scale(blockPosList[0], v) + offset, 1f, chunk, blockType, 1, blockLight);
+		AddBlockFaceSimple(Vector3.Scale(blockPosList[3], v) + offset, Vector3.Scale(blockPosList[2], v) + offset, Vector3.Scale(blockPosList[6], v) + offset, Vector3.Scale(blockPosList[7], v) + offset, 1f, chunk, blockType, 1, blockLight);
+		AddBlockFaceSimple(Vector3.Scale(blockPosList[1], v) + offset, Vector3.Scale(blockPosList[5], v) + offset, Vector3.Scale(blockPosList[6], v) + offset, Vector3.Scale(blockPosList[2], v) + offset, 1f, chunk, blockType, 0, blockLight);
+		AddBlockFaceSimple(Vector3.Scale(blockPosList[4], v) + offset, Vector3.Scale(blockPosList[0], v) + offset, Vector3.Scale(blockPosList[3], v) + offset, Vector3.Scale(blockPosList[7], v) + offset, 1f, chunk, blockType, 2, blockLight);
 	}
 
 	public void AddTable(Chunk chunk, int blockX, int blockY, int blockZ, int x, int y, int z, byte blockLight)
@@ -1556,35 +1521,35 @@ public class MeshGenerator : IMeshGenerator
 		{
 			num = 8;
 		}
-		Vector3 lhs = new Vector3(x, y, z) + new Vector3(0.5f, 0f, 0.5f);
+		Vector3 offset = new Vector3(x, y, z) + new Vector3(0.5f, 0f, 0.5f);
 		Vector3 v = new Vector3(1f, 1f, 1f);
 		isSetUV = true;
 		Vector3 flowDirection = Block.waterFlow.GetFlowDirection(map, blockX, blockY, blockZ);
 		setUV = new Vector2(flowDirection.x, flowDirection.z);
 		if (!map.IsBlockExist(blockX, blockY - 1, blockZ) || map.GetBlockType(blockX, blockY - 1, blockZ) != BlockType.WaterFlow)
 		{
-			AddBlockFaceSimple(Vector3.Scale(waterFlowPosList[0 + num], v) + lhs, Vector3.Scale(waterFlowPosList[1 + num], v) + lhs, Vector3.Scale(waterFlowPosList[2 + num], v) + lhs, Vector3.Scale(waterFlowPosList[3 + num], v) + lhs, 1f, chunk, BlockType.WaterFlow, 0, blockLight);
+			AddBlockFaceSimple(Vector3.Scale(waterFlowPosList[0 + num], v) + offset, Vector3.Scale(waterFlowPosList[1 + num], v) + offset, Vector3.Scale(waterFlowPosList[2 + num], v) + offset, Vector3.Scale(waterFlowPosList[3 + num], v) + offset, 1f, chunk, BlockType.WaterFlow, 0, blockLight);
 		}
 		if (!map.IsBlockExist(blockX, blockY + 1, blockZ) || map.GetBlockType(blockX, blockY + 1, blockZ) != BlockType.WaterFlow)
 		{
-			AddBlockFaceSimple(Vector3.Scale(waterFlowPosList[4], v) + lhs, Vector3.Scale(waterFlowPosList[5], v) + lhs, Vector3.Scale(waterFlowPosList[6], v) + lhs, Vector3.Scale(waterFlowPosList[7], v) + lhs, 1f, chunk, BlockType.WaterFlow, 0, blockLight);
+			AddBlockFaceSimple(Vector3.Scale(waterFlowPosList[4], v) + offset, Vector3.Scale(waterFlowPosList[5], v) + offset, Vector3.Scale(waterFlowPosList[6], v) + offset, Vector3.Scale(waterFlowPosList[7], v) + offset, 1f, chunk, BlockType.WaterFlow, 0, blockLight);
 		}
 		setUV = Vector2.zero;
 		if (!map.IsBlockExist(blockX, blockY, blockZ + 1) || map.GetBlockType(blockX, blockY, blockZ + 1) != BlockType.WaterFlow)
 		{
-			AddBlockFaceSimple(Vector3.Scale(waterFlowPosList[2 + num], v) + lhs, Vector3.Scale(waterFlowPosList[6], v) + lhs, Vector3.Scale(waterFlowPosList[5], v) + lhs, Vector3.Scale(waterFlowPosList[3 + num], v) + lhs, 1f, chunk, BlockType.WaterFlow, 0, blockLight);
+			AddBlockFaceSimple(Vector3.Scale(waterFlowPosList[2 + num], v) + offset, Vector3.Scale(waterFlowPosList[6], v) + offset, Vector3.Scale(waterFlowPosList[5], v) + offset, Vector3.Scale(waterFlowPosList[3 + num], v) + offset, 1f, chunk, BlockType.WaterFlow, 0, blockLight);
 		}
 		if (!map.IsBlockExist(blockX, blockY, blockZ - 1) || map.GetBlockType(blockX, blockY, blockZ - 1) != BlockType.WaterFlow)
 		{
-			AddBlockFaceSimple(Vector3.Scale(waterFlowPosList[0 + num], v) + lhs, Vector3.Scale(waterFlowPosList[4], v) + lhs, Vector3.Scale(waterFlowPosList[7], v) + lhs, Vector3.Scale(waterFlowPosList[1 + num], v) + lhs, 1f, chunk, BlockType.WaterFlow, 0, blockLight);
+			AddBlockFaceSimple(Vector3.Scale(waterFlowPosList[0 + num], v) + offset, Vector3.Scale(waterFlowPosList[4], v) + offset, Vector3.Scale(waterFlowPosList[7], v) + offset, Vector3.Scale(waterFlowPosList[1 + num], v) + offset, 1f, chunk, BlockType.WaterFlow, 0, blockLight);
 		}
 		if (!map.IsBlockExist(blockX - 1, blockY, blockZ) || map.GetBlockType(blockX - 1, blockY, blockZ) != BlockType.WaterFlow)
 		{
-			AddBlockFaceSimple(Vector3.Scale(waterFlowPosList[3 + num], v) + lhs, Vector3.Scale(waterFlowPosList[5], v) + lhs, Vector3.Scale(waterFlowPosList[4], v) + lhs, Vector3.Scale(waterFlowPosList[0 + num], v) + lhs, 1f, chunk, BlockType.WaterFlow, 0, blockLight);
+			AddBlockFaceSimple(Vector3.Scale(waterFlowPosList[3 + num], v) + offset, Vector3.Scale(waterFlowPosList[5], v) + offset, Vector3.Scale(waterFlowPosList[4], v) + offset, Vector3.Scale(waterFlowPosList[0 + num], v) + offset, 1f, chunk, BlockType.WaterFlow, 0, blockLight);
 		}
 		if (!map.IsBlockExist(blockX + 1, blockY, blockZ) || map.GetBlockType(blockX + 1, blockY, blockZ) != BlockType.WaterFlow)
 		{
-			AddBlockFaceSimple(Vector3.Scale(waterFlowPosList[1 + num], v) + lhs, Vector3.Scale(waterFlowPosList[7], v) + lhs, Vector3.Scale(waterFlowPosList[6], v) + lhs, Vector3.Scale(waterFlowPosList[2 + num], v) + lhs, 1f, chunk, BlockType.WaterFlow, 0, blockLight);
+			AddBlockFaceSimple(Vector3.Scale(waterFlowPosList[1 + num], v) + offset, Vector3.Scale(waterFlowPosList[7], v) + offset, Vector3.Scale(waterFlowPosList[6], v) + offset, Vector3.Scale(waterFlowPosList[2 + num], v) + offset, 1f, chunk, BlockType.WaterFlow, 0, blockLight);
 		}
 		isSetUV = false;
 	}
@@ -1651,7 +1616,7 @@ public class MeshGenerator : IMeshGenerator
 					num3 += lightValue[map.GetBlockLightValue(num4, num5, num6)];
 				}
 			}
-			blockPointLightList[j] = num3 / (float)num2;
+			blockPointLightList[j] = num3 / num2;
 		}
 	}
 
@@ -1665,7 +1630,7 @@ public class MeshGenerator : IMeshGenerator
 		}
 		blockColorMultiplier = Color.white;
 		byte blockLightValue = chunk.GetLightValue(x, y, z);
-		if (blockType != 0)
+		if (blockType != BlockType.Air)
 		{
 			block.GenBlockMesh(this, map, blockX, blockY, blockZ, chunk, x, y, z, blockLightValue);
 		}
@@ -1698,8 +1663,8 @@ public class MeshGenerator : IMeshGenerator
 	{
 		for (int i = 0; i < 4; i++)
 		{
-			Vector3i vertexPos = new Vector3i(blockX, blockY, blockZ) + aroundDirections2[i];
-			waterFlowPosList[4 + i].y = waterHeigthList[5 - GetAroundMaxLavaHeight(vertexPos)];
+			Vector3i vertexPos = new Vector3i(blockX, blockY, blockZ) + cornerOffsets[i];
+			waterFlowPosList[4 + i].y = waterHeigthList[BlockFluid.MAX_LEVEL - GetAroundMaxLavaHeight(vertexPos)];
 		}
 	}
 
@@ -1707,8 +1672,8 @@ public class MeshGenerator : IMeshGenerator
 	{
 		for (int i = 0; i < 4; i++)
 		{
-			Vector3i vertexPos = new Vector3i(blockX, blockY, blockZ) + aroundDirections2[i];
-			waterFlowPosList[4 + i].y = waterHeigthList[5 - GetAroundMaxWaterHeight(vertexPos)];
+			Vector3i vertexPos = new Vector3i(blockX, blockY, blockZ) + cornerOffsets[i];
+			waterFlowPosList[4 + i].y = waterHeigthList[BlockFluid.MAX_LEVEL - GetAroundMaxWaterHeight(vertexPos)];
 		}
 	}
 
@@ -1719,72 +1684,71 @@ public class MeshGenerator : IMeshGenerator
 			return;
 		}
 		chunk.ResetGenMeshData();
-		Chunk chunk2 = null;
-		Chunk chunk3 = null;
-		Chunk chunk4 = null;
-		Chunk chunk5 = null;
-		Chunk chunk6 = null;
-		Chunk chunk7 = null;
-		Chunk chunk8 = null;
-		Chunk chunk9 = null;
+		Chunk leftChunk = null;
+		Chunk rightChunk = null;
+		Chunk forwardChunk = null;
+		Chunk backChunk = null;
+		Chunk leftBackChunk = null;
+		Chunk leftForwardChunk = null;
+		Chunk rightForwardChunk = null;
+		Chunk rightBackChunk = null;
 		if (map.IsChunkExist(chunk.chunkX - 1, chunk.chunkZ))
 		{
-			chunk2 = map.GetChunk(chunk.chunkX - 1, chunk.chunkZ);
+			leftChunk = map.GetChunk(chunk.chunkX - 1, chunk.chunkZ);
 		}
 		if (map.IsChunkExist(chunk.chunkX + 1, chunk.chunkZ))
 		{
-			chunk3 = map.GetChunk(chunk.chunkX + 1, chunk.chunkZ);
+			rightChunk = map.GetChunk(chunk.chunkX + 1, chunk.chunkZ);
 		}
 		if (map.IsChunkExist(chunk.chunkX, chunk.chunkZ - 1))
 		{
-			chunk5 = map.GetChunk(chunk.chunkX, chunk.chunkZ - 1);
+			backChunk = map.GetChunk(chunk.chunkX, chunk.chunkZ - 1);
 		}
 		if (map.IsChunkExist(chunk.chunkX, chunk.chunkZ + 1))
 		{
-			chunk4 = map.GetChunk(chunk.chunkX, chunk.chunkZ + 1);
+			forwardChunk = map.GetChunk(chunk.chunkX, chunk.chunkZ + 1);
 		}
 		if (map.IsChunkExist(chunk.chunkX - 1, chunk.chunkZ - 1))
 		{
-			chunk6 = map.GetChunk(chunk.chunkX - 1, chunk.chunkZ - 1);
+			leftBackChunk = map.GetChunk(chunk.chunkX - 1, chunk.chunkZ - 1);
 		}
 		if (map.IsChunkExist(chunk.chunkX - 1, chunk.chunkZ + 1))
 		{
-			chunk7 = map.GetChunk(chunk.chunkX - 1, chunk.chunkZ + 1);
+			leftForwardChunk = map.GetChunk(chunk.chunkX - 1, chunk.chunkZ + 1);
 		}
 		if (map.IsChunkExist(chunk.chunkX + 1, chunk.chunkZ - 1))
 		{
-			chunk9 = map.GetChunk(chunk.chunkX + 1, chunk.chunkZ - 1);
+			rightBackChunk = map.GetChunk(chunk.chunkX + 1, chunk.chunkZ - 1);
 		}
 		if (map.IsChunkExist(chunk.chunkX + 1, chunk.chunkZ + 1))
 		{
-			chunk8 = map.GetChunk(chunk.chunkX + 1, chunk.chunkZ + 1);
+			rightForwardChunk = map.GetChunk(chunk.chunkX + 1, chunk.chunkZ + 1);
 		}
 		int num = chunk.maxPrecipitationHeight;
-		if (chunk2 != null && chunk2.maxPrecipitationHeight > num)
+		if (leftChunk != null && leftChunk.maxPrecipitationHeight > num)
 		{
-			num = chunk2.maxPrecipitationHeight;
+			num = leftChunk.maxPrecipitationHeight;
 		}
-		if (chunk3 != null && chunk3.maxPrecipitationHeight > num)
+		if (rightChunk != null && rightChunk.maxPrecipitationHeight > num)
 		{
-			num = chunk3.maxPrecipitationHeight;
+			num = rightChunk.maxPrecipitationHeight;
 		}
-		if (chunk4 != null && chunk4.maxPrecipitationHeight > num)
+		if (forwardChunk != null && forwardChunk.maxPrecipitationHeight > num)
 		{
-			num = chunk4.maxPrecipitationHeight;
+			num = forwardChunk.maxPrecipitationHeight;
 		}
-		if (chunk5 != null && chunk5.maxPrecipitationHeight > num)
+		if (backChunk != null && backChunk.maxPrecipitationHeight > num)
 		{
-			num = chunk5.maxPrecipitationHeight;
+			num = backChunk.maxPrecipitationHeight;
 		}
 		for (int i = 0; i < map.chunkBlockCountX; i++)
 		{
-			int num2 = chunk.chunkX * map.chunkBlockCountX + i;
+			int blockX = chunk.chunkX * map.chunkBlockCountX + i;
 			for (int j = 0; j < map.chunkBlockCountZ; j++)
 			{
-				int num3 = j + chunk.chunkZ * map.chunkBlockCountZ;
+				int blockZ = j + chunk.chunkZ * map.chunkBlockCountZ;
 				for (int k = 1; k < num + 2; k++)
 				{
-					int num4 = k;
 					int index = (i << 11) | (k << 4) | j;
 					byte b = chunk.blockIds[index];
 					BlockType blockType = (BlockType)b;
@@ -1795,9 +1759,9 @@ public class MeshGenerator : IMeshGenerator
 					}
 					blockColorMultiplier = Color.white;
 					byte blockLightValue = chunk.GetLightValue(i, k, j);
-					if (blockType != 0)
+					if (blockType != BlockType.Air)
 					{
-						block.GenBlockMesh(this, map, num2, num4, num3, chunk, i, k, j, blockLightValue);
+						block.GenBlockMesh(this, map, blockX, k, blockZ, chunk, i, k, j, blockLightValue);
 					}
 					blockColorMultiplier = Color.white;
 					BlockType blockType2 = BlockType.Air;
@@ -1821,25 +1785,25 @@ public class MeshGenerator : IMeshGenerator
 								block2 = chunk.GetBlock(num5, num6, num7);
 								num8 = chunk.GetBiomeAt(num5, num7);
 							}
-							else if (num5 < 0 && chunk2 != null)
+							else if (num5 < 0 && leftChunk != null)
 							{
-								block2 = chunk2.GetBlock(15, num6, num7);
-								num8 = chunk2.GetBiomeAt(15, num7);
+								block2 = leftChunk.GetBlock(15, num6, num7);
+								num8 = leftChunk.GetBiomeAt(15, num7);
 							}
-							else if (num5 >= 16 && chunk3 != null)
+							else if (num5 >= 16 && rightChunk != null)
 							{
-								block2 = chunk3.GetBlock(0, num6, num7);
-								num8 = chunk3.GetBiomeAt(0, num7);
+								block2 = rightChunk.GetBlock(0, num6, num7);
+								num8 = rightChunk.GetBiomeAt(0, num7);
 							}
-							else if (num7 < 0 && chunk5 != null)
+							else if (num7 < 0 && backChunk != null)
 							{
-								block2 = chunk5.GetBlock(num5, num6, 15);
-								num8 = chunk5.GetBiomeAt(num5, 15);
+								block2 = backChunk.GetBlock(num5, num6, 15);
+								num8 = backChunk.GetBiomeAt(num5, 15);
 							}
-							else if (num7 >= 16 && chunk4 != null)
+							else if (num7 >= 16 && forwardChunk != null)
 							{
-								block2 = chunk4.GetBlock(num5, num6, 0);
-								num8 = chunk4.GetBiomeAt(num5, 0);
+								block2 = forwardChunk.GetBlock(num5, num6, 0);
+								num8 = forwardChunk.GetBiomeAt(num5, 0);
 							}
 							if (block2 == null || !block2.blockProperty.renderAsNormalBlock)
 							{
@@ -1852,8 +1816,8 @@ public class MeshGenerator : IMeshGenerator
 							}
 							for (int m = 0; m < 4; m++)
 							{
-								isBlockFaceSideAOList[m] = IsBlockAO(num2 + sideAOOffset[l][m].x, num4 + sideAOOffset[l][m].y, num3 + sideAOOffset[l][m].z);
-								isBlockPointCornerAOList[m] = IsBlockAO(num2 + cornerAOOffset[l][m].x, num4 + cornerAOOffset[l][m].y, num3 + cornerAOOffset[l][m].z);
+								isBlockFaceSideAOList[m] = IsBlockAO(blockX + sideAOOffset[l][m].x, k + sideAOOffset[l][m].y, blockZ + sideAOOffset[l][m].z);
+								isBlockPointCornerAOList[m] = IsBlockAO(blockX + cornerAOOffset[l][m].x, k + cornerAOOffset[l][m].y, blockZ + cornerAOOffset[l][m].z);
 								if (!isSmoothLight)
 								{
 									continue;
@@ -1873,34 +1837,34 @@ public class MeshGenerator : IMeshGenerator
 									{
 										if (z < 0)
 										{
-											if (chunk6 != null && !chunk6.GetBlock(16 + x, num11, 16 + z).blockProperty.renderAsNormalBlock)
+											if (leftBackChunk != null && !leftBackChunk.GetBlock(16 + x, num11, 16 + z).blockProperty.renderAsNormalBlock)
 											{
 												num9++;
-												num10 += lightValue[chunk6.GetLightValue(16 + x, num11, 16 + z)];
+												num10 += lightValue[leftBackChunk.GetLightValue(16 + x, num11, 16 + z)];
 											}
 										}
 										else if (z < 16)
 										{
-											if (chunk2 != null && !chunk2.GetBlock(16 + x, num11, z).blockProperty.renderAsNormalBlock)
+											if (leftChunk != null && !leftChunk.GetBlock(16 + x, num11, z).blockProperty.renderAsNormalBlock)
 											{
 												num9++;
-												num10 += lightValue[chunk2.GetLightValue(16 + x, num11, z)];
+												num10 += lightValue[leftChunk.GetLightValue(16 + x, num11, z)];
 											}
 										}
-										else if (chunk7 != null && !chunk7.GetBlock(16 + x, num11, z - 16).blockProperty.renderAsNormalBlock)
+										else if (leftForwardChunk != null && !leftForwardChunk.GetBlock(16 + x, num11, z - 16).blockProperty.renderAsNormalBlock)
 										{
 											num9++;
-											num10 += lightValue[chunk7.GetLightValue(16 + x, num11, z - 16)];
+											num10 += lightValue[leftForwardChunk.GetLightValue(16 + x, num11, z - 16)];
 										}
 									}
 									else if (x < 16)
 									{
 										if (z < 0)
 										{
-											if (chunk5 != null && !chunk5.GetBlock(x, num11, 16 + z).blockProperty.renderAsNormalBlock)
+											if (backChunk != null && !backChunk.GetBlock(x, num11, 16 + z).blockProperty.renderAsNormalBlock)
 											{
 												num9++;
-												num10 += lightValue[chunk5.GetLightValue(x, num11, 16 + z)];
+												num10 += lightValue[backChunk.GetLightValue(x, num11, 16 + z)];
 											}
 										}
 										else if (z < 16)
@@ -1911,37 +1875,37 @@ public class MeshGenerator : IMeshGenerator
 												num10 += lightValue[chunk.GetLightValue(x, num11, z)];
 											}
 										}
-										else if (chunk4 != null && !chunk4.GetBlock(x, num11, z - 16).blockProperty.renderAsNormalBlock)
+										else if (forwardChunk != null && !forwardChunk.GetBlock(x, num11, z - 16).blockProperty.renderAsNormalBlock)
 										{
 											num9++;
-											num10 += lightValue[chunk4.GetLightValue(x, num11, z - 16)];
+											num10 += lightValue[forwardChunk.GetLightValue(x, num11, z - 16)];
 										}
 									}
 									else if (z < 0)
 									{
-										if (chunk9 != null && !chunk9.GetBlock(x - 16, num11, 16 + z).blockProperty.renderAsNormalBlock)
+										if (rightBackChunk != null && !rightBackChunk.GetBlock(x - 16, num11, 16 + z).blockProperty.renderAsNormalBlock)
 										{
 											num9++;
-											num10 += lightValue[chunk9.GetLightValue(x - 16, num11, 16 + z)];
+											num10 += lightValue[rightBackChunk.GetLightValue(x - 16, num11, 16 + z)];
 										}
 									}
 									else if (z < 16)
 									{
-										if (chunk3 != null && !chunk3.GetBlock(x - 16, num11, z).blockProperty.renderAsNormalBlock)
+										if (rightChunk != null && !rightChunk.GetBlock(x - 16, num11, z).blockProperty.renderAsNormalBlock)
 										{
 											num9++;
-											num10 += lightValue[chunk3.GetLightValue(x - 16, num11, z)];
+											num10 += lightValue[rightChunk.GetLightValue(x - 16, num11, z)];
 										}
 									}
-									else if (chunk8 != null && !chunk8.GetBlock(x - 16, num11, z - 16).blockProperty.renderAsNormalBlock)
+									else if (rightForwardChunk != null && !rightForwardChunk.GetBlock(x - 16, num11, z - 16).blockProperty.renderAsNormalBlock)
 									{
 										num9++;
-										num10 += lightValue[chunk8.GetLightValue(x - 16, num11, z - 16)];
+										num10 += lightValue[rightForwardChunk.GetLightValue(x - 16, num11, z - 16)];
 									}
 								}
-								blockPointLightList[m] = num10 / (float)num9;
+								blockPointLightList[m] = num10 / num9;
 							}
-							adjacentBlockFace = GetAdjacentBlockFace((AdjacentFaceDirection)l, blockType2, num2, num4, num3);
+							adjacentBlockFace = GetAdjacentBlockFace((AdjacentFaceDirection)l, blockType2, blockX, k, blockZ);
 							AddBlockFace(i + pointOffset[l][0].x, k + pointOffset[l][0].y, j + pointOffset[l][0].z, i + pointOffset[l][1].x, k + pointOffset[l][1].y, j + pointOffset[l][1].z, i + pointOffset[l][2].x, k + pointOffset[l][2].y, j + pointOffset[l][2].z, i + pointOffset[l][3].x, k + pointOffset[l][3].y, j + pointOffset[l][3].z, faceColorRatio[l], chunk, blockType2, adjacentBlockFace, blockLightValue, 0.12f);
 							blockColorMultiplier = Color.white;
 						}
