@@ -76,8 +76,7 @@ public class BlockMaterialHolder : MonoInstance<BlockMaterialHolder>
         {
             hasInit = true;
 
-            System.Random ra = new System.Random();
-            BlockMaterialHolder.rd = ra;
+            rd = new System.Random();
 
             //Top,Side,Bottom 顶部，侧面，底部
             int[] uvIndex = new int[] {3,4,11};
